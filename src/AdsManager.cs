@@ -317,3 +317,5 @@ public class AdsManager : MonoBehaviour
         }
     }
 }
+
+public enum CurrentScreen { Splash, MainMenu, Exit, SportsSelection, SelectedSport, Loading, GamePlay, LevelPaused, LevelComplete, LevelFailed }

@@ -392,3 +392,18 @@ public class ArcherController : MonoBehaviour
         }
     }
 }
+
+[System.Serializable]
+public class OppositionLevel
+{
+    public Range easyOpposition;
+    public Range mediumOpposition;
+    public Range hardOpposition;
+}
+
+[System.Serializable]
+public class Range
+{
+    public float min;
+    public float max;
+}

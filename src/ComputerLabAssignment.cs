@@ -189,3 +189,11 @@ public class ComputerLabAssignment : MonoBehaviour
         }
     }
 }
+
+[System.Serializable]
+public class AssignmentText
+{
+    public Text previousText;
+    public Text currentText;
+    public Text nextText;
+}

@@ -221,3 +221,24 @@ public class DancePracticeController : MonoBehaviour
         ObjectivesManager.instance.ObjectiveUpdater();
     }
 }
+
+[System.Serializable]
+public class Dance
+{
+    public DanceMove[] danceMoveCombo;
+}
+
+[System.Serializable]
+public class DanceMove
+{
+    public char danceMoveLetter;
+    public bool pressed;
+}
+
+[System.Serializable]
+public class Colors
+{
+    public Color blue;
+    public Color green;
+    public Color red;
+}

@@ -163,3 +163,27 @@ public class GameConstants : MonoBehaviour
 
 
 }
+
+public enum AchievementStatus { unobtained, Gold, Silver, Bronze, Disqualified }
+
+public enum SwipeDirection { Up, Down, Left, Right }
+
+public enum DifficultyType { Easy, Medium, Hard, Normal }
+
+/// <summary>
+/// A value type, so the static field works before anything assigns it.
+/// </summary>
+[System.Serializable]
+public struct SportsRequirementData
+{
+    public RequirementData accuracy;
+    public RequirementData speed;
+    public RequirementData stamina;
+}
+
+[System.Serializable]
+public struct RequirementData
+{
+    public bool isRequirementApplied;
+    public float requirementValue;
+}

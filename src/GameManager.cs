@@ -244,3 +244,5 @@ public class GameManager : MonoBehaviour
     }
     #endregion
 }
+
+public enum SportsName { Basketball, Archery, SackRace, HurdleRace, RopeClimbing }

@@ -385,3 +385,12 @@ public class LevelSelectionManager : MonoBehaviour
 
     #endregion
 }
+
+[System.Serializable]
+public class RewardForRewardedVideos
+{
+    public float xpLevel;
+    public float accuracy;
+    public float speed;
+    public float stamina;
+}

@@ -1778,3 +1778,11 @@ public class ObjectivesManager : MonoBehaviour {
         fader.FadeOut1();
     }
 }
+
+public enum LevelNo { BasketBall, Archery, SackRace, HurdleRace, RopeClimbing }
+
+[System.Serializable]
+public class LevelObject
+{
+    public int levelObjectives;
+}

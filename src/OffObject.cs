@@ -130,3 +130,9 @@ public class OffObject : MonoBehaviour {
 		}
 	}
 }
+
+public class ObjectData
+{
+	public bool ifDisableObject;
+	public GameObject objectToDisable;
+}

@@ -418,3 +418,47 @@ public class PlayerPrefsDataHandler : MonoBehaviour
 
     #endregion
 }
+
+[System.Serializable]
+public class DefaultPrefsData
+{
+    public float def_accuracy;
+    public float def_stamina;
+    public float def_speed;
+    public int def_xpLevelNo;
+    public float def_xpLevelValue;
+    public int def_rank;
+    public int def_goldMedals;
+    public int def_silverMedals;
+    public int def_bronzeMedals;
+    public int def_tries;
+    public int def_failures;
+    public int def_playedLevel;
+}
+
+[System.Serializable]
+public class CurrentSportsData
+{
+    public int playedLevel;
+    public int goldMedals;
+    public int silverMedals;
+    public int bronzeMedals;
+    public int tries;
+    public int failures;
+}
+
+[System.Serializable]
+public class XpDifficultyLevelFactor
+{
+    public float easy;
+    public float medium;
+    public float hard;
+}
+
+[System.Serializable]
+public class XpBonusLevelFactor
+{
+    public float easy;
+    public float medium;
+    public float hard;
+}

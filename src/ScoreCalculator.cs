@@ -71,3 +71,10 @@ public class ScoreCalculator
         return score;
     }
 }
+
+[System.Serializable]
+public class Pointer
+{
+    public float PointerDistance;
+    public int PointerScore;
+}

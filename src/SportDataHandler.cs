@@ -365,3 +365,18 @@ public class SportDataHandler : MonoBehaviour
 	{
 	}
 }
+
+public enum RequirementType { Accuracy, Speed, Stamina }
+
+[System.Serializable]
+public class Requirement
+{
+	public RequirementType requirementType;
+	public bool isRequirementApplied;
+	public float RequiredAmount;
+}
+
+[System.Serializable]
+public class Achievements
+{
+}

@@ -1,0 +1,165 @@
+// Stand-in for Unity's audio, animation and rendering types. Clips, models and textures are art and
+// absent: an AudioSource tracks what it plays, an Animator keeps its parameters but moves nothing,
+// renderers keep their settings and draw nothing.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object { }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public bool mute;
+        public float volume = 1f;
+        public bool playOnAwake = true;
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip oneShot) { }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+        public float speed = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public bool applyRootMotion;
+
+        public static int StringToHash(string name)
+        {
+            unchecked
+            {
+                int h = 17;
+                foreach (char c in name) h = h * 31 + c;
+                return h;
+            }
+        }
+
+        private T Get<T>(int id)
+        {
+            object v;
+            return parameters.TryGetValue(id, out v) && v is T t ? t : default(T);
+        }
+
+        public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
+        public void SetBool(int id, bool value) { parameters[id] = value; }
+        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
+        public bool GetBool(int id) { return Get<bool>(id); }
+        public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
+        public void SetFloat(int id, float value) { parameters[id] = value; }
+        public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
+        public float GetFloat(int id) { return Get<float>(id); }
+        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
+        public void SetInteger(int id, int value) { parameters[id] = value; }
+        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
+        public int GetInteger(int id) { return Get<int>(id); }
+        public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
+        public void SetTrigger(int id) { parameters[id] = true; }
+        public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
+        public void ResetTrigger(int id) { parameters[id] = false; }
+        public void Play(string stateName) { }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+    }
+
+    public class Light : Behaviour
+    {
+        public float intensity = 1f;
+        public Color color = Color.white;
+    }
+
+    public class Texture : Object { }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { }
+    }
+
+    public class Sprite : Object { }
+
+    public class Shader : Object { }
+
+    public class Material : Object
+    {
+        private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        public Color color = Color.white;
+
+        public void SetTexture(string name, Texture value) { textures[name] = value; }
+        public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material;
+        public Material[] materials = new Material[0];
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class SkinnedMeshRenderer : Renderer { }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = Color.white;
+    }
+
+    public class Skybox : Behaviour
+    {
+        public Material material;
+    }
+
+    public static class RenderSettings
+    {
+        public static Material skybox { get; set; }
+    }
+
+    public class GUIStyleState
+    {
+        public Color textColor = Color.black;
+    }
+
+    public class GUIStyle
+    {
+        public TextAnchor alignment;
+        public int fontSize;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+
+    // Immediate-mode GUI: keeps the colour and depth; drawing is recorded for the host to read.
+    public static class GUI
+    {
+        public static Color color { get; set; } = Color.white;
+        public static int depth { get; set; }
+        public static string lastLabel { get; private set; }
+
+        public static void Label(Rect position, string text, GUIStyle style) { lastLabel = text; }
+        public static void DrawTexture(Rect position, Texture image) { }
+    }
+}

@@ -1,0 +1,172 @@
+// Stand-in for Unity's MonoBehaviour: lifecycle state, Invoke by name, coroutines and their yields.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, enabledState, started;
+
+        public static void print(object message) { Debug.Log(message); }
+
+        public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            EngineHost.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
+        public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
+        public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
+        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            if (!isActiveAndEnabled)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                co.done = true;
+                return co;
+            }
+            EngineHost.coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var m = EngineHost.FindMethod(GetType(), methodName, 0);
+            return StartCoroutine((IEnumerator)m.Invoke(this, null));
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = EngineHost.FindMethod(GetType(), methodName, 1);
+            return StartCoroutine((IEnumerator)m.Invoke(this, new[] { value }));
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) routine.done = true;
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in EngineHost.coroutines)
+                if (co.owner == this && co.stack.Count > 0 && co.stack.ToArray()[co.stack.Count - 1] == routine) co.done = true;
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in EngineHost.coroutines)
+                if (co.owner == this) co.done = true;
+        }
+    }
+
+    public class YieldInstruction { }
+
+    public class CustomYieldInstruction : IEnumerator
+    {
+        public virtual bool keepWaiting { get { return false; } }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public void Reset() { }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float time) { seconds = time; }
+    }
+
+    public sealed class WaitUntil : YieldInstruction
+    {
+        internal readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+    }
+
+    public sealed class WaitWhile : YieldInstruction
+    {
+        internal readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        private object waitFor;
+        private int waitFrame;
+        private float waitStart;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            if (routine != null) stack.Push(routine);
+            else done = true;
+        }
+
+        internal bool Ready()
+        {
+            if (Time.frameCount <= waitFrame) return false;
+            switch (waitFor)
+            {
+                case WaitForSeconds w: return Time.time - waitStart >= w.seconds;
+                case WaitForSecondsRealtime w: return Time.unscaledTime - waitStart >= w.seconds;
+                case WaitUntil w: return w.predicate();
+                case WaitWhile w: return !w.predicate();
+                case Coroutine c: return c.done;
+                default: return true;
+            }
+        }
+
+        // Runs the routine up to its next yield; a yielded IEnumerator runs nested.
+        internal void Step()
+        {
+            while (!done)
+            {
+                IEnumerator top = stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    EngineHost.ReportException(e);
+                    done = true;
+                    return;
+                }
+                if (!more)
+                {
+                    stack.Pop();
+                    if (stack.Count == 0) done = true;
+                    continue;
+                }
+                object current = top.Current;
+                if (current is IEnumerator nested)
+                {
+                    stack.Push(nested);
+                    continue;
+                }
+                waitFor = current;
+                waitFrame = Time.frameCount;
+                waitStart = current is WaitForSecondsRealtime ? Time.unscaledTime : Time.time;
+                return;
+            }
+        }
+    }
+}
