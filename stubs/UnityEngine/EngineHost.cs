@@ -157,6 +157,11 @@ namespace UnityEngine
             if (result is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
         }
 
+        internal static void Broadcast(string message)
+        {
+            foreach (MonoBehaviour mb in Live()) CallIfPresent(mb, message);
+        }
+
         private static void Send(string message)
         {
             foreach (MonoBehaviour mb in Live())
@@ -288,7 +293,7 @@ namespace UnityEngine
             foreach (Transform c in t.children) Collect(c, list);
         }
 
-        public static IEnumerable<GameObject> Roots { get { return roots.ToArray(); } }
+        public static IEnumerable<GameObject> AllObjectsInScene() { return AllObjects(); }
 
         // Brings behaviours in line with their object's activation: Awake on first activation,
         // then OnEnable; OnDisable when deactivated or disabled; coroutines stop with the object.

@@ -187,6 +187,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
+            EngineHost.Broadcast("OnApplicationQuit");
             EngineHost.Print("[quit]");
             EngineHost.QuitRequested = true;
         }

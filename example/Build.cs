@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// Makes scene objects as the editor would: named objects under a parent, UI parts, buttons
+    /// named after the handler their onClick calls.
+    /// </summary>
+    public static class Build
+    {
+        public static GameObject Obj(string name, Transform parent = null, bool active = true)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            go.SetActive(active);
+            return go;
+        }
+
+        public static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component
+        {
+            return Obj(name, parent, active).AddComponent<T>();
+        }
+
+        public static GameObject Panel(string name, Transform parent, bool active = false)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            go.SetActive(active);
+            return go;
+        }
+
+        public static Text Text(string name, Transform parent, string text = "")
+        {
+            var t = Panel(name, parent, true).AddComponent<Text>();
+            t.text = text;
+            return t;
+        }
+
+        public static Image Image(string name, Transform parent, float fill = 1f)
+        {
+            var i = Panel(name, parent, true).AddComponent<Image>();
+            i.fillAmount = fill;
+            return i;
+        }
+
+        public static Button Button(string name, Transform parent, UnityAction onClick, bool active = true)
+        {
+            var b = Panel(name, parent, active).AddComponent<Button>();
+            if (onClick != null) b.onClick.AddListener(onClick);
+            return b;
+        }
+
+        public static AudioSource Audio(GameObject go, bool loop = false, bool playing = false)
+        {
+            var a = go.AddComponent<AudioSource>();
+            a.clip = new AudioClip { name = go.name };
+            a.loop = loop;
+            if (playing) a.Play();
+            return a;
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+
+namespace Example
+{
+    /// <summary>
+    /// The host's part: starts at build scene 0, runs frames and takes one command a line.
+    /// </summary>
+    public static class Program
+    {
+        private const string Help = @"commands:
+  click NAME          click the button NAME (its onClick)
+  down NAME / up NAME pointer down / up on the object NAME
+  key NAME            press a key for one frame (escape, space, backspace)
+  press NAME          tap a touch-control button (Action, action) for one frame
+  hold NAME SECONDS   hold a touch-control button for that many seconds of game time
+  tilt X Y            tilt the device (acceleration)
+  wait SECONDS        let that many seconds of game time pass
+  show                the scene, the buttons that can be clicked, the visible texts and fills
+  help, quit";
+
+        public static int Main(string[] args)
+        {
+            Scenes.Register();
+            SceneManager.LoadScene(0);
+            EngineHost.Frame();
+            Console.WriteLine("Type help for the commands.");
+            string line;
+            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0) continue;
+                if (words[0] == "quit") break;
+                try
+                {
+                    Run(words);
+                }
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+                {
+                    Console.WriteLine("? " + line + " (help lists the commands)");
+                }
+            }
+            return 0;
+        }
+
+        private static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        public static void Run(string[] w)
+        {
+            switch (w[0])
+            {
+                case "help": Console.WriteLine(Help); break;
+                case "show": Show(); break;
+                case "wait": EngineHost.Run(Number(w[1])); break;
+                case "click": Click(w[1]); break;
+                case "down": Pointer(w[1], true); break;
+                case "up": Pointer(w[1], false); break;
+                case "key":
+                    Input.PressKey(w[1]);
+                    EngineHost.Frame();
+                    break;
+                case "press":
+                    CrossPlatformInputManager.SetButtonDown(w[1]);
+                    EngineHost.Frame();
+                    CrossPlatformInputManager.SetButtonUp(w[1]);
+                    EngineHost.Frame();
+                    break;
+                case "hold":
+                    CrossPlatformInputManager.SetButtonDown(w[1]);
+                    EngineHost.Run(Number(w[2]));
+                    CrossPlatformInputManager.SetButtonUp(w[1]);
+                    EngineHost.Frame();
+                    break;
+                case "tilt":
+                    Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), 0);
+                    EngineHost.Frame();
+                    break;
+                default: Console.WriteLine("? " + w[0] + " (help lists the commands)"); break;
+            }
+        }
+
+        private static GameObject Find(string name)
+        {
+            return EngineHost.AllObjectsInScene().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+        }
+
+        public static bool Click(string name)
+        {
+            Button b = EngineHost.AllObjectsInScene().Where(g => g.activeInHierarchy && g.name == name)
+                .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.interactable);
+            if (b == null)
+            {
+                Console.WriteLine("no button " + name + " to click");
+                return false;
+            }
+            b.onClick.Invoke();
+            EngineHost.Frame();
+            return true;
+        }
+
+        public static void Pointer(string name, bool down)
+        {
+            GameObject go = Find(name);
+            if (go == null)
+            {
+                Console.WriteLine("no object " + name);
+                return;
+            }
+            var data = new PointerEventData();
+            foreach (var h in go.GetComponents<IPointerDownHandler>()) if (down) h.OnPointerDown(data);
+            foreach (var h in go.GetComponents<IPointerUpHandler>()) if (!down) h.OnPointerUp(data);
+            foreach (var h in go.GetComponents<PointerEvents>()) (down ? h.onDown : h.onUp).Invoke();
+            EngineHost.Frame();
+        }
+
+        public static void Show()
+        {
+            Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + "   time " + Time.time.ToString("F1") + (Time.timeScale == 0 ? " (paused)" : ""));
+            var live = EngineHost.AllObjectsInScene().Where(g => g.activeInHierarchy).ToList();
+            var buttons = live.Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
+            Console.WriteLine("buttons: " + string.Join(", ", buttons));
+            foreach (Text t in live.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && t.text.Length > 0))
+                Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", " "));
+            foreach (Image i in live.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.enabled && i.fillAmount < 1f))
+                Console.WriteLine("  fill " + i.name + ": " + i.fillAmount.ToString("F2"));
+        }
+    }
+
+    /// <summary>
+    /// Pointer down/up wiring on an object, as an EventTrigger set in the inspector gives it.
+    /// </summary>
+    public class PointerEvents : MonoBehaviour
+    {
+        public UnityEngine.Events.UnityEvent onDown = new UnityEngine.Events.UnityEvent();
+        public UnityEngine.Events.UnityEvent onUp = new UnityEngine.Events.UnityEvent();
+    }
+}
