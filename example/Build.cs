@@ -57,7 +57,7 @@ namespace Example
             var a = go.AddComponent<AudioSource>();
             a.clip = new AudioClip { name = go.name };
             a.loop = loop;
-            if (playing) a.Play();
+            a.playOnAwake = playing;
             return a;
         }
     }

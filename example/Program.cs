@@ -25,8 +25,32 @@ namespace Example
   show                the scene, the buttons that can be clicked, the visible texts and fills
   help, quit";
 
+        private static string lastLine;
+        private static int repeats;
+
+        // Prints what the game prints, folding a line repeated frame after frame into a count.
+        private static void Print(string line)
+        {
+            if (line == lastLine)
+            {
+                repeats++;
+                return;
+            }
+            Flush();
+            Console.WriteLine(line);
+            lastLine = line;
+        }
+
+        private static void Flush()
+        {
+            if (repeats > 0) Console.WriteLine("  (repeated " + repeats + " more times)");
+            repeats = 0;
+            lastLine = null;
+        }
+
         public static int Main(string[] args)
         {
+            EngineHost.Output += Print;
             Scenes.Register();
             SceneManager.LoadScene(0);
             EngineHost.Frame();
@@ -40,6 +64,7 @@ namespace Example
                 try
                 {
                     Run(words);
+                    Flush();
                 }
                 catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
                 {

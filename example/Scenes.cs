@@ -12,6 +12,13 @@ namespace Example
         public static void Register()
         {
             EngineHost.RegisterScene(0, "Splash", Splash);
+            EngineHost.RegisterScene(2, "MainMenu", MainMenu);
+            EngineHost.RegisterScene(3, "LevelSelection", LevelSelection);
+            EngineHost.RegisterScene(4, "GamePlay", GamePlay);
+        }
+
+        public static void GamePlay()
+        {
         }
 
         public static void Splash()

@@ -296,7 +296,7 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     public void HideBanner()
     {
-      
+        ConsoliAds.Instance.HideBanner();
     }
     public static AdsManager Instance
     {

@@ -272,9 +272,11 @@ public class MainMenuManager : MonoBehaviour
     public void HideInfoPanel()
     {
         buttonClick.Play();
+        infoPanel.SetActive(false);
     }
     public void ShowInfoPanel()
     {
+        infoPanel.SetActive(true);
         GameConstants.infoPanalShowed = true;
     }
     public void HideWarningPanel()
@@ -342,6 +344,7 @@ public class MainMenuManager : MonoBehaviour
     }
     private void LoadGamePlay()
     {
+        loading.SetActive(true);
     }
     public void Continue()
     {

@@ -15,6 +15,13 @@ public class ConsoliAds
 
     public static ConsoliAds Instance { get { return instance ?? (instance = new ConsoliAds()); } }
 
+    internal static void Reset()
+    {
+        Shown.Clear();
+        rewardedVideoAvailable = true;
+        onRewardedVideoAdCompletedEvent = null;
+    }
+
     private static void Show(string what)
     {
         Shown.Add(what);

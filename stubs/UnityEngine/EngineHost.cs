@@ -94,6 +94,13 @@ namespace UnityEngine
             Application.platform = RuntimePlatform.Android;
             PlayerPrefs.Load();
             SceneManager.Reset();
+            AudioListener.volume = 1f;
+            QualitySettings.SetQualityLevel(2);
+            Screen.SetResolution(1280, 720, true);
+            GUI.color = Color.white;
+            ConsoliAds.Reset();
+            GameAnalyticsSDK.GameAnalytics.Events.Clear();
+            UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Reset();
         }
 
         public static void Run(float seconds)
@@ -303,6 +310,16 @@ namespace UnityEngine
             bool active = go.activeInHierarchy;
             foreach (Component c in go.components.ToArray())
             {
+                if (c is Behaviour b && !(c is MonoBehaviour) && Object.Alive(b))
+                {
+                    bool run = go.activeInHierarchy && b.enabled;
+                    if (run != b.enabledState)
+                    {
+                        b.enabledState = run;
+                        if (run) b.OnEngineEnable();
+                        else b.OnEngineDisable();
+                    }
+                }
                 if (!(c is MonoBehaviour mb) || !Object.Alive(mb)) continue;
                 if (active && !mb.awoken)
                 {

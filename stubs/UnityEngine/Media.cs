@@ -20,6 +20,9 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
+
+        internal override void OnEngineEnable() { if (playOnAwake) Play(); }
+        internal override void OnEngineDisable() { Stop(); }
         public void PlayOneShot(AudioClip oneShot) { }
         public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
     }

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, enabledState, started;
+        internal bool awoken, started;
 
         public static void print(object message) { Debug.Log(message); }
 

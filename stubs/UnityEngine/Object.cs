@@ -330,7 +330,13 @@ namespace UnityEngine
             }
         }
 
+        internal bool enabledState;
+
         public bool isActiveAndEnabled { get { return _enabled && Alive(this) && gameObject.activeInHierarchy; } }
+
+        // Engine components (not scripts) react to becoming active and enabled here.
+        internal virtual void OnEngineEnable() { }
+        internal virtual void OnEngineDisable() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -9,12 +8,9 @@ namespace Game.Tests
     /// </summary>
     public class ProgressTests : EngineTest
     {
-        private static PlayerPrefsDataHandler StartGame()
+        private static new PlayerPrefsDataHandler StartGame()
         {
-            EngineHost.RegisterScene(0, "Splash", Example.Scenes.Splash);
-            SceneManager.LoadScene(0);
-            EngineHost.Frame();
-            EngineHost.Frame();
+            EngineTest.StartGame();
             return PlayerPrefsDataHandler.Instance;
         }
 

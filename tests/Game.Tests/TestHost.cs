@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,18 +31,56 @@ namespace Game.Tests
         protected static void Restart()
         {
             EngineHost.Reset();
-            foreach (Type t in typeof(GameConstants).Assembly.GetTypes())
+            if (initialStatics == null)
             {
-                if (t.IsGenericTypeDefinition) continue;
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                t.TypeInitializer?.Invoke(null, null);
+                initialStatics = new Dictionary<FieldInfo, object>();
+                foreach (Type t in typeof(GameConstants).Assembly.GetTypes())
+                {
+                    if (t.IsGenericTypeDefinition) continue;
+                    RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = f.GetValue(null);
+                }
             }
+            foreach (var pair in initialStatics) pair.Key.SetValue(null, pair.Value);
         }
+
+        private static Dictionary<FieldInfo, object> initialStatics;
+
+        /// <summary>
+        /// Starts the game as the example does and lets the splash hand over to the main menu.
+        /// </summary>
+        protected static void StartGame()
+        {
+            Example.Scenes.Register();
+            SceneManager.LoadScene(0);
+            EngineHost.Run(1f);
+        }
+
+        protected static void Click(string button)
+        {
+            Assert.True(Example.Program.Click(button), "no button " + button);
+        }
+
+        protected static void Wait(float seconds) { EngineHost.Run(seconds); }
+
+        protected static GameObject Find(string name)
+        {
+            foreach (GameObject go in EngineHost.AllObjectsInScene())
+                if (go.name == name) return go;
+            return null;
+        }
+
+        protected static T Find<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
+
+        protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+        protected static bool Printed(string line) { return EngineHost.Printed.Contains(line); }
 
         public void Dispose()
         {
             File.Delete(prefsFile);
+            Assert.Empty(EngineHost.Exceptions);
         }
     }
 }
