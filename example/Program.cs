@@ -110,14 +110,23 @@ namespace Example
             }
         }
 
+        // Shown: active, and not slid off the screen by a tween.
+        private static bool Visible(GameObject g)
+        {
+            if (!g.activeInHierarchy) return false;
+            for (Transform t = g.transform; t != null; t = t.parent)
+                if (t is RectTransform && (Mathf.Abs(t.localPosition.x) > Screen.width || Mathf.Abs(t.localPosition.y) > Screen.height)) return false;
+            return true;
+        }
+
         private static GameObject Find(string name)
         {
-            return EngineHost.AllObjectsInScene().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+            return EngineHost.AllObjectsInScene().FirstOrDefault(g => Visible(g) && g.name == name);
         }
 
         public static bool Click(string name)
         {
-            Button b = EngineHost.AllObjectsInScene().Where(g => g.activeInHierarchy && g.name == name)
+            Button b = EngineHost.AllObjectsInScene().Where(g => Visible(g) && g.name == name)
                 .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.interactable);
             if (b == null)
             {
@@ -147,9 +156,11 @@ namespace Example
         public static void Show()
         {
             Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + "   time " + Time.time.ToString("F1") + (Time.timeScale == 0 ? " (paused)" : ""));
-            var live = EngineHost.AllObjectsInScene().Where(g => g.activeInHierarchy).ToList();
+            var live = EngineHost.AllObjectsInScene().Where(Visible).ToList();
             var buttons = live.Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
             Console.WriteLine("buttons: " + string.Join(", ", buttons));
+            var pointers = live.Where(g => g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null).Select(g => g.name).ToList();
+            if (pointers.Count > 0) Console.WriteLine("down/up: " + string.Join(", ", pointers));
             foreach (Text t in live.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && t.text.Length > 0))
                 Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", " "));
             foreach (Image i in live.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.enabled && i.fillAmount < 1f))

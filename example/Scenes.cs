@@ -17,10 +17,6 @@ namespace Example
             EngineHost.RegisterScene(4, "GamePlay", GamePlay);
         }
 
-        public static void GamePlay()
-        {
-        }
-
         public static void Splash()
         {
             var ads = Add<AdsManager>("AdsManager");

@@ -154,9 +154,11 @@ public class AdsManager : MonoBehaviour
     {
         if (rewardType == 0)
         {
+            ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(levelObjManager.GetReward);
         }
         else if (rewardType == 1)
         {
+            ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(levelObjManager.GetRewardBullets);
         }
     }
     /// <summary>
@@ -222,9 +224,11 @@ public class AdsManager : MonoBehaviour
     {
         if (rewardType == 0)
         {
+            ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(levelObjManager.GetReward);
         }
         else if (rewardType == 1)
         {
+            ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(levelObjManager.GetRewardBullets);
         }
     }
     public void UnBindRewards(string rewardType)

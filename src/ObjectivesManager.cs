@@ -197,8 +197,8 @@ public class ObjectivesManager : MonoBehaviour {
     
     public void ShowRewardedVideoToGetReward(int rewardType)
     {
-        // On mobile with a rewarded video available, the reward is only bound here, and GetReward
-        // or GetRewardBullets is not called on this path. With only an interstitial, the reward is
+        // On mobile with a rewarded video available, the reward is bound here, and GetReward or
+        // GetRewardBullets runs when the video completes. With only an interstitial, the reward is
         // granted straight after ShowAdd1 is called, without waiting for the ad. With neither
         // available, nothing is granted. Other platforms grant at once.
         if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)

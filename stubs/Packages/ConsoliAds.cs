@@ -1,5 +1,6 @@
 // Stand-in for the ConsoliAds ad service: prints what it shows; every placement is available unless
-// a test withdraws the rewarded video; a shown rewarded video completes on the next frame.
+// a test withdraws the rewarded video; a shown rewarded video completes on the next frame, each
+// listener called on its own.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,7 +41,11 @@ public class ConsoliAds
     public void ShowRewardedVideo(int index)
     {
         Show("rewarded video " + index);
-        EngineHost.AtEndOfFrame(() => onRewardedVideoAdCompletedEvent?.Invoke());
+        EngineHost.AtEndOfFrame(() =>
+        {
+            if (onRewardedVideoAdCompletedEvent == null) return;
+            foreach (Action handler in onRewardedVideoAdCompletedEvent.GetInvocationList()) EngineHost.Guard(handler);
+        });
     }
 
     public void ShowRewardedVideo(AdTriggers trigger) { ShowRewardedVideo((int)trigger); }

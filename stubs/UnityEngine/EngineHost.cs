@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static Scene ActiveScene { get; internal set; }
         public static event Action<string> Output;
-        public static event Action FixedStep;
 
         private sealed class Invocation
         {
@@ -99,6 +98,7 @@ namespace UnityEngine
             Screen.SetResolution(1280, 720, true);
             GUI.color = Color.white;
             ConsoliAds.Reset();
+            Physics.Reset();
             GameAnalyticsSDK.GameAnalytics.Events.Clear();
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.Reset();
         }
@@ -119,7 +119,7 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Send("FixedUpdate");
-                FixedStep?.Invoke();
+                Physics.Step(Time.fixedDeltaTime);
             }
             Send("Update");
             RunInvokes();
@@ -150,9 +150,12 @@ namespace UnityEngine
 
         internal static void AtEndOfFrame(Action a) { endOfFrame.Add(a); }
 
-        private static IEnumerable<MonoBehaviour> Live()
+        private static IEnumerable<MonoBehaviour> Live() { return Live<MonoBehaviour>(); }
+
+        // Live components of a kind on active objects (behaviours also when disabled).
+        internal static T[] Live<T>() where T : Component
         {
-            return all.OfType<MonoBehaviour>().Where(m => Object.Alive(m)).ToArray();
+            return all.OfType<T>().Where(c => Object.Alive(c) && (c is MonoBehaviour || c.gameObject.activeInHierarchy)).ToArray();
         }
 
         private static void Start(MonoBehaviour mb)
