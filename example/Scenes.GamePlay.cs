@@ -166,6 +166,7 @@ namespace Example
             for (int i = 0; i < 5; i++) objectives.levelObjects[i] = new LevelObject { levelObjectives = steps[i] };
 
             Button("ObjectiveUpdater", controls.objectiveDialogue.transform, objectives.ObjectiveUpdater);
+            Button("ShowRewardedVideoToGetReward0", levelManager.gameOverPanel.transform, () => objectives.ShowRewardedVideoToGetReward(0));
             controls.tutorialPanels = new GameObject[2];
             controls.controlsPanels = new GameObject[3];
             var offers = Add<PlaceOffer>("PlaceOffer");

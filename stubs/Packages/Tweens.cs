@@ -25,11 +25,14 @@ public abstract class UITweener : MonoBehaviour
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         factor += (duration > 0 ? dt / duration : 1f) * direction;
         bool finished = false;
-        if (style == Style.Loop && factor > 1f) factor -= 1f;
-        else if (style == Style.PingPong && (factor > 1f || factor < 0f))
+        if (style == Style.Loop)
         {
+            if (factor > 1f) factor -= 1f;
+        }
+        else if (style == Style.PingPong)
+        {
+            if (factor >= 1f || factor <= 0f) direction = -direction;
             factor = Mathf.Clamp01(factor);
-            direction = -direction;
         }
         else if (factor >= 1f || factor <= 0f)
         {

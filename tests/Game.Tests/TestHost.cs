@@ -75,6 +75,27 @@ namespace Game.Tests
 
         protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
+        /// <summary>
+        /// A typed command of the example, such as "press Action" or "down AimButton".
+        /// </summary>
+        protected static void Do(string command) { Example.Program.Run(command.Split(' ')); }
+
+        /// <summary>
+        /// Picks a sport and difficulty on the selection screen and plays it, as a player does.
+        /// </summary>
+        protected static void EnterRound(int sport, int difficulty = 0)
+        {
+            StartGame();
+            Click("Chapters");
+            Wait(0.1f);
+            Click("LevelSelected" + sport);
+            Click("ChangeDifficultyMode" + difficulty);
+            Click("NextScreen");
+            Wait(8.5f);
+            Click("LoadNow");
+            Wait(0.5f);
+        }
+
         protected static bool Printed(string line) { return EngineHost.Printed.Contains(line); }
 
         public void Dispose()

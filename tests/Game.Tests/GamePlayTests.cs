@@ -1,0 +1,281 @@
+using GameAnalyticsSDK;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J11-J17: rounds in the GamePlay scene, entered from the sport selection and played with the
+    /// inputs a player gives.
+    /// </summary>
+    public class GamePlayTests : EngineTest
+    {
+        private static void BasketballReady(int difficulty = 0)
+        {
+            EnterRound(0, difficulty);
+            Wait(2f);
+            Click("ObjectiveUpdater");
+            Wait(2f);
+            Click("HideTutorialPanel0");
+            Wait(4.5f);
+        }
+
+        private static void Throw(int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Do("press Action");
+                Wait(2.1f);
+            }
+        }
+
+        private static void ArcheryReady(int difficulty = 0)
+        {
+            EnterRound(1, difficulty);
+            Wait(2f);
+            Click("ObjectiveUpdater");
+            Wait(4.5f);
+        }
+
+        private static void Shoot()
+        {
+            Do("down AimButton");
+            Wait(1.5f);
+            Do("up AimButton");
+            Wait(3f);
+        }
+
+        private static bool OnScreen(string name) { return Find(name).transform.localPosition.y > -100f; }
+
+        [Fact]
+        public void J11_ARoundRunsItsStepsToTheLevelCompletePanelAndSavesProgress()
+        {
+            EnterRound(0);
+            Assert.Equal("GamePlay", Scene);
+            Assert.Equal(1f, GUI.color.a, 2);
+            Wait(2.5f);
+            Assert.True(GUI.color.a < 1f);
+            Assert.True(Find("ObjectiveDialogue").activeSelf);
+            string typed = Find<Text>("LevelObjectiveText").text;
+            Assert.StartsWith("Basketball: throw", typed);
+            Click("ObjectiveUpdater");
+            Assert.False(Find("ObjectiveDialogue").activeSelf);
+            Assert.True(Find("Clock").activeSelf);
+            Wait(2f);
+            Assert.True(Find("BasketballTutorial").activeSelf);
+            Click("HideTutorialPanel0");
+            Assert.Equal("3", Find<Text>("Counting").text);
+            Wait(2.9f);
+            Assert.Equal("GO!", Find<Text>("Counting").text);
+            Wait(1.5f);
+            Assert.False(Find("CountingText").activeSelf);
+            Assert.True(Find("BasketballControls").activeSelf);
+            Throw(10);
+            Assert.True(Find<Image>("ClockBar").fillAmount > 0.1f);
+            Wait(6f);
+            Assert.True(Find("LevelCompletePanel").activeSelf);
+            Assert.True(Find<AudioSource>("LevelCompleteSound").isPlaying);
+            Assert.False(Find("GameSound").activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(1, PlayerPrefs.GetInt("BasketBallEasyGoldMedals"));
+            Assert.Equal(1, PlayerPrefs.GetInt("BasketBallEasyPlayedLevel"));
+        }
+
+        [Fact]
+        public void J12_PauseResumeRestartAndTheResultPanels()
+        {
+            BasketballReady();
+            Click("Pause");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Find("PausePanel").activeSelf);
+            float clock = Find<Image>("ClockBar").fillAmount;
+            Wait(3f);
+            Assert.Equal(clock, Find<Image>("ClockBar").fillAmount);
+            Click("Resume");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Find("PausePanel").activeSelf);
+            Click("ToggleVolume");
+            Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
+            Assert.True(Find("VolumeOff").activeSelf);
+
+            ObjectivesManager first = ObjectivesManager.instance;
+            Click("Pause");
+            Click("RestartForPause");
+            Wait(0.5f);
+            Assert.False(first);
+            Assert.Equal(0, ObjectivesManager.objectiveCounter);
+            Assert.Equal(1f, Time.timeScale);
+            Wait(2f);
+            Click("ObjectiveUpdater");
+            Wait(2f);
+            Click("HideTutorialPanel0");
+            Wait(4.5f);
+            Throw(10);
+            Wait(6f);
+            Click("EnableRateUsPanal");
+            Assert.True(Find("RateUsPanel").activeSelf);
+            Click("hookLoadRateUs");
+            Assert.Contains(EngineHost.Printed, l => l.StartsWith("[open url]"));
+            Click("DisableRateUsPanalTrue");
+            Assert.False(Find("RateUsPanel").activeSelf);
+            Assert.True(GameConstants.rateUsPanelShowed);
+            int level = GameConstants.selectedLevel;
+            Click("hookNextLevel");
+            Wait(0.5f);
+            Assert.Equal(level + 1, GameConstants.selectedLevel);
+            Assert.Equal("GamePlay", Scene);
+            Assert.False(Find("LevelCompletePanel").activeSelf);
+
+            Click("Pause");
+            Click("LoadMainMenuForPause");
+            Wait(0.5f);
+            Assert.Equal("MainMenu", Scene);
+        }
+
+        [Fact]
+        public void J13_TheFirstGameOverOffersARevivalTheNextFailsTheLevel()
+        {
+            BasketballReady();
+            GameObject player = ObjectivesManager.instance.player;
+            player.transform.position = new Vector3(5, 0, 5);
+            ObjectivesManager.instance.GameOver();
+            Wait(0.1f);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Find("GameOverPanel").activeSelf);
+            Assert.False(Find("PlayerControls").activeSelf);
+
+            Click("ShowRewardedVideoToGetReward0");
+            Wait(0.1f);
+            Assert.Contains("rewarded video 0", ConsoliAds.Shown);
+            Assert.False(Find("GameOverPanel").activeSelf);
+            Assert.True(Find("PlayerControls").activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+            Vector3 spawn = Find("BasketballLevel").transform.GetChild(0).position;
+            Assert.Equal(spawn + Vector3.up, player.transform.position);
+            // The offer dialog also listens to every completed video; with no offer placed it throws.
+            Assert.All(EngineHost.Exceptions, e => Assert.Contains("PlaceOffer.Reward", e.StackTrace));
+            EngineHost.Exceptions.Clear();
+
+            ObjectivesManager.instance.GameOver();
+            Wait(0.1f);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("BasketBallEasyFailures"));
+            Click("LFRestart");
+            Wait(0.5f);
+            Assert.False(Find("LevelFailedPanel").activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void J14_TheClockAlertsThenTimeUpOffersMoreTimeOrFailsTheRound()
+        {
+            BasketballReady();
+            Image bar = Find<Image>("ClockBar");
+            Wait(50f);
+            Assert.InRange(bar.fillAmount, 0.45f, 0.55f);
+            Assert.False(Find<AudioSource>("Clock").isPlaying);
+            Wait(41f);
+            Assert.True(Find<AudioSource>("Clock").isPlaying);
+            Assert.True(Find<TweenScale>("Clock").enabled);
+            Wait(10f);
+            Assert.True(GameConstants.timeUp);
+            Assert.Equal("Time is up! Watch a video for more time", Find<Text>("OfferText").text);
+            Click("watchRewardedVideoToAvailOffer");
+            Wait(0.1f);
+            Assert.False(GameConstants.timeUp);
+            Assert.InRange(bar.fillAmount, 0.5f, 0.52f);
+
+            Restart();
+            BasketballReady();
+            Wait(101f);
+            Assert.True(GameConstants.timeUp);
+            Click("CencelOffer");
+            Wait(1.5f);
+            Assert.Equal(AchievementStatus.Disqualified, GameConstants.achievementStatus);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("BasketBallEasyFailures"));
+        }
+
+        [Fact]
+        public void J15_OffersShowGrantOnVideoSayWhenNoneAndLimitedOnesCancelThemselves()
+        {
+            BasketballReady();
+            Wait(31f);
+            Assert.True(OnScreen("OfferDialog"));
+            Assert.Equal("Watch a video to boost your throws for 20 seconds", Find<Text>("OfferText").text);
+            Assert.Equal("Boost", Find<Image>("OfferIcon").sprite.name);
+            Click("watchRewardedVideoToAvailOffer");
+            Wait(0.5f);
+            Assert.Contains("rewarded video 0", ConsoliAds.Shown);
+            Assert.True(Find("BoostTarget0").activeSelf);
+            Assert.False(Find("OfferDialog").activeInHierarchy && OnScreen("OfferDialog"));
+            Assert.Contains(GameAnalytics.Events, e => e.EndsWith("Offer Placed Is : Boost : Reward_Given"));
+
+            ConsoliAds.rewardedVideoAvailable = false;
+            PlaceOffer.Instance.PlaceOfferNow(3);
+            Click("watchRewardedVideoToAvailOffer");
+            Wait(0.5f);
+            Assert.True(OnScreen("VideoNotAvailable"));
+            Wait(2f);
+            Assert.False(OnScreen("VideoNotAvailable"));
+            Assert.True(OnScreen("OfferDialog"));
+            Wait(3f);
+            Assert.False(OnScreen("OfferDialog"));
+            Assert.Contains(GameAnalytics.Events, e => e.EndsWith("Offer Placed Is : Boost : OfferCencel_BtnClick"));
+
+            PlaceOffer.Instance.PlaceOfferNow(1);
+            Click("CencelOffer");
+            Wait(1.5f);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+        }
+
+        [Fact]
+        public void J16_BasketballThrowsDunksAndGivesAMedal()
+        {
+            BasketballReady(1);
+            Assert.True(Find("Target1").activeSelf);
+            Do("press Action");
+            Assert.Equal("Tries: 9", Find<Text>("Tries").text);
+            Do("press Action");
+            Assert.Equal(9, GameConstants.basketBallTries);
+            Wait(2f);
+            Assert.Equal("1 / 10", Find<Text>("Dunked").text);
+            Assert.Equal(new Vector3(1, 1, 1), Find("Net").transform.localScale);
+            Throw(9);
+            Wait(6f);
+            Assert.Equal(AchievementStatus.Gold, GameConstants.achievementStatus);
+            Assert.Equal(1, PlayerPrefs.GetInt("BasketBallMediumGoldMedals"));
+        }
+
+        [Fact]
+        public void J17_ArcheryAimsZoomsShootsScoresAndGivesAMedal()
+        {
+            ArcheryReady();
+            Assert.True(Find("AimButton").activeSelf);
+            Camera bow = Find<Camera>("BowCamera");
+            Do("down AimButton");
+            Wait(1.5f);
+            Assert.True(bow.fieldOfView < 10f);
+            Do("tilt 1 0");
+            Wait(2f);
+            Assert.Equal(0.44f, Find("CrossHair").transform.localPosition.x, 3);
+            Do("tilt -1 0");
+            Wait(0.88f);
+            Assert.InRange(Find("CrossHair").transform.localPosition.x, -0.05f, 0.05f);
+            Do("tilt 0 0");
+            Do("up AimButton");
+            Wait(0.5f);
+            Assert.Equal(1, Find("TargetBoard").transform.childCount - 1);
+            Assert.Equal("4", Find<Text>("Shots").text);
+            Wait(2.5f);
+            Assert.True(bow.fieldOfView > 50f);
+            for (int i = 0; i < 4; i++) Shoot();
+            float score = float.Parse(Find<Text>("Score").text);
+            Assert.InRange(score, 1f, 50f);
+            Wait(6f);
+            Assert.True(Find("LevelCompletePanel").activeSelf);
+            Assert.Equal(score >= 40 ? AchievementStatus.Gold : score >= 30 ? AchievementStatus.Silver : AchievementStatus.Bronze, GameConstants.achievementStatus);
+        }
+    }
+}
