@@ -51,6 +51,7 @@ public class PlaceOffer : MonoBehaviour
     {
         // The index must be within allOffers; curOffer stays set after the dialog closes and is
         // used by the reward and cancel handlers.
+        CancelInvoke("CencelOffer");
         curOffer = allOffers[index];
         offerIcon.sprite = curOffer.icon;
         offerTxt.text = curOffer.offer;
@@ -96,6 +97,7 @@ public class PlaceOffer : MonoBehaviour
 
     public void CencelOffer()
     {
+        CancelInvoke("CencelOffer");
         iconAnim.enabled = false;
         offerDlgTween.PlayReverse();
         curOffer.OnCencelOffer.Invoke();
@@ -108,6 +110,7 @@ public class PlaceOffer : MonoBehaviour
     /// </summary>
     public void Reward()
     {
+        CancelInvoke("CencelOffer");
         curOffer.OnWatchedRewardedVideo.Invoke();
         iconAnim.enabled = false;
         offerDlgTween.PlayReverse();

@@ -277,5 +277,112 @@ namespace Game.Tests
             Assert.True(Find("LevelCompletePanel").activeSelf);
             Assert.Equal(score >= 40 ? AchievementStatus.Gold : score >= 30 ? AchievementStatus.Silver : AchievementStatus.Bronze, GameConstants.achievementStatus);
         }
+    
+        [Fact]
+        public void BasketballMedalBandsAndTheOutOfTriesOffer()
+        {
+            BasketballReady(2);
+            ThrowObjectController thrower = Find<ThrowObjectController>("Thrower");
+            var bands = new[] { (5, AchievementStatus.Bronze), (6, AchievementStatus.Bronze), (7, AchievementStatus.Silver), (8, AchievementStatus.Silver), (9, AchievementStatus.Gold) };
+            foreach (var (dunks, medal) in bands)
+            {
+                GameConstants.basketBallDunked = dunks;
+                thrower.RunOutOfTries();
+                Assert.Equal(medal, GameConstants.achievementStatus);
+            }
+            Assert.False(Find("Action").activeSelf);
+
+            Restart();
+            BasketballReady(2);
+            Throw(10);
+            Assert.Equal(0, GameConstants.basketBallDunked);
+            Assert.Equal("Watch a video for 5 more tries", Find<Text>("OfferText").text);
+            Assert.Equal(0f, Time.timeScale);
+            Click("watchRewardedVideoToAvailOffer");
+            Wait(0.1f);
+            Assert.Equal(5, GameConstants.basketBallTries);
+            Assert.Equal(1f, Time.timeScale);
+            Throw(5);
+            Click("CencelOffer");
+            Wait(2f);
+            Assert.Equal(AchievementStatus.Disqualified, GameConstants.achievementStatus);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+        }
+
+        [Fact]
+        public void ArcheryRingsMedalsAndWindByDifficulty()
+        {
+            ArcheryReady(2);
+            ArcherController archer = Object.FindObjectOfType<ArcherController>();
+            ScoreCalculator rings = archer.scoreCalculator;
+            Assert.Equal(10f, rings.GetArrowScore(0.044f));
+            Assert.Equal(9f, rings.GetArrowScore(0.045f));
+            Assert.Equal(1f, rings.GetArrowScore(0.44f));
+            Assert.Equal(0f, rings.GetArrowScore(0.5f));
+
+            Vector3 wind = Find("ArrowTarget").transform.localPosition;
+            Assert.InRange(new Vector2(wind.x, wind.y).magnitude, 0.2f, 0.361f);
+            archer.windBlocker = true;
+            archer.EnableShooting();
+            Assert.Equal(Vector3.zero, Find("ArrowTarget").transform.localPosition);
+            archer.WindBlockerBooster();
+            Assert.False(Find("WindText").activeSelf);
+            Wait(20.5f);
+            Assert.True(Find("WindText").activeSelf);
+            Assert.False(archer.windBlocker);
+            GameConstants.currentDifficulty = DifficultyType.Easy;
+            archer.EnableShooting();
+            wind = Find("ArrowTarget").transform.localPosition;
+            Assert.InRange(new Vector2(wind.x, wind.y).magnitude, 0f, 0.081f);
+
+            var medals = new[] { (25f, 2), (30f, 1), (39f, 1), (40f, 0) };
+            foreach (var (score, place) in medals)
+            {
+                archer.currentScore = score;
+                archer.CalculatePlayerAchievement();
+                Assert.Equal(place, GameConstants.position);
+            }
+            archer.currentScore = 20f;
+            archer.CalculatePlayerAchievement();
+            Wait(0.1f);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+        }
+
+        [Fact]
+        public void ArcheryBelowBronzeOffersMoreShotsThenFails()
+        {
+            ArcheryReady(2);
+            Object.FindObjectOfType<ArcherController>().bronzeScore = 60f;
+            for (int i = 0; i < 5; i++) Shoot();
+            Assert.Equal("Watch a video for 3 more shots", Find<Text>("OfferText").text);
+            Assert.Equal(0f, Time.timeScale);
+            Click("watchRewardedVideoToAvailOffer");
+            Wait(0.1f);
+            Assert.Equal("3", Find<Text>("Shots").text);
+            Wait(2f);
+            for (int i = 0; i < 3; i++) Shoot();
+            Click("CencelOffer");
+            Wait(0.5f);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+            Assert.Equal(1, PlayerPrefs.GetInt("ArcheryHardFailures"));
+        }
+
+        [Fact]
+        public void OffMobileTheSecondChanceNeedsNoAdAndComesOnce()
+        {
+            BasketballReady();
+            Application.platform = RuntimePlatform.LinuxPlayer;
+            ObjectivesManager.instance.GameOver();
+            Wait(0.1f);
+            Assert.True(Find("GameOverPanel").activeSelf);
+            Click("ShowRewardedVideoToGetReward0");
+            Assert.DoesNotContain("rewarded video 0", ConsoliAds.Shown);
+            Assert.False(Find("GameOverPanel").activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+            ObjectivesManager.instance.GameOver();
+            Wait(0.1f);
+            Assert.False(Find("GameOverPanel").activeSelf);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+        }
     }
 }
