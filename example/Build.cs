@@ -52,6 +52,21 @@ namespace Example
             return b;
         }
 
+        // Sets a private [SerializeField] field, as the inspector does.
+        public static void Field(object target, string name, object value)
+        {
+            target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        // A box collider; triggers detect the player passing through.
+        public static BoxCollider Box(GameObject go, Vector3 size, bool trigger)
+        {
+            var box = go.AddComponent<BoxCollider>();
+            box.size = size;
+            box.isTrigger = trigger;
+            return box;
+        }
+
         public static AudioSource Audio(GameObject go, bool loop = false, bool playing = false)
         {
             var a = go.AddComponent<AudioSource>();

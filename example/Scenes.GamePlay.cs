@@ -146,6 +146,9 @@ namespace Example
             player.AddComponent<Rigidbody>().isKinematic = true;
             player.AddComponent<CapsuleCollider>();
             player.AddComponent<Animator>();
+            player.AddComponent<LevelFailedController>().mistakeCountingText = Text("MistakesCountText", controls.mistakesCountingText.transform, "3");
+            var climbing = player.AddComponent<Climbing>();
+            climbing.enabled = false;
             var playerCam = Obj("PlayerCamera");
             playerCam.AddComponent<Camera>();
             var ownCam = Obj("PlayerOwnCamera", null, false);
@@ -395,21 +398,164 @@ namespace Example
             return archer;
         }
 
+        // A path of waypoints at the given local points, under the given parent.
+        private static SWS.PathManager Path(string name, Transform parent, params Vector3[] points)
+        {
+            var path = Add<SWS.PathManager>(name, parent);
+            path.waypoints = new Transform[points.Length];
+            for (int i = 0; i < points.Length; i++)
+            {
+                path.waypoints[i] = Obj(name + "Point" + i, path.transform).transform;
+                path.waypoints[i].localPosition = points[i];
+            }
+            return path;
+        }
+
+        // A trigger zone that reacts to the player, as OffObject is set up for each use.
+        private static OffObject Zone(string name, Transform parent, Vector3 position, Vector3 size, bool countObjective)
+        {
+            var zone = Add<OffObject>(name, parent);
+            zone.transform.localPosition = position;
+            Box(zone.gameObject, size, true);
+            zone.alignPlayer = false;
+            zone.updateObjective = countObjective;
+            zone.objectsToActive = new int[0];
+            return zone;
+        }
+
+        private static Range[] Speeds(float easy, float medium, float hard, float spread)
+        {
+            return new[] { new Range { min = easy, max = easy + spread }, new Range { min = medium, max = medium + spread }, new Range { min = hard, max = hard + spread } };
+        }
+
         private static void SackRaceLevel(Transform objectives, ControlsManager controls, Transform canvas)
         {
-            Level(objectives, "SackRaceLevel", Vector3.zero);
-            controls.tutorialPanels[1] = Panel("SackRaceTutorial", canvas);
-            controls.controlsPanels[1] = Panel("SackRaceControls", canvas);
+            var level = Level(objectives, "SackRaceLevel", new Vector3(0, 0, 0), true);
+            level.localPosition = new Vector3(100, 0, 0);
+            var lane = level.GetChild(2);
+
+            var panel = Panel("SackRaceControls", canvas);
+            controls.controlsPanels[1] = panel;
+            var racer = Obj("PlayerRacer", lane);
+            racer.tag = "Player";
+            racer.AddComponent<Rigidbody>().isKinematic = true;
+            Box(racer, Vector3.one, false);
+            racer.AddComponent<Animator>();
+            var sack = racer.AddComponent<SackRaceController>();
+            sack.audioSource = Audio(racer);
+            sack.balanceBar1 = Image("BalanceBar1", panel.transform, 0f);
+            sack.bar1PointerTrans = (RectTransform)Panel("BalancePointer1", panel.transform, true).transform;
+            sack.balanceBar2 = Image("BalanceBar2", panel.transform, 1f);
+            sack.bar2PointerTrans = (RectTransform)Panel("BalancePointer2", panel.transform, true).transform;
+            Panel("action", panel.transform, true);
+            Zone("PlayerFinish", lane, new Vector3(0, 0, 12), new Vector3(1.5f, 2, 0.5f), true);
+
+            var opponent = Obj("OpponentRacer", lane);
+            opponent.transform.localPosition = new Vector3(3, 0, 0);
+            opponent.AddComponent<Rigidbody>().isKinematic = true;
+            Box(opponent, Vector3.one, false);
+            opponent.AddComponent<Animator>();
+            var ai = opponent.AddComponent<SackRaceAIController>();
+            ai.audioSource = Audio(opponent);
+            ai.desiredSpeedLimits = Speeds(0.25f, 0.35f, 0.45f, 0.2f);
+            Field(ai, "lerpFactor", 2f);
+            var finish = Obj("OpponentFinish", lane);
+            finish.tag = "Finish";
+            finish.transform.localPosition = new Vector3(3, 0, 12);
+            Box(finish, new Vector3(1.5f, 2, 0.5f), true);
+
+            // The tutorial: a balance bar that shows the rhythm of taps.
+            var tutorial = Panel("SackRaceTutorial", canvas);
+            controls.tutorialPanels[1] = tutorial;
+            var bar = Image("TutorialBar", tutorial.transform, 0f);
+            var demo = bar.gameObject.AddComponent<SackRaceTutorial>();
+            demo.barPointer = (RectTransform)Panel("TutorialPointer", tutorial.transform, true).transform;
+            demo.thumbIdle = Image("TutorialThumbIdle", tutorial.transform).gameObject;
+            demo.thumbPressed = Panel("TutorialThumbPressed", tutorial.transform);
+            Button("HideTutorialPanel1", tutorial.transform, () => controls.HideTutorialPanel(1));
+        }
+
+        // A runner on a path of its own that starts 4.5 s after it wakes and reports its finish.
+        private static HurdleRacing Runner(string name, Transform parent, Vector3 from, Vector3 to, Range[] speeds)
+        {
+            var path = Path(name + "Path", parent, from, to);
+            var runner = Obj(name, parent);
+            runner.AddComponent<Animator>();
+            var move = runner.AddComponent<SWS.splineMove>();
+            move.pathContainer = path;
+            move.onStart = true;
+            move.speed = 0f;
+            var racing = runner.AddComponent<HurdleRacing>();
+            racing.speedrange = speeds;
+            move.onPathEnd.AddListener(racing.RaceEnded);
+            return racing;
         }
 
         private static void HurdleRaceLevel(Transform objectives, ControlsManager controls, Transform canvas)
         {
-            Level(objectives, "HurdleRaceLevel", Vector3.zero);
+            var level = Level(objectives, "HurdleRaceLevel", new Vector3(0, 0, 1), true);
+            level.localPosition = new Vector3(200, 0, 0);
+            var track = level.GetChild(2);
+            var lane = Obj("HurdleTrack", track);
+            lane.tag = "Hurdle_Race_Trigger";
+            lane.transform.localPosition = new Vector3(0, 0, 30);
+            Box(lane, new Vector3(2, 4, 64), true);
+            var player = objectives.GetComponent<ObjectivesManager>().player;
+            for (int i = 0; i < 5; i++)
+            {
+                var hurdle = Obj("Hurdle" + i, track);
+                hurdle.transform.localPosition = new Vector3(0, 0, 10 + 10 * i);
+                Box(hurdle, new Vector3(1.5f, 0.6f, 0.2f), false);
+                hurdle.AddComponent<CollisionWithPlayer>().failedController = player.GetComponent<LevelFailedController>();
+            }
+            Zone("HurdleFinish", track, new Vector3(0, 0, 60), new Vector3(2, 4, 0.5f), true);
+
+            var opponents = level.GetChild(1);
+            for (int i = 0; i < 3; i++)
+                Runner("HurdleRunner" + i, opponents, new Vector3(3 + 3 * i, 0, 1), new Vector3(3 + 3 * i, 0, 60), Speeds(3f + 0.5f * i, 4f + 0.5f * i, 5f + 0.5f * i, 0.5f));
         }
 
         private static void RopeClimbingLevel(Transform objectives, ControlsManager controls, Transform canvas)
         {
-            Level(objectives, "RopeClimbingLevel", Vector3.zero);
+            var level = Level(objectives, "RopeClimbingLevel", new Vector3(0, 0, 0));
+            level.localPosition = new Vector3(300, 0, 0);
+            Pan(level.GetChild(2).gameObject, level, "GymCamera", new Vector3(0, 8, 12), new Vector3(0, 3, 6));
+
+            var rope = Obj("Rope", level);
+            rope.transform.localScale = new Vector3(0.1f, 30f, 0.1f);
+            var climbing = objectives.GetComponent<ObjectivesManager>().player.GetComponent<Climbing>();
+            climbing.ropeCylinder = new[] { rope };
+
+            // The player stands in a zone that starts the climb; the zone at the top ends it.
+            var opponents = level.GetChild(1);
+            var start = Zone("ClimbStart", opponents, Vector3.zero, new Vector3(1, 2, 1), false);
+            start.useEnterAction = true;
+            start.actionId = 6;
+            var top = Zone("RopeTop", level, new Vector3(0, 6, 0), new Vector3(1, 0.5f, 1), true);
+            top.useExitAction = true;
+
+            for (int i = 0; i < 2; i++)
+            {
+                var x = 2f + 2f * i;
+                var climber = Runner("RopeClimber" + i, opponents, new Vector3(x, 0, 0.5f), new Vector3(x, 0, 0), Speeds(0.3f, 0.45f, 0.6f, 0.1f));
+                climber.climbingRope = true;
+                climber.runSpeed = 1f;
+                var move = climber.GetComponent<SWS.splineMove>();
+                var ropePath = Path("RopeClimber" + i + "Rope", opponents, new Vector3(x, 0, 0), new Vector3(x, 6, 0));
+                move.onPathEnd.RemoveAllListeners();
+                // At the foot of the rope: climb at the difficulty's speed, then finish at the top.
+                move.onPathEnd.AddListener(() =>
+                {
+                    if (move.pathContainer == ropePath)
+                    {
+                        climber.RaceEnded();
+                        return;
+                    }
+                    climber.EnterTriggerAction(6);
+                    move.pathContainer = ropePath;
+                    move.StartMove();
+                });
+            }
         }
     }
 }

@@ -202,7 +202,7 @@ namespace UnityEngine
             return q.Normalized();
         }
 
-        private Quaternion Normalized()
+        internal Quaternion Normalized()
         {
             float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
             return m < 1e-6f ? identity : new Quaternion(x / m, y / m, z / m, w / m);

@@ -11,8 +11,15 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
         public Vector3 localPosition = Vector3.zero;
-        public Quaternion localRotation = Quaternion.identity;
+        private Quaternion _localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
+
+        // Kept normalised, as Unity keeps it, whatever quaternion is assigned.
+        public Quaternion localRotation
+        {
+            get { return _localRotation; }
+            set { _localRotation = value.Normalized(); }
+        }
 
         internal void CopyFrom(Transform other)
         {
