@@ -112,5 +112,102 @@ namespace Game.Tests
             Assert.Equal(AchievementStatus.Gold, GameConstants.achievementStatus);
             Assert.Equal(1, PlayerPrefs.GetInt("RopeClimbingEasyGoldMedals"));
         }
+    
+        [Fact]
+        public void SackRaceBandsMoveTheRacerAndOverfillingTrips()
+        {
+            SackRaceReady();
+            TapInBand(3f);
+            Transform racer = Find("PlayerRacer").transform;
+            Image bar = Find<Image>("BalanceBar1");
+            Animator anim = racer.GetComponent<Animator>();
+            var bands = new[] { (0.1f, "SackIdle", 0f), (0.3f, "SlowJump", 0.005f), (0.5f, "SackJump", 0.015f), (0.9f, "SackTrip", 0.001f) };
+            foreach (var (fill, state, perStep) in bands)
+            {
+                bar.fillAmount = fill;
+                float z = racer.localPosition.z;
+                Wait(0.2f);
+                Assert.True(anim.GetBool(state), state);
+                Assert.Equal(perStep * 10, racer.localPosition.z - z, 3);
+            }
+            Assert.Equal(0.87f, bar.fillAmount, 3);
+            Assert.Equal(bar.fillAmount * 250f, ((RectTransform)Find("BalancePointer1").transform).anchoredPosition.x, 2);
+        }
+
+        [Fact]
+        public void SackRaceOpponentSpeedFollowsTheDifficultyAndStopsAtItsFinish()
+        {
+            SackRaceReady(2);
+            var ai = Object.FindObjectOfType<SackRaceAIController>();
+            float Field(string name) => (float)typeof(SackRaceAIController).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ai);
+            Assert.Equal(0.45f, Field("desiredSpeedRangeMin"));
+            Assert.Equal(0.65f, Field("desiredSpeedRangeMax"));
+            Wait(5.5f);
+            Assert.InRange(Field("desiredSpeed"), 0.45f, 0.65f);
+            ai.transform.localPosition = new Vector3(3, 0, 11.5f);
+            Wait(0.1f);
+            Assert.False(Find("OpponentFinish").activeSelf);
+            Assert.Equal(0f, Field("desiredSpeed"));
+            Wait(5f);
+            float z = ai.transform.localPosition.z;
+            Wait(1f);
+            Assert.InRange(ai.transform.localPosition.z - z, 0f, 0.3f);
+        }
+
+        [Fact]
+        public void HurdlesAllowThreeHitsAndTheFourthOrLeavingTheTrackFails()
+        {
+            Transform player = RaceReady(3);
+            for (int i = 0; i < 3; i++) Run(player, 11f + 10 * i, 8f, false);
+            Assert.Equal("0", Find<Text>("MistakesCountText").text);
+            Assert.False(Find("LevelFailedPanel").activeSelf);
+            Run(player, 41f, 8f, false);
+            Wait(0.1f);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+
+            Restart();
+            player = RaceReady(3);
+            player.position += Vector3.right * 3f;
+            Wait(0.2f);
+            Assert.True(Find("LevelFailedPanel").activeSelf);
+            Assert.Equal(2, PlayerPrefs.GetInt("HurdleRaceEasyFailures"));
+        }
+
+        [Fact]
+        public void EachRunnerFinishingFirstPushesThePlayersPlaceBack()
+        {
+            Transform player = RaceReady(3);
+            for (int i = 0; i < 5; i++)
+            {
+                Run(player, 9f + 10 * i, 3.9f, false);
+                Run(player, 11f + 10 * i, 3.9f, true);
+            }
+            Run(player, 62f, 3.9f, false);
+            Assert.Equal(2, GameConstants.position);
+            Wait(20f);
+            Assert.Equal(2, GameConstants.position);
+            Assert.Equal(AchievementStatus.Bronze, GameConstants.achievementStatus);
+        }
+
+        [Fact]
+        public void TheRopeShortensOnlyWhileActionIsHeldAndReleaseFreezesTheBody()
+        {
+            Transform player = RaceReady(4);
+            Transform rope = Find("Rope").transform;
+            Rigidbody body = player.GetComponent<Rigidbody>();
+            body.isKinematic = false;
+            body.useGravity = false;
+            Do("hold Action 1");
+            float held = rope.localScale.y;
+            Assert.InRange(held, 30f - 0.1f * 32, 30f - 0.1f * 29);
+            Assert.True(body.isKinematic);
+            Assert.Equal(0f, player.GetComponent<Animator>().speed);
+            Wait(1f);
+            Assert.Equal(held, rope.localScale.y);
+            CrossPlatformInputManager.SetButtonDown("Action");
+            Wait(0.5f);
+            Assert.Equal(1f, player.GetComponent<Animator>().speed);
+            Assert.True(rope.localScale.y < held);
+        }
     }
 }
