@@ -512,7 +512,7 @@ namespace Example
 
             var opponents = level.GetChild(1);
             for (int i = 0; i < 3; i++)
-                Runner("HurdleRunner" + i, opponents, new Vector3(3 + 3 * i, 0, 1), new Vector3(3 + 3 * i, 0, 60), Speeds(3f + 0.5f * i, 4f + 0.5f * i, 5f + 0.5f * i, 0.5f));
+                Runner("HurdleRunner" + i, opponents, new Vector3(3 + 3 * i, 0, 1), new Vector3(3 + 3 * i, 0, 60), Speeds(3f + i, 4f + i, 5f + i, 0.5f));
         }
 
         private static void RopeClimbingLevel(Transform objectives, ControlsManager controls, Transform canvas)

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.AI: NavMesh paths and agents.
+// Stand-in for UnityEngine.AI, plain: a path is the straight line to the target, and an agent
+// walks it.
 namespace UnityEngine.AI
 {
     public class NavMeshPath
@@ -17,18 +18,30 @@ namespace UnityEngine.AI
         }
     }
 
-    public class NavMeshAgent : Behaviour
+    // Walks straight toward its destination each frame at its speed, stopping at stoppingDistance.
+    public class NavMeshAgent : MonoBehaviour
     {
         public float speed = 3.5f;
         public float stoppingDistance;
+        private bool hasPath;
         public Vector3 destination { get; set; }
-        public float remainingDistance { get; set; }
+        public float remainingDistance { get; private set; }
 
         public bool SetDestination(Vector3 target)
         {
             destination = target;
+            hasPath = true;
             remainingDistance = Vector3.Distance(transform.position, target);
             return true;
+        }
+
+        void Update()
+        {
+            if (!hasPath) return;
+            float left = Vector3.Distance(transform.position, destination);
+            if (left > stoppingDistance)
+                transform.position = Vector3.MoveTowards(transform.position, destination, Mathf.Min(speed * Time.deltaTime, left - stoppingDistance));
+            remainingDistance = Vector3.Distance(transform.position, destination);
         }
     }
 }

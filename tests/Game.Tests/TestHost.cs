@@ -31,6 +31,7 @@ namespace Game.Tests
         protected static void Restart()
         {
             EngineHost.Reset();
+            UnityEngine.Random.InitState(7);
             if (initialStatics == null)
             {
                 initialStatics = new Dictionary<FieldInfo, object>();
