@@ -77,6 +77,7 @@ public class DancePracticeController : MonoBehaviour
 
         for (int i = 0; i < dance[newDanceMoveNo].danceMoveCombo.Length; i++)
         {
+            dance[newDanceMoveNo].danceMoveCombo[i].pressed = false;
             GameObject newLetter = Instantiate(letterPrefab, letterParent) as GameObject;
             letters[i] = newLetter;
 

@@ -1,0 +1,507 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// J21-J28: the activity behaviours, each built with the few objects a scene gives it and
+    /// driven through its own handlers, callbacks and inputs.
+    /// </summary>
+    public class ActivityTests : EngineTest
+    {
+        private static GameObject failedPanel;
+
+        private static GameObject Obj(string name, Transform parent = null, bool active = true)
+        {
+            return Example.Build.Obj(name, parent, active);
+        }
+
+        // The managers an activity reports to: objectives, sound, controls and the result panels.
+        private static void Managers()
+        {
+            EngineHost.Build(() =>
+            {
+                var sound = Obj("SoundManager").AddComponent<SoundManager>();
+                Example.Build.Audio(sound.gameObject);
+                sound.gameSound = Obj("GameSound");
+                sound.levelFailedSound = Obj("LevelFailedSound", null, false);
+                sound.volumeImages = new[] { Obj("VolumeOff"), Obj("VolumeOn") };
+                var controls = Obj("ControlsManager").AddComponent<ControlsManager>();
+                controls.playerContols = Obj("PlayerControls");
+                controls.actionButton = Obj("ActionButton", null, false);
+                controls.map = Obj("Map", null, false);
+                var levels = Obj("LevelManager").AddComponent<LevelManager>();
+                levels.soundManager = sound;
+                failedPanel = levels.leveFailedPanal = Obj("LevelFailedPanel", null, false);
+                var objectives = Obj("ObjectivesManager").AddComponent<ObjectivesManager>();
+                objectives.enabled = false;
+                objectives.playerCam = Obj("PlayerCamera", null, false);
+                objectives.levelManager = levels;
+                objectives.controlsManager = controls;
+                objectives.soundManager = sound;
+            });
+            GameConstants.sportsNo = -1;
+        }
+
+        private static T Build<T>(string name, Action<T> wire, params Type[] with) where T : Component
+        {
+            T made = null;
+            EngineHost.Build(() =>
+            {
+                var go = Obj(name);
+                foreach (Type t in with) go.AddComponent(t);
+                made = go.AddComponent<T>();
+                wire(made);
+            });
+            return made;
+        }
+
+        private static Text Text(string name, Transform parent = null)
+        {
+            var go = Obj(name, parent);
+            return go.AddComponent<Text>();
+        }
+
+        private static int Objectives { get { return ObjectivesManager.objectiveCounter; } }
+
+        private static void Hold(bool down)
+        {
+            if (down) CrossPlatformInputManager.SetButtonDown("Action");
+            else CrossPlatformInputManager.SetButtonUp("Action");
+        }
+
+        [Fact]
+        public void J21_PtTapsFillTheBarInstructorsReachStudentsAndIdleSwimmingStops()
+        {
+            Managers();
+            Animator studentAnim = null;
+            var instructor = Build<PTInstructor>("Instructor", i =>
+            {
+                var student = Obj("Student", i.transform, false);
+                studentAnim = student.AddComponent<Animator>();
+                student.AddComponent<PTStudents>().anim = studentAnim;
+            }, typeof(AudioSource));
+            var pt = Build<PlayerPT>("Player", p =>
+            {
+                p.progressFillImage = Obj("PtBar").AddComponent<Image>();
+                p.ptButtonsOutline = new[] { Obj("PtLeft").AddComponent<Outline>(), Obj("PtRight").AddComponent<Outline>() };
+                p.swimmButtonsOutline = new[] { Obj("SwimLeft").AddComponent<Outline>(), Obj("SwimRight").AddComponent<Outline>() };
+                p.swimmingParticles = new[] { Obj("Splash", null, false).AddComponent<ParticleSystem>() };
+                p.swimWaterBodyParticle = Obj("Water", null, false);
+                p.audioSource = p.gameObject.AddComponent<AudioSource>();
+                p.fillImageRate = 0.25f;
+            }, typeof(Rigidbody), typeof(Animator));
+            Wait(0.1f);
+
+            instructor.GivePtInstructions();
+            Assert.True(studentAnim.gameObject.activeSelf);
+            Assert.True(studentAnim.GetBool("Exercise"));
+            Assert.Equal(0, studentAnim.GetInteger("ExerciseId"));
+            instructor.GiveStopPtInstructions();
+            Assert.False(studentAnim.GetBool("Exercise"));
+
+            pt.DoExercise(true);
+            pt.DoExercise(false);
+            Assert.Equal(0.5f, pt.progressFillImage.fillAmount);
+            Assert.True(pt.ptButtonsOutline[1].enabled);
+            pt.DoExercise(false);
+            Assert.Equal(0.45f, pt.progressFillImage.fillAmount, 4);
+            pt.DoExercise(true);
+            pt.DoExercise(false);
+            Wait(0.1f);
+            Assert.Equal(0, Objectives);
+            pt.DoExercise(true);
+            Wait(0.1f);
+            Assert.Equal(1, Objectives);
+
+            pt.Swimming = true;
+            pt.ResetProgressBar();
+            Wait(0.1f);
+            Assert.True(pt.audioSource.isPlaying);
+            Assert.True(pt.swimWaterBodyParticle.activeSelf);
+            pt.DoExercise(true);
+            pt.DoExercise(false);
+            Animator anim = pt.GetComponent<Animator>();
+            Assert.True(anim.GetBool("PerformAction"));
+            Assert.True(pt.swimmingParticles[0].gameObject.activeSelf);
+            Wait(4f);
+            Assert.True(anim.GetBool("PerformAction"));
+            Wait(1.2f);
+            Assert.False(anim.GetBool("PerformAction"));
+            Assert.False(pt.swimmingParticles[0].gameObject.activeSelf);
+        }
+
+        private static DancePracticeController Dance(int mistakesAllowed)
+        {
+            return Build<DancePracticeController>("Dancer", d =>
+            {
+                d.dance = new[] { new Dance { danceMoveCombo = new[] { new DanceMove { danceMoveLetter = 'A' }, new DanceMove { danceMoveLetter = 'S' } } } };
+                var letter = Obj("Letter", Obj("Prefabs", null, false).transform);
+                Text("LetterText", letter.transform);
+                d.letterPrefab = letter;
+                d.letterParent = Obj("Letters").transform;
+                d.danceButtons = new[] { Obj("Dance0").AddComponent<Button>(), Obj("Dance1").AddComponent<Button>() };
+                d.moveButtons = Obj("MoveButtons", null, false);
+                d.danceNoText = Text("DanceName", Obj("DanceNamePanel", null, false).transform);
+                d.mistakesCountingText = Text("Mistakes");
+                d.colors = new Colors { blue = Color.blue, green = Color.green, red = Color.red };
+                d.wrongMoveCount = mistakesAllowed;
+                d.totalDanceMoves = 2;
+            }, typeof(Animator));
+        }
+
+        [Fact]
+        public void J22_DanceMovesAndLettersCountMistakesAndAdvanceWhenDone()
+        {
+            Managers();
+            var dancer = Dance(2);
+            Wait(0.1f);
+            Assert.Equal("Hip Hop 1", dancer.danceNoText.text);
+            Assert.True(dancer.moveButtons.activeSelf);
+            Assert.Equal("A", dancer.letters[0].GetComponentInChildren<Text>().text);
+            dancer.CheckDanceMoveSequence("A");
+            Assert.Equal(Color.green, dancer.letters[0].GetComponentInChildren<Text>().color);
+            Wait(1.5f);
+            dancer.CheckDanceMoveSequence("D");
+            Assert.Equal(Color.red, dancer.letters[1].GetComponentInChildren<Text>().color);
+            Assert.Equal("1", dancer.mistakesCountingText.text);
+            Wait(7.3f);
+            Assert.Equal(1, Objectives);
+
+            dancer.DanceMove(0);
+            Assert.Equal("GOOD!", dancer.danceNoText.text);
+            Assert.False(dancer.danceButtons[0].interactable);
+            Assert.Equal(0, dancer.GetComponent<Animator>().GetInteger("DanceNo"));
+            Wait(5.1f);
+            Assert.True(dancer.danceButtons[0].interactable);
+            dancer.CheckDanceMoveSequence("A");
+            Assert.Equal(Color.green, dancer.letters[0].GetComponentInChildren<Text>().color);
+            dancer.DanceMove(0);
+            Wait(5.1f);
+            Assert.Equal(2, Objectives);
+            Assert.False(ObjectivesManager.levelFailed);
+        }
+
+        [Fact]
+        public void DanceFailsOnceMistakesGoBelowZero()
+        {
+            Managers();
+            var dancer = Dance(0);
+            Wait(0.1f);
+            dancer.DanceMove(1);
+            Assert.Equal("WRONG!", dancer.danceNoText.text);
+            Wait(4.1f);
+            Assert.True(ObjectivesManager.levelFailed);
+            Assert.True(failedPanel.activeSelf);
+
+            Restart();
+            Managers();
+            dancer = Dance(0);
+            Wait(0.1f);
+            dancer.CheckDanceMoveSequence("X");
+            Wait(0.1f);
+            Assert.True(ObjectivesManager.levelFailed);
+        }
+
+        private static ComputerLabAssignment Assignment(int mistakes)
+        {
+            return Build<ComputerLabAssignment>("Assignment", a =>
+            {
+                a.assignmentTexts = new[] { "", "abc", "de", "" };
+                a.assignmentText = new AssignmentText { previousText = Text("Previous"), currentText = Text("Current"), nextText = Text("Next") };
+                a.frontEndText = Text("Typed");
+                a.inputField = Obj("Input").AddComponent<InputField>();
+                a.inputField.onValueChanged.AddListener(_ => a.LetterTyped());
+                a.mistakeCountingText = Text("LabMistakes");
+                a.mistakesCount = mistakes;
+            });
+        }
+
+        private static void Type(InputField field, string keys)
+        {
+            foreach (char c in keys) field.text = c == '<' ? field.text.Substring(0, field.text.Length - 1) : field.text + c;
+        }
+
+        [Fact]
+        public void J23_ComputerLabLoginAndTypingTheAssignment()
+        {
+            Managers();
+            var login = Build<ComputerLabLogin>("Login", l =>
+            {
+                l.email = Obj("Email").AddComponent<InputField>();
+                l.password = Obj("Password").AddComponent<InputField>();
+                l.loginFailedMessage = Obj("LoginFailed", null, false);
+                l.emailId = "girl@school.edu";
+                l.pass = "secret";
+            });
+            login.email.text = "girl@school.edu";
+            login.password.text = "wrong";
+            login.Login();
+            Assert.True(login.loginFailedMessage.activeSelf);
+            Assert.Equal("", login.password.text);
+            Wait(3.1f);
+            Assert.False(login.loginFailedMessage.activeSelf);
+            login.password.text = "secret";
+            login.Login();
+            Assert.Equal(1, Objectives);
+
+            var lab = Assignment(5);
+            Wait(0.1f);
+            Assert.Equal("abc", lab.assignmentText.currentText.text);
+            Assert.Equal("de", lab.assignmentText.nextText.text);
+            Type(lab.inputField, "ax");
+            Assert.Equal("a<color=red>x</color>", lab.frontEndText.text);
+            Assert.Equal("a", lab.inputField.text);
+            Assert.Equal("4", lab.mistakeCountingText.text);
+            Type(lab.inputField, "bc");
+            Assert.Equal("de", lab.assignmentText.currentText.text);
+            Assert.Equal("", lab.frontEndText.text);
+            Type(lab.inputField, "de");
+            Assert.Equal(2, Objectives);
+        }
+
+        [Fact]
+        public void TypingBackspaceAndRunningOutOfMistakes()
+        {
+            Managers();
+            var lab = Assignment(1);
+            Wait(0.1f);
+            Type(lab.inputField, "ab<");
+            Assert.Equal("a", lab.frontEndText.text);
+            Type(lab.inputField, "x");
+            Assert.Equal("a<color=red>x</color>", lab.frontEndText.text);
+            Type(lab.inputField, "b");
+            Assert.Equal("ab", lab.frontEndText.text);
+            Assert.Equal("0", lab.mistakeCountingText.text);
+            Assert.False(ObjectivesManager.levelFailed);
+            Type(lab.inputField, "y");
+            Assert.True(ObjectivesManager.levelFailed);
+        }
+
+        [Fact]
+        public void J24_DialoguesTypeLetterByLetterWithSkipAndOk()
+        {
+            Managers();
+            var chat = Build<ChatDialogues>("Chat", c =>
+            {
+                c.skip = Obj("Skip", null, false);
+                c.ok = Obj("Ok", null, false);
+            }, typeof(Text));
+            Text text = chat.GetComponent<Text>();
+            chat.PrintStoryDialogues(5, 6);
+            Wait(0.5f);
+            Assert.True(text.text.Length > 3 && "Save your brother man he needs you.".StartsWith(text.text));
+            Wait(2f);
+            Assert.Equal("Save your brother man he needs you.", text.text);
+            Assert.True(chat.skip.activeSelf);
+            chat.PrintStoryDialogue();
+            Assert.False(chat.skip.activeSelf);
+            Wait(1.5f);
+            Assert.Equal("Jack: I am coming.", text.text);
+            Assert.True(chat.ok.activeSelf);
+            Assert.False(chat.skip.activeSelf);
+
+            GameConstants.objectiveTextNo = 1;
+            var current = Build<CurrentObjectiveDialogue>("Current", c => c.scaleTweener = c.gameObject.AddComponent<TweenScale>(), typeof(Text));
+            Assert.Equal("Go to destination point", current.GetComponent<Text>().text);
+            GameConstants.levelObjectiveTextNo = 2;
+            var level = Build<LevelObjectiveDialogue>("LevelObjective", l => { }, typeof(Text), typeof(AudioSource));
+            Wait(0.2f);
+            Assert.Equal("Kill e", level.GetComponent<Text>().text);
+            Wait(1.5f);
+            Assert.Equal("Kill enemies and find Dr. Richard and kill him", level.GetComponent<Text>().text);
+        }
+
+        private static PickObject Picker()
+        {
+            var picker = Build<PickObject>("Player", p =>
+            {
+                p.tag = "Player";
+                p.GetComponent<Rigidbody>().isKinematic = true;
+                p.audioSource = p.gameObject.AddComponent<AudioSource>();
+                p.objectsToActive = new[] { Obj("Shelf", null, false), Obj("Bin", null, false) };
+            }, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator));
+            return picker;
+        }
+
+        private static OffObject Zone(string name, Vector3 at, Action<OffObject> setup)
+        {
+            return Build<OffObject>(name, z =>
+            {
+                z.transform.position = at;
+                z.GetComponent<BoxCollider>().isTrigger = true;
+                z.objectsToActive = new int[0];
+                setup(z);
+            }, typeof(BoxCollider));
+        }
+
+        [Fact]
+        public void J25_ZonesReactOnceAndPickingTheSetNumberAdvances()
+        {
+            Managers();
+            var player = Picker();
+            player.PickableObjectsAmount = 2;
+            var seat = Obj("Seat").transform;
+            seat.position = new Vector3(0, 0, 5.2f);
+            var book = Zone("Book", new Vector3(0, 0, 5), z =>
+            {
+                z.targetTrans = seat;
+                z.useEnterAction = true;
+                z.actionId = 3;
+                z.activeObjectToOther = true;
+                z.objectsToActive = new[] { 1 };
+                z.deActiveObjectByOther = true;
+            });
+            Wait(0.1f);
+            player.transform.position = new Vector3(0, 0, 4.8f);
+            Wait(0.1f);
+            Assert.Equal(3, GameConstants.actionId);
+            Assert.False(Find("PlayerControls").activeSelf);
+            Assert.Equal(0, Objectives);
+            Wait(2.2f);
+            Assert.Equal(seat.position, player.transform.position);
+            Assert.True(Find("ActionButton").activeSelf);
+            Do("press Action");
+            Wait(1.3f);
+            Assert.False(book.gameObject.activeSelf);
+            Assert.True(player.objectsToActive[1].activeSelf);
+            Assert.True(Find("PlayerControls").activeSelf);
+            Assert.Equal(0, Objectives);
+
+            var pen = Zone("Pen", new Vector3(0, 0, 8), z => z.useEnterAction = true);
+            player.transform.position = new Vector3(0, 0, 8);
+            Wait(2.2f);
+            Assert.Equal(1, Objectives);
+            Assert.False(pen.gameObject.activeSelf);
+            Do("press Action");
+            Wait(1.3f);
+            Assert.Equal(2, Objectives);
+            Assert.False(player.enabled);
+        }
+
+        [Fact]
+        public void AZoneFiresOnceAndCanCountTwiceWhenAskedTo()
+        {
+            Managers();
+            var player = Picker();
+            var zone = Zone("Gate", new Vector3(0, 0, 3), z => { z.updateObjective = false; z.updateObjectiveInstantly = true; z.useExitAction = true; });
+            Wait(0.1f);
+            player.transform.position = new Vector3(0, 0, 3);
+            Wait(0.1f);
+            Assert.Equal(1, Objectives);
+            Assert.False(zone.gameObject.activeSelf);
+            zone.gameObject.SetActive(true);
+            player.transform.position = Vector3.zero;
+            Wait(0.1f);
+            player.transform.position = new Vector3(0, 0, 3);
+            Wait(0.1f);
+            Assert.Equal(1, Objectives);
+            Wait(2.1f);
+            Assert.False(player.enabled);
+
+            var twice = Zone("Twice", new Vector3(0, 0, 9), z => z.updateObjectiveInstantly = true);
+            player.enabled = true;
+            player.transform.position = new Vector3(0, 0, 9);
+            Wait(0.1f);
+            Assert.Equal(3, Objectives);
+        }
+
+        [Fact]
+        public void J26_MapOpeningsFillByQuartersAndTheHoldBarFills()
+        {
+            Managers();
+            GameConstants.selectedLevel = 1;
+            var map = Build<TreasureMapHandler>("TreasureMap", m =>
+            {
+                m.mapImage = m.gameObject.AddComponent<Image>();
+                m.mapImage.fillAmount = 0f;
+                m.scaleTweener = m.gameObject.AddComponent<TweenScale>();
+                m.scaleTweener.onFinished.AddListener(m.AnimateImageFill);
+            });
+            Wait(5f);
+            Assert.InRange(map.mapImage.fillAmount, 0.2f, 0.25f);
+            Assert.Equal(0, Objectives);
+            Wait(6f);
+            Assert.Equal(0.25f, map.mapImage.fillAmount);
+            Assert.Equal(1, Objectives);
+            map.gameObject.SetActive(false);
+            map.gameObject.SetActive(true);
+            Wait(11f);
+            Assert.Equal(0.5f, map.mapImage.fillAmount);
+            Assert.Equal(2, Objectives);
+            ControlsManager.Instance.UnHideMap();
+            ControlsManager.Instance.UnHideMap();
+            Assert.True(Find("Map").activeSelf);
+            Assert.Equal(3, Objectives);
+
+            var bar = Build<ProgressBar>("HoldBar", p =>
+            {
+                p.progressFillImage = p.gameObject.AddComponent<Image>();
+                p.fillImageRate = 0.05f;
+            });
+            Hold(true);
+            Wait(0.3f);
+            Hold(false);
+            Wait(0.1f);
+            Assert.Equal(0.3f, bar.progressFillImage.fillAmount, 3);
+            Hold(true);
+            Wait(1f);
+            Assert.Equal(1f, bar.progressFillImage.fillAmount);
+            Assert.Equal(4, Objectives);
+            Hold(false);
+            Wait(0.5f);
+            Assert.Equal(1f, bar.progressFillImage.fillAmount);
+            Assert.Equal(4, Objectives);
+        }
+
+        [Fact]
+        public void J27_HangAndLadderActOnHoldFreezeOnReleaseAndExitRestoresPhysics()
+        {
+            Managers();
+            var hang = Build<Hang>("Hanger", h =>
+            {
+                h.targetForHangTrans = Obj("Bar").transform;
+                h.targetForHangTrans.position = new Vector3(2, 3, 0);
+                h.hangCamera = Obj("HangCamera", null, false);
+            }, typeof(Rigidbody), typeof(Animator));
+            var ladder = Build<LadderClimbing>("Climber", l => { }, typeof(Rigidbody), typeof(Animator));
+            Rigidbody hangBody = hang.GetComponent<Rigidbody>(), ladderBody = ladder.GetComponent<Rigidbody>();
+            hangBody.useGravity = ladderBody.useGravity = false;
+            Animator hangAnim = hang.GetComponent<Animator>(), ladderAnim = ladder.GetComponent<Animator>();
+            GameConstants.actionId = 9;
+            hang.EnterTriggerAction();
+            ladder.EnterTriggerAction();
+            hang.ActiveHangCamera();
+            Assert.True(hang.hangCamera.activeSelf);
+            Wait(2.2f);
+            Assert.Equal(9, hangAnim.GetInteger("ActionId"));
+            Assert.True(hangBody.isKinematic && ladderBody.isKinematic);
+            Hold(true);
+            Wait(0.1f);
+            Assert.True(hangAnim.GetBool("PerformAction") && ladderAnim.GetBool("PerformAction"));
+            Assert.False(ladderBody.isKinematic);
+            Assert.Equal(1f, ladderAnim.speed);
+            Hold(false);
+            Wait(0.1f);
+            Assert.False(hangAnim.GetBool("PerformAction") || ladderAnim.GetBool("PerformAction"));
+            Assert.True(hangBody.isKinematic && ladderBody.isKinematic);
+            Assert.Equal(0f, ladderAnim.speed);
+            Wait(1f);
+            Assert.Equal(2f, hang.transform.position.x);
+
+            Hold(true);
+            hang.ExitTriggerAction();
+            ladder.ExitTriggerAction();
+            Wait(0.1f);
+            Assert.False(CrossPlatformInputManager.GetButton("Action"));
+            Assert.False(hangAnim.GetBool("Action") || ladderAnim.GetBool("Action"));
+            Assert.Equal(1f, ladderAnim.speed);
+            Wait(2.1f);
+            Assert.False(hangBody.isKinematic || ladderBody.isKinematic);
+            Assert.False(hang.enabled || ladder.enabled);
+        }
+    }
+}
