@@ -503,5 +503,165 @@ namespace Game.Tests
             Assert.False(hangBody.isKinematic || ladderBody.isKinematic);
             Assert.False(hang.enabled || ladder.enabled);
         }
+    
+        [Fact]
+        public void J28_SceneLifeRunsOnTheEngine()
+        {
+            Managers();
+            GameConstants.dayMode = "Day";
+            Material day = new Material { name = "Day" };
+            var player = Build<Rigidbody>("Player", b => { b.isKinematic = true; b.tag = "Player"; }, typeof(CapsuleCollider));
+            player.transform.position = new Vector3(0, 0, 20);
+            var bully = Build<BullyBoyController>("BullyBoy", b =>
+            {
+                var path = b.gameObject.AddComponent<SWS.PathManager>();
+                path.waypoints = new[] { Obj("ChaseStart").transform, Obj("ChaseEnd").transform };
+                path.waypoints[1].position = new Vector3(0, 0, 30);
+                b.bullyBoyChasePaths = new[] { path, path };
+                b.GetComponent<SWS.splineMove>().speed = 10f;
+                b.GetComponent<CapsuleCollider>().isTrigger = true;
+            }, typeof(Animator), typeof(CapsuleCollider), typeof(SWS.splineMove));
+            var target = Obj("Ball").transform;
+            target.position = new Vector3(10, 0, 0);
+            var kid = Build<FootballerKids>("Footballer", f => { f.target = target; f.maxSpeed = 4f; f.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 1f; }, typeof(Animator), typeof(UnityEngine.AI.NavMeshAgent));
+            var seated = Build<SittingKids>("SeatedKid", k => { k.AnimationIndex = 3; k.animDelay = 0.5f; }, typeof(Animator));
+            var posed = Build<ClassStudent>("Student", c => { }, typeof(Animator));
+            var clothes = Build<RandomClothes>("Dressed", r =>
+            {
+                var body = Obj("Body", r.transform).AddComponent<SkinnedMeshRenderer>();
+                body.materials = new[] { new Material(), new Material() };
+                r.matInd = 1;
+                r.textures = new Texture[] { new Texture { name = "Red" } };
+            });
+            var logo = Build<AnimateDino>("Logo", d => { d.dinoImages = new[] { new Sprite { name = "Dino0" }, new Sprite { name = "Dino1" } }; d.playSound = true; }, typeof(Image), typeof(AudioSource));
+            var orbit = Build<RotateCamEffect>("OrbitCamera", r => { r.target = target; r.speed = 3f; r.transform.position = new Vector3(10, 0, -10); });
+            var light = Build<Light>("Sun", l => { });
+            Build<DayAndNightMode>("Sky", d => { d.day = day; d.night = new Material(); d.directionalLight = light; });
+            var arrow = Build<DirectionArrow>("Arrow", a => a.target = target);
+            Build<FPSDisplay>("Fps", f => { });
+            var shortLived = Build<DisableThisGameObject>("Confetti", d => { d.disableOnStart = true; d.disableTime = 1f; });
+            var fade = Build<Fade>("Fade", f => { });
+            Build<Quit>("Quit", q => { });
+
+            Wait(0.2f);
+            fade.FadeIn(5f);
+            Assert.Equal(RenderSettings.skybox, day);
+            Assert.Equal(1.7f, light.intensity);
+            Assert.Equal(3, seated.GetComponent<Animator>().GetInteger("Index"));
+            Animator pose = posed.GetComponent<Animator>();
+            Assert.True(pose.GetBool("SittingPose") || pose.GetBool("SittingTalking") || pose.GetBool("Sitting"));
+            Assert.Equal("Red", clothes.GetComponentInChildren<SkinnedMeshRenderer>().materials[1].GetTexture("_MainTex").name);
+            Assert.True(Vector3.right == arrow.transform.forward);
+            Vector3 orbitStart = orbit.transform.position;
+            Wait(1.5f);
+            Assert.True(seated.GetComponent<Animator>().GetBool("New Bool"));
+            Assert.False(shortLived.gameObject.activeSelf);
+            Assert.Equal("Dino1", logo.GetComponent<Image>().sprite.name);
+            Transform overlay = GameObject.Find("TempCanvas").transform;
+            Assert.Equal(1f, overlay.GetChild(0).GetComponent<Image>().color.a, 2);
+            Assert.Matches(@"ms \(\d+ fps\)", GUI.lastLabel);
+            Assert.True(Vector3.Distance(orbit.transform.position, orbitStart) > 1f);
+            Assert.True(Vector3.Distance(kid.transform.position, target.position) < 9f);
+            Assert.True(kid.GetComponent<Animator>().GetBool("Run"));
+            Wait(1f);
+            Assert.True(bully.GetComponent<Animator>().GetBool("Fall"));
+            Assert.False(bully.GetComponent<CapsuleCollider>().enabled);
+            Assert.Equal(1, Objectives);
+            Assert.InRange(bully.transform.position.z, 18f, 21f);
+            Wait(2f);
+            Assert.True(logo.GetComponent<AudioSource>().isPlaying);
+            fade.FadeOut(5f);
+            Wait(1f);
+            Assert.Equal(0, overlay.childCount);
+            Input.PressKey("escape");
+            Wait(0.1f);
+            Assert.True(EngineHost.QuitRequested);
+        }
+
+        [Fact]
+        public void InteriorsBathroomSoundsAndSeatsReactToThePlayer()
+        {
+            Managers();
+            var player = Build<Rigidbody>("Player", b => { b.isKinematic = true; b.tag = "Player"; }, typeof(CapsuleCollider));
+            Interior interior = null;
+            InteriorOner oner = null;
+            BathRoomSounds bath = null;
+            SittingCollider seat = null;
+            EngineHost.Build(() =>
+            {
+                interior = Obj("Door").AddComponent<Interior>();
+                interior.interior = Obj("Classroom", null, false);
+                Example.Build.Box(interior.gameObject, Vector3.one, true);
+                oner = Obj("Hall").AddComponent<InteriorOner>();
+                oner.Interior = Obj("HallInside", null, false);
+                oner.transform.position = new Vector3(10, 0, 0);
+                Example.Build.Box(oner.gameObject, Vector3.one, true);
+                bath = Obj("Bathroom").AddComponent<BathRoomSounds>();
+                Example.Build.Audio(bath.gameObject);
+                bath.clips = new[] { new AudioClip() };
+                bath.duration = 0.5f;
+                bath.transform.position = new Vector3(20, 0, 0);
+                Example.Build.Box(bath.gameObject, Vector3.one, true);
+                seat = Obj("Chair").AddComponent<SittingCollider>();
+                seat.sittingPosition = Obj("SeatPoint").transform;
+                seat.sittingPosition.position = new Vector3(30, 0, 1);
+                seat.PositionParticles = Obj("SeatMarker");
+                seat.transform.position = new Vector3(30, 0, 0);
+                Example.Build.Box(seat.gameObject, Vector3.one, true);
+            });
+            player.transform.position = new Vector3(-5, 0, 0);
+            Wait(0.1f);
+            Vector3[] stops = { Vector3.zero, new Vector3(-5, 0, 0), Vector3.zero };
+            foreach (Vector3 stop in stops)
+            {
+                player.transform.position = stop;
+                Wait(0.1f);
+            }
+            Assert.False(interior.interior.activeSelf);
+            player.transform.position = new Vector3(-5, 0, 0);
+            Wait(0.1f);
+            player.transform.position = Vector3.zero;
+            Wait(0.1f);
+            Assert.True(interior.interior.activeSelf);
+
+            player.transform.position = new Vector3(10, 0, 0);
+            Wait(0.1f);
+            Assert.True(oner.Interior.activeSelf);
+            player.transform.position = new Vector3(20, 0, 0);
+            Wait(0.1f);
+            Assert.False(oner.Interior.activeSelf);
+            Assert.True(bath.source.isPlaying);
+            player.transform.position = new Vector3(25, 0, 0);
+            Wait(0.1f);
+            Assert.False(bath.source.isPlaying);
+
+            player.transform.position = new Vector3(30, 0, 0);
+            Wait(0.1f);
+            Assert.Equal(1, Objectives);
+            Assert.True(player.isKinematic);
+            Assert.False(player.GetComponent<CapsuleCollider>().enabled);
+            Assert.False(seat.PositionParticles.activeSelf);
+            Wait(4f);
+            Assert.InRange(Vector3.Distance(player.transform.position, seat.sittingPosition.position), 0f, 0.1f);
+        }
+
+        [Fact]
+        public void SwipesReadTheFirstMovingTouchHorizontalFirst()
+        {
+            Input.touches.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(2, 3) });
+            Assert.True(GameConstants.SwipeInput());
+            Assert.Equal(SwipeDirection.Right, GameConstants.currentSwipeDirection);
+            Input.touches[0] = new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(0.5f, -3) };
+            Assert.True(GameConstants.SwipeInput());
+            Assert.Equal(SwipeDirection.Down, GameConstants.currentSwipeDirection);
+            Input.touches[0] = new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(0.5f, 0.5f) };
+            Assert.False(GameConstants.SwipeInput());
+            Assert.Equal(SwipeDirection.Down, GameConstants.currentSwipeDirection);
+            Input.touches[0] = new Touch { phase = TouchPhase.Stationary, deltaPosition = new Vector2(-5, 0) };
+            Assert.False(GameConstants.SwipeInput());
+            Input.touches[0] = new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(-5, 0) };
+            Assert.True(GameConstants.SwipeInput());
+            Assert.Equal(SwipeDirection.Left, GameConstants.currentSwipeDirection);
+        }
     }
 }
