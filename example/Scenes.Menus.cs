@@ -11,9 +11,9 @@ namespace Example
         private static readonly string[] SportTitles = { "Basketball", "Archery", "Sack Race", "Hurdle Race", "Rope Climbing" };
 
         // The loading screen of myScript: preloads build scene 4 and offers its play button.
-        private static myScript Loading(Transform parent)
+        private static myScript Loading(Transform parent, string name)
         {
-            var loading = Panel("Loading", parent);
+            var loading = Panel(name, parent);
             var my = loading.AddComponent<myScript>();
             my.loadingBar = Panel("LoadingBar", loading.transform, true);
             my.loadingFillBG = Image("LoadingFillBG", my.loadingBar.transform);
@@ -108,7 +108,7 @@ namespace Example
                 menu.recipeNames[i] = SportTitles[i];
             }
 
-            menu.loading = Loading(canvas).gameObject;
+            menu.loading = Loading(canvas, "Loading").gameObject;
         }
 
         private static SportData Sport(Transform parent, int index)
@@ -209,13 +209,11 @@ namespace Example
                 manager.rewardeVideoButtons[i] = Button("ShowRewardedToGetReward" + reward, panel, () => manager.ShowRewardedToGetReward(reward), false).gameObject;
             }
 
-            var loadingImage = Panel("LoadingScreen", canvas);
+            var my = Loading(canvas, "LoadingScreen");
+            var loadingImage = my.gameObject;
             manager.loadingImage = loadingImage;
             manager.playButton = Panel("PlayButtonHolder", loadingImage.transform);
-            var my = loadingImage.AddComponent<myScript>();
-            my.loadingBar = Panel("LoadingBar", loadingImage.transform, true);
-            my.loadingFillBG = Image("LoadingFillBG", my.loadingBar.transform);
-            my.btn = Button("LoadNow", manager.playButton.transform, my.LoadNow, false).gameObject;
+            my.btn.transform.SetParent(manager.playButton.transform, false);
             var lerp = loadingImage.AddComponent<LerpSliderValue>();
             lerp.maxSliderValue = 1f;
             lerp.lerpSpeed = 0.5f;

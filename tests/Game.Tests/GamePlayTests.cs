@@ -174,6 +174,8 @@ namespace Game.Tests
             Image bar = Find<Image>("ClockBar");
             Wait(50f);
             Assert.InRange(bar.fillAmount, 0.45f, 0.55f);
+            Assert.InRange(Find("MinuteNeedle").transform.localEulerAngles.z, 170f, 190f);
+            Assert.InRange(Find("HourNeedle").transform.localEulerAngles.z, 14f, 16f);
             Assert.False(Find<AudioSource>("Clock").isPlaying);
             Wait(41f);
             Assert.True(Find<AudioSource>("Clock").isPlaying);
