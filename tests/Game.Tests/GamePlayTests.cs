@@ -386,5 +386,33 @@ namespace Game.Tests
             Assert.False(Find("GameOverPanel").activeSelf);
             Assert.True(Find("LevelFailedPanel").activeSelf);
         }
+    
+        [Fact]
+        public void BasketballTutorialDemoLoopsAndThePracticeThrowFlies()
+        {
+            EnterRound(0);
+            Wait(2f);
+            Click("ObjectiveUpdater");
+            Wait(2f);
+            Assert.True(Find("BasketballTutorial").activeSelf);
+            for (int i = 0; i < 60 && !Find("DunkingBall").activeSelf; i++) EngineHost.Frame();
+            Assert.True(Find("DunkingBall").activeSelf);
+            Assert.False(Find("TweeningBall").activeSelf);
+            Assert.True(Find("ThumbPressed").activeSelf);
+            Wait(0.4f);
+            Assert.True(Find("ThumbIdle").activeSelf);
+            Wait(1f);
+            Assert.True(Find("TweeningBall").activeSelf);
+
+            Do("press Action");
+            GameObject ball = Find("BasketBall(Clone)");
+            Assert.True(ball.GetComponent<Rigidbody>().velocity.y > 5f);
+            Assert.True(Find("HitPoint").activeSelf);
+            Wait(1f);
+            Assert.True(ball.transform.position.z < Find("PracticeThrow").transform.position.z - 5f);
+            Wait(1.2f);
+            Assert.False(Find("HitPoint").activeSelf);
+            Assert.Equal(0, GameConstants.basketBallDunked);
+        }
     }
 }
