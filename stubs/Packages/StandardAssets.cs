@@ -11,7 +11,7 @@ namespace UnityStandardAssets.CrossPlatformInput
         private sealed class VirtualButton
         {
             public bool pressed;
-            public int lastPressedFrame = -5, releasedFrame = -5;
+            public int lastPressedFrame = -5;
         }
 
         private static readonly Dictionary<string, VirtualButton> buttons = new Dictionary<string, VirtualButton>();
@@ -34,17 +34,13 @@ namespace UnityStandardAssets.CrossPlatformInput
         public static void SetButtonUp(string name)
         {
             VirtualButton b = Button(name);
-            if (!b.pressed) return;
             b.pressed = false;
-            b.releasedFrame = Time.frameCount;
         }
 
         public static bool GetButton(string name) { return Button(name).pressed; }
 
         // True in the frame after the press, as the virtual button reports it.
         public static bool GetButtonDown(string name) { return Button(name).lastPressedFrame - Time.frameCount == -1; }
-
-        public static bool GetButtonUp(string name) { return Button(name).releasedFrame - Time.frameCount == -1; }
 
         public static void Reset() { buttons.Clear(); }
     }
@@ -61,15 +57,11 @@ namespace UnityStandardAssets.Utility
             public Space space = Space.Self;
         }
 
-        public Vector3andSpace moveUnitsPerSecond;
         public Vector3andSpace rotateDegreesPerSecond;
-        public bool ignoreTimescale;
 
         void Update()
         {
-            float dt = ignoreTimescale ? Time.unscaledDeltaTime : Time.deltaTime;
-            transform.Translate(moveUnitsPerSecond.value * dt, moveUnitsPerSecond.space);
-            transform.Rotate(rotateDegreesPerSecond.value * dt, rotateDegreesPerSecond.space);
+            transform.Rotate(rotateDegreesPerSecond.value * Time.deltaTime, rotateDegreesPerSecond.space);
         }
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     public float duration = 1f;
@@ -16,8 +16,6 @@ public abstract class UITweener : MonoBehaviour
     private float factor;
     private float direction = 1f;
 
-    public float tweenFactor { get { return factor; } }
-
     protected abstract void Apply(float t);
 
     void Update()
@@ -25,11 +23,7 @@ public abstract class UITweener : MonoBehaviour
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         factor += (duration > 0 ? dt / duration : 1f) * direction;
         bool finished = false;
-        if (style == Style.Loop)
-        {
-            if (factor > 1f) factor -= 1f;
-        }
-        else if (style == Style.PingPong)
+        if (style == Style.PingPong)
         {
             if (factor >= 1f || factor <= 0f) direction = -direction;
             factor = Mathf.Clamp01(factor);

@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public float volume = 1f;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
 
@@ -24,23 +22,17 @@ namespace UnityEngine
         internal override void OnEngineEnable() { if (playOnAwake) Play(); }
         internal override void OnEngineDisable() { Stop(); }
         public void PlayOneShot(AudioClip oneShot) { }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
         private readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         public float speed = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public bool applyRootMotion;
 
         public static int StringToHash(string name)
         {
@@ -72,21 +64,16 @@ namespace UnityEngine
         public int GetInteger(int id) { return Get<int>(id); }
         public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
         public void SetTrigger(int id) { parameters[id] = true; }
-        public void ResetTrigger(string name) { parameters[StringToHash(name)] = false; }
-        public void ResetTrigger(int id) { parameters[id] = false; }
-        public void Play(string stateName) { }
     }
 
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class Texture : Object { }
@@ -98,12 +85,9 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class Shader : Object { }
-
     public class Material : Object
     {
         private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public Color color = Color.white;
 
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
@@ -111,12 +95,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public Material material;
         public Material[] materials = new Material[0];
     }
-
-    public class MeshRenderer : Renderer { }
 
     public class SkinnedMeshRenderer : Renderer { }
 
@@ -130,7 +110,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class Skybox : Behaviour

@@ -43,23 +43,6 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = EngineHost.FindMethod(GetType(), methodName, 1);
-            return StartCoroutine((IEnumerator)m.Invoke(this, new[] { value }));
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in EngineHost.coroutines)
-                if (co.owner == this && co.stack.Count > 0 && co.stack.ToArray()[co.stack.Count - 1] == routine) co.done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in EngineHost.coroutines)
@@ -68,14 +51,6 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting { get { return false; } }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
 
     public sealed class WaitForSeconds : YieldInstruction
     {
@@ -94,14 +69,6 @@ namespace UnityEngine
         internal readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
     }
-
-    public sealed class WaitWhile : YieldInstruction
-    {
-        internal readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -127,7 +94,6 @@ namespace UnityEngine
                 case WaitForSeconds w: return Time.time - waitStart >= w.seconds;
                 case WaitForSecondsRealtime w: return Time.unscaledTime - waitStart >= w.seconds;
                 case WaitUntil w: return w.predicate();
-                case WaitWhile w: return !w.predicate();
                 case Coroutine c: return c.done;
                 default: return true;
             }

@@ -1,12 +1,11 @@
 // Stand-in for Unity's physics, plain: each fixed step moves non-kinematic bodies (with gravity)
 // and raises trigger and collision messages for overlapping colliders, sized as boxes.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Rigidbody : Component
     {
         public bool isKinematic;
@@ -14,22 +13,12 @@ namespace UnityEngine
         public float mass = 1f;
         public Vector3 velocity;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-
-        public void AddForce(Vector3 force, ForceMode mode)
+        public void AddForce(Vector3 force)
         {
-            if (isKinematic) return;
-            float dt = Time.fixedDeltaTime;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * dt / mass; break;
-                case ForceMode.Acceleration: velocity += force * dt; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            if (!isKinematic) velocity += force * Time.fixedDeltaTime / mass;
         }
+
+        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
     }
 
     public class Collider : Component
@@ -72,7 +61,7 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
-        internal override Vector3 HalfSize { get { return new Vector3(radius, Mathf.Max(radius, height * 0.5f), radius); } }
+        internal override Vector3 HalfSize { get { return new Vector3(radius, Math.Max(radius, height * 0.5f), radius); } }
         internal override Vector3 Center { get { return center; } }
     }
 
@@ -81,9 +70,6 @@ namespace UnityEngine
         public Collision(Collider collider) { this.collider = collider; }
 
         public Collider collider { get; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics

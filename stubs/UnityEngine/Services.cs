@@ -16,8 +16,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
 
         internal static void BeginFrame(float dt)
         {
@@ -37,16 +35,14 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, A, D, S, W }
+    public enum KeyCode { None, Backspace, Escape, Space }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     // The host sets what is pressed; keys pressed "down" last one frame.
@@ -68,11 +64,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return touches[index]; }
 
         public static void PressKey(string name) { down.Add(name.ToLowerInvariant()); }
-        public static void HoldKey(string name, bool pressed)
-        {
-            if (pressed) held.Add(name.ToLowerInvariant());
-            else held.Remove(name.ToLowerInvariant());
-        }
 
         internal static void EndFrame() { down.Clear(); }
 
@@ -147,24 +138,8 @@ namespace UnityEngine
             return v != null && v.StartsWith("f:") ? float.Parse(v.Substring(2), CultureInfo.InvariantCulture) : defaultValue;
         }
 
-        public static string GetString(string key) { return GetString(key, ""); }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            string v = Get(key);
-            return v != null && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
-        }
-
         public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
-        public static void SetString(string key, string value) { Set(key, "s:" + value.Replace("\n", " ")); }
-
-        public static void DeleteKey(string key)
-        {
-            if (!loaded) Load();
-            values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {
@@ -172,8 +147,6 @@ namespace UnityEngine
             loaded = true;
             Save();
         }
-
-        public static void Save(bool flush) { Save(); }
     }
 
     public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
@@ -181,7 +154,6 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
         public static void OpenURL(string url) { EngineHost.Print("[open url] " + url); }
 
@@ -193,14 +165,12 @@ namespace UnityEngine
         }
 
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static bool fullScreen { get; set; } = true;
 
         public static void SetResolution(int w, int h, bool fullscreen) { SetResolution(w, h, fullscreen, 0); }
 
@@ -208,7 +178,6 @@ namespace UnityEngine
         {
             width = w;
             height = h;
-            fullScreen = fullscreen;
         }
     }
 
@@ -235,8 +204,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineHost.Print(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { EngineHost.Print("Warning: " + message); }
         public static void LogError(object message) { EngineHost.Print("Error: " + message); }
-        public static void LogException(Exception e) { EngineHost.ReportException(e); }
     }
 }
