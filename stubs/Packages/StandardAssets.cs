@@ -42,7 +42,7 @@ namespace UnityStandardAssets.CrossPlatformInput
         // True in the frame after the press, as the virtual button reports it.
         public static bool GetButtonDown(string name) { return Button(name).lastPressedFrame - Time.frameCount == -1; }
 
-        public static void Reset() { buttons.Clear(); }
+        internal static void Reset() { buttons.Clear(); }
     }
 }
 

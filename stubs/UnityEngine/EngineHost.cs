@@ -270,7 +270,7 @@ namespace UnityEngine
         }
 
         // Calls a message such as OnTriggerEnter on every live behaviour of the object.
-        public static void SendToBehaviours(GameObject go, string method, object arg)
+        internal static void SendToBehaviours(GameObject go, string method, object arg)
         {
             foreach (Component c in go.components.ToArray())
             {

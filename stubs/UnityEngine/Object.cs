@@ -99,7 +99,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         private Transform _transform;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
 

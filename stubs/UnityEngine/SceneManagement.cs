@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
-
     public static class SceneManager
     {
         public static Scene GetActiveScene() { return EngineHost.ActiveScene; }
@@ -29,8 +27,6 @@ namespace UnityEngine.SceneManagement
             op.Advance();
             return op;
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(IndexOf(sceneName)); }
 
         private static int IndexOf(string sceneName)
         {
