@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine core (UnityEngine.Object, GameObject, Component, Behaviour):
 // objects, hierarchy, activation, tags, components, Instantiate and Destroy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -35,27 +34,22 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return Cloner.Clone(original, null, false, null, null);
+            return Cloner.Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return Cloner.Clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
+            return Cloner.Clone(original, parent, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Cloner.Clone(original, null, true, position, rotation);
+            return Cloner.Clone(original, null, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            return Cloner.Clone(original, parent, true, position, rotation);
+            return Cloner.Clone(original, parent, position, rotation);
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -87,7 +81,6 @@ namespace UnityEngine
             }
             return null;
         }
-
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -160,12 +153,6 @@ namespace UnityEngine
             EngineHost.Register(c);
             EngineHost.Refresh(this, false);
             return c;
-        }
-
-        internal void ReplaceTransform(Transform t)
-        {
-            components[components.IndexOf(_transform)] = t;
-            _transform = t;
         }
 
         public T GetComponent<T>()
