@@ -87,7 +87,7 @@ namespace Game.Tests
             Run(player, 62f, 8f, false);
             Assert.Equal(0, GameConstants.position);
             Wait(4f);
-            Assert.True(runner.localPosition.z > 2f);
+            Assert.True(Find("LevelCompletePanel").activeSelf);
             Assert.Equal(AchievementStatus.Gold, GameConstants.achievementStatus);
             Assert.Equal(1, PlayerPrefs.GetInt("HurdleRaceEasyGoldMedals"));
         }
