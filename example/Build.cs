@@ -67,6 +67,13 @@ namespace Example
             return box;
         }
 
+        public static GameObject Listener()
+        {
+            var go = Obj("AudioListener");
+            go.AddComponent<AudioListener>();
+            return go;
+        }
+
         public static AudioSource Audio(GameObject go, bool loop = false, bool playing = false)
         {
             var a = go.AddComponent<AudioSource>();

@@ -46,8 +46,7 @@ namespace Example
             Audio(sound.levelCompleteSound, false, true);
             sound.levelFailedSound = Obj("LevelFailedSound", sound.transform, false);
             Audio(sound.levelFailedSound, false, true);
-            sound.audioListner = Obj("AudioListener");
-            sound.audioListner.AddComponent<AudioListener>();
+            sound.audioListner = Listener();
 
             var controls = Add<ControlsManager>("ControlsManager", Obj("ControlsParent").transform);
             var gameManager = Add<GameManager>("GameManager");

@@ -45,8 +45,7 @@ namespace Example
             var canvas = Obj("Canvas").transform;
             var menu = Add<MainMenuManager>("MainMenuManager");
             menu.buttonClick = Audio(menu.gameObject);
-            menu.audioListner = Obj("AudioListener");
-            menu.audioListner.AddComponent<AudioListener>();
+            menu.audioListner = Listener();
 
             menu.chaptersButton = Button("Chapters", canvas, menu.Chapters);
             Button("NewGame", canvas, menu.NewGame);
@@ -144,8 +143,7 @@ namespace Example
             var canvas = Obj("Canvas").transform;
             var manager = Add<LevelSelectionManager>("LevelSelectionManager");
             manager.buttonClick = Audio(manager.gameObject);
-            manager.audioListner = Obj("AudioListener");
-            manager.audioListner.AddComponent<AudioListener>();
+            manager.audioListner = Listener();
             manager.rewardedData = new RewardForRewardedVideos { xpLevel = 0.25f, accuracy = 0.1f, speed = 0.1f, stamina = 0.1f };
             var sports = Obj("Sports").transform;
             manager.AllSports = new SportData[5];
