@@ -31,6 +31,13 @@ namespace Example
             return go;
         }
 
+        // Makes the object take the touch of what it is drawn over (see Cover).
+        public static GameObject Covering(GameObject go, bool wholeScreen = true)
+        {
+            go.AddComponent<Cover>().wholeScreen = wholeScreen;
+            return go;
+        }
+
         public static Text Text(string name, Transform parent, string text = "")
         {
             var t = Panel(name, parent, true).AddComponent<Text>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -91,12 +92,14 @@ namespace Example
                     EngineHost.Frame();
                     break;
                 case "press":
+                    if (!Touchable(w[1])) break;
                     CrossPlatformInputManager.SetButtonDown(w[1]);
                     EngineHost.Frame();
                     CrossPlatformInputManager.SetButtonUp(w[1]);
                     EngineHost.Frame();
                     break;
                 case "hold":
+                    if (!Touchable(w[1])) break;
                     CrossPlatformInputManager.SetButtonDown(w[1]);
                     EngineHost.Run(Number(w[2]));
                     CrossPlatformInputManager.SetButtonUp(w[1]);
@@ -110,24 +113,56 @@ namespace Example
             }
         }
 
-        // Shown: active, and not slid off the screen by a tween.
+        // The canvases scale with the screen from this size, so a slide is measured in it.
+        private static readonly Vector2 CanvasSize = new Vector2(800, 600);
+
+        // Shown: active, and not slid off the canvas by a tween.
         private static bool Visible(GameObject g)
         {
             if (!g.activeInHierarchy) return false;
             for (Transform t = g.transform; t != null; t = t.parent)
-                if (t is RectTransform && (Mathf.Abs(t.localPosition.x) > Screen.width || Mathf.Abs(t.localPosition.y) > Screen.height)) return false;
+                if (t is RectTransform && (Mathf.Abs(t.localPosition.x) >= CanvasSize.x || Mathf.Abs(t.localPosition.y) >= CanvasSize.y)) return false;
             return true;
         }
 
+        // The topmost shown cover drawn after the object, which takes its touch: a whole-screen
+        // one covers all drawn before it, a lock the button it is drawn over.
+        private static GameObject CoverOf(GameObject g)
+        {
+            List<GameObject> order = EngineHost.AllObjectsInScene().ToList();
+            return order.Skip(order.IndexOf(g) + 1).LastOrDefault(later => later.GetComponent<Cover>() != null && Visible(later)
+                && (later.GetComponent<Cover>().wholeScreen || later.transform.parent == g.transform));
+        }
+
+        private static bool Covered(GameObject g) { return CoverOf(g) != null; }
+
+        private static bool Reachable(GameObject g) { return Visible(g) && !Covered(g); }
+
         private static GameObject Find(string name)
         {
-            return EngineHost.AllObjectsInScene().FirstOrDefault(g => Visible(g) && g.name == name);
+            return EngineHost.AllObjectsInScene().FirstOrDefault(g => Reachable(g) && g.name == name);
+        }
+
+        // A touch-control button takes the touch only while it is shown and uncovered.
+        private static bool Touchable(string name)
+        {
+            if (Find(name) != null) return true;
+            Console.WriteLine("no button " + name + " to press");
+            return false;
         }
 
         public static bool Click(string name)
         {
             Button b = EngineHost.AllObjectsInScene().Where(g => Visible(g) && g.name == name)
                 .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.interactable);
+            GameObject cover = b == null ? null : CoverOf(b.gameObject);
+            if (cover != null)
+            {
+                // The touch goes to what is drawn over the button.
+                Console.WriteLine(name + " is covered by " + cover.name);
+                b = cover.GetComponent<Button>();
+                if (b == null) return false;
+            }
             if (b == null)
             {
                 Console.WriteLine("no button " + name + " to click");
@@ -157,15 +192,26 @@ namespace Example
         {
             Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + "   time " + Time.time.ToString("F1") + (Time.timeScale == 0 ? " (paused)" : ""));
             var live = EngineHost.AllObjectsInScene().Where(Visible).ToList();
-            var buttons = live.Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
+            var buttons = live.Where(g => !Covered(g)).Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
             Console.WriteLine("buttons: " + string.Join(", ", buttons));
-            var pointers = live.Where(g => g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null).Select(g => g.name).ToList();
+            var pointers = live.Where(g => !Covered(g) && (g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null)).Select(g => g.name).ToList();
             if (pointers.Count > 0) Console.WriteLine("down/up: " + string.Join(", ", pointers));
             foreach (Text t in live.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && t.text.Length > 0))
                 Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", " "));
-            foreach (Image i in live.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.enabled && i.fillAmount < 1f))
+            List<Image> images = live.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.enabled).ToList();
+            Console.WriteLine("images: " + string.Join(", ", images.Where(i => i.fillAmount >= 1f).Select(i => i.name)));
+            foreach (Image i in images.Where(i => i.fillAmount < 1f))
                 Console.WriteLine("  fill " + i.name + ": " + i.fillAmount.ToString("F2"));
         }
+    }
+
+    /// <summary>
+    /// A graphic that takes the touch, as a raycast target does: a whole-screen panel from all that
+    /// is drawn before it, a lock from the button it is drawn over (its parent).
+    /// </summary>
+    public class Cover : MonoBehaviour
+    {
+        public bool wholeScreen = true;
     }
 
     /// <summary>

@@ -61,14 +61,17 @@ namespace Example
             sound.volumeImages = new[] { Image("VolumeOff", controls.volumeOnOffButtons.transform).gameObject, Image("VolumeOn", controls.volumeOnOffButtons.transform).gameObject };
             controls.playerContols = Panel("PlayerControls", canvas, true);
             controls.actionButton = Panel("ActionButton", canvas);
+            Panel("Action", controls.actionButton.transform, true);
             controls.mistakesCountingText = Panel("MistakesCounting", canvas);
+            // The sports' controls and tutorials, drawn under the panels that follow.
+            var hud = Panel("SportControls", canvas, true).transform;
 
-            gameManager.pausePanel = Panel("PausePanel", canvas);
+            gameManager.pausePanel = Covering(Panel("PausePanel", canvas));
             Button("Resume", gameManager.pausePanel.transform, gameManager.Resume);
             Button("RestartForPause", gameManager.pausePanel.transform, gameManager.RestartForPause);
             Button("LoadMainMenuForPause", gameManager.pausePanel.transform, gameManager.LoadMainMenuForPause);
 
-            levelManager.leveCompletePanal = Panel("LevelCompletePanel", canvas);
+            levelManager.leveCompletePanal = Covering(Panel("LevelCompletePanel", canvas));
             var complete = levelManager.leveCompletePanal.transform;
             Text("LevelCompleteText", complete, "Level Complete");
             Button("hookNextLevel", complete, gameManager.hookNextLevel);
@@ -76,20 +79,20 @@ namespace Example
             Button("LCLoadMainMenu", complete, gameManager.LCLoadMainMenu);
             Button("LCLevelSelection", complete, gameManager.LCLevelSelection);
             Button("EnableRateUsPanal", complete, levelManager.EnableRateUsPanal);
-            levelManager.nextLevelImage = Panel("NextLevelImage", canvas);
+            levelManager.nextLevelImage = Covering(Panel("NextLevelImage", canvas));
             Button("LCLoadMainMenu", levelManager.nextLevelImage.transform, gameManager.LCLoadMainMenu);
-            levelManager.rateUsPanal = Panel("RateUsPanel", canvas);
+            levelManager.rateUsPanal = Covering(Panel("RateUsPanel", canvas));
             Button("hookLoadRateUs", levelManager.rateUsPanal.transform, gameManager.hookLoadRateUs);
             Button("DisableRateUsPanalTrue", levelManager.rateUsPanal.transform, () => levelManager.DisableRateUsPanal(true));
-            levelManager.leveFailedPanal = Panel("LevelFailedPanel", canvas);
+            levelManager.leveFailedPanal = Covering(Panel("LevelFailedPanel", canvas));
             Text("LevelFailedText", levelManager.leveFailedPanal.transform, "Level Failed");
             Button("LFRestart", levelManager.leveFailedPanal.transform, gameManager.LFRestart);
             Button("LFLoadMainMenu", levelManager.leveFailedPanal.transform, gameManager.LFLoadMainMenu);
-            levelManager.gameOverPanel = Panel("GameOverPanel", canvas);
+            levelManager.gameOverPanel = Covering(Panel("GameOverPanel", canvas));
             Text("GameOverText", levelManager.gameOverPanel.transform, "Game Over: watch a video for a second chance");
 
             // The level objective dialogue, typed letter by letter; its Start button moves on.
-            controls.objectiveDialogue = Panel("ObjectiveDialogue", canvas);
+            controls.objectiveDialogue = Covering(Panel("ObjectiveDialogue", canvas));
             var levelObjective = Panel("LevelObjectiveText", controls.objectiveDialogue.transform, true).AddComponent<Text>().gameObject.AddComponent<LevelObjectiveDialogue>();
             Audio(levelObjective.gameObject);
             levelObjective.currentObjective = new[]
@@ -148,6 +151,7 @@ namespace Example
             player.AddComponent<LevelFailedController>().mistakeCountingText = Text("MistakesCountText", controls.mistakesCountingText.transform, "3");
             var climbing = player.AddComponent<Climbing>();
             climbing.enabled = false;
+            Add<GameConstants>("GameConstants").playerCharacter = player;
             var playerCam = Obj("PlayerCamera");
             playerCam.AddComponent<Camera>();
             var ownCam = Obj("PlayerOwnCamera", null, false);
@@ -174,11 +178,11 @@ namespace Example
             var offers = Add<PlaceOffer>("PlaceOffer");
             offers.allOffers = new Offer[5];
 
-            var basketball = Basketball(objectives.transform, controls, canvas);
-            var archery = Archery(objectives.transform, controls, canvas);
-            SackRaceLevel(objectives.transform, controls, canvas);
-            HurdleRaceLevel(objectives.transform, controls, canvas);
-            RopeClimbingLevel(objectives.transform, controls, canvas);
+            var basketball = Basketball(objectives.transform, controls, hud);
+            var archery = Archery(objectives.transform, controls, hud);
+            SackRaceLevel(objectives.transform, controls, hud);
+            HurdleRaceLevel(objectives.transform, controls, hud);
+            RopeClimbingLevel(objectives.transform, controls, hud);
 
             // The offer dialog and its five offers, each wired to the handler of its purpose.
             var dialog = Panel("OfferDialog", canvas, true);
@@ -236,7 +240,7 @@ namespace Example
             return pan;
         }
 
-        private static ThrowObjectController Basketball(Transform objectives, ControlsManager controls, Transform canvas)
+        private static ThrowObjectController Basketball(Transform objectives, ControlsManager controls, Transform hud)
         {
             var level = Level(objectives, "BasketballLevel", new Vector3(0, 0, 2));
             Pan(level.GetChild(1).gameObject, level, "CourtCamera", new Vector3(0, 5, 10), new Vector3(0, 2, 4));
@@ -285,7 +289,7 @@ namespace Example
                 swing.enabled = false;
             }
 
-            var panel = Panel("BasketballControls", canvas);
+            var panel = Panel("BasketballControls", hud);
             controls.controlsPanels[0] = panel;
             controls.basketballDunkControlsPanel = panel;
             thrower.ballShootButton = Panel("Action", panel.transform, true);
@@ -294,7 +298,7 @@ namespace Example
             score.duckedText = Text("Dunked", panel.transform);
 
             // The tutorial: a demo ball that is thrown and dunked over and over, and a practice throw.
-            var tutorial = Panel("BasketballTutorial", canvas);
+            var tutorial = Covering(Panel("BasketballTutorial", hud));
             controls.tutorialPanels[0] = tutorial;
             var demo = tutorial.AddComponent<BasketBallTutorial>();
             demo.tweeningBall = Panel("TweeningBall", tutorial.transform, true);
@@ -321,7 +325,7 @@ namespace Example
             return thrower;
         }
 
-        private static ArcherController Archery(Transform objectives, ControlsManager controls, Transform canvas)
+        private static ArcherController Archery(Transform objectives, ControlsManager controls, Transform hud)
         {
             var level = Level(objectives, "ArcheryLevel", new Vector3(0, 0, 40), true);
             var range = level.GetChild(2);
@@ -370,11 +374,11 @@ namespace Example
             Obj("ArrowModel", arrow.transform);
             archer.arrowPrefab = arrow;
 
-            var panel = Panel("ArcheryControls", canvas);
+            var panel = Panel("ArcheryControls", hud);
             controls.controlsPanels[2] = panel;
             archer.scoreText = Text("Score", panel.transform, "0");
             archer.triesText = Text("Shots", panel.transform);
-            archer.aimButton = Panel("AimButton", canvas);
+            archer.aimButton = Panel("AimButton", hud);
 
             // Holding aim zooms the bow camera in; releasing shoots once it is there.
             var bowCamera = Obj("BowCamera", range);
@@ -427,13 +431,13 @@ namespace Example
             return new[] { new Range { min = easy, max = easy + spread }, new Range { min = medium, max = medium + spread }, new Range { min = hard, max = hard + spread } };
         }
 
-        private static void SackRaceLevel(Transform objectives, ControlsManager controls, Transform canvas)
+        private static void SackRaceLevel(Transform objectives, ControlsManager controls, Transform hud)
         {
             var level = Level(objectives, "SackRaceLevel", new Vector3(0, 0, 0), true);
             level.localPosition = new Vector3(100, 0, 0);
             var lane = level.GetChild(2);
 
-            var panel = Panel("SackRaceControls", canvas);
+            var panel = Panel("SackRaceControls", hud);
             controls.controlsPanels[1] = panel;
             var racer = Obj("PlayerRacer", lane);
             racer.tag = "Player";
@@ -464,7 +468,7 @@ namespace Example
             Box(finish, new Vector3(1.5f, 2, 0.5f), true);
 
             // The tutorial: a balance bar that shows the rhythm of taps.
-            var tutorial = Panel("SackRaceTutorial", canvas);
+            var tutorial = Covering(Panel("SackRaceTutorial", hud));
             controls.tutorialPanels[1] = tutorial;
             var bar = Image("TutorialBar", tutorial.transform, 0f);
             var demo = bar.gameObject.AddComponent<SackRaceTutorial>();

@@ -13,7 +13,7 @@ namespace Example
         // The loading screen of myScript: preloads build scene 4 and offers its play button.
         private static myScript Loading(Transform parent, string name)
         {
-            var loading = Panel(name, parent);
+            GameObject loading = Covering(Panel(name, parent));
             var my = loading.AddComponent<myScript>();
             my.loadingBar = Panel("LoadingBar", loading.transform, true);
             my.loadingFillBG = Image("LoadingFillBG", my.loadingBar.transform);
@@ -63,7 +63,7 @@ namespace Example
             Button("ToggleVolume", canvas, menu.ToggleVolume);
             menu.volumeImages = new[] { Image("VolumeOff", canvas).gameObject, Image("VolumeOn", canvas).gameObject };
 
-            menu.optionsPanel = Panel("OptionsPanel", canvas);
+            menu.optionsPanel = Covering(Panel("OptionsPanel", canvas));
             var options = menu.optionsPanel.transform;
             menu.qualityTicks = new Image[3];
             menu.qualityReference = new RawImage[3];
@@ -79,15 +79,15 @@ namespace Example
             }
             Button("HideOptionsPanel", options, menu.HideOptionsPanel);
 
-            menu.infoPanel = Panel("InfoPanel", canvas);
+            menu.infoPanel = Covering(Panel("InfoPanel", canvas));
             Text("InfoText", menu.infoPanel.transform, "Compete in five school sports and win medals.");
             Button("HideInfoPanel", menu.infoPanel.transform, menu.HideInfoPanel);
 
-            menu.rateUsPanel = Panel("RateUsPanel", canvas);
+            menu.rateUsPanel = Covering(Panel("RateUsPanel", canvas));
             Button("RateUs", menu.rateUsPanel.transform, menu.RateUs);
             Button("HideRateUsPanel", menu.rateUsPanel.transform, menu.HideRateUsPanel);
 
-            menu.exitPanel = Panel("ExitPanel", canvas);
+            menu.exitPanel = Covering(Panel("ExitPanel", canvas));
             var exit = menu.exitPanel.transform;
             Text("ExitText", exit, "Do you want to exit?");
             Button("ExitGame", exit, menu.ExitGame);
@@ -99,12 +99,13 @@ namespace Example
             menu.limitedOfferTween = Pop(Panel("LimitedOffer", menu.offerDlg.transform, true));
             Button("WatchVideoToUnlockRecipe", menu.offerDlg.transform, menu.WatchVideoToUnlockRecipe);
             Button("CencelOffer", menu.offerDlg.transform, menu.CencelOffer);
+            // The (i+1)th ad unlock opens sport i+1.
             menu.recipes = new Sprite[4];
             menu.recipeNames = new string[4];
             for (int i = 0; i < 4; i++)
             {
-                menu.recipes[i] = new Sprite { name = SportNames[i] };
-                menu.recipeNames[i] = SportTitles[i];
+                menu.recipes[i] = new Sprite { name = SportNames[i + 1] };
+                menu.recipeNames[i] = SportTitles[i + 1];
             }
 
             menu.loading = Loading(canvas, "Loading").gameObject;
@@ -141,6 +142,7 @@ namespace Example
         public static void LevelSelection()
         {
             var canvas = Obj("Canvas").transform;
+            Add<GameConstants>("GameConstants");
             var manager = Add<LevelSelectionManager>("LevelSelectionManager");
             manager.buttonClick = Audio(manager.gameObject);
             manager.audioListner = Listener();
@@ -150,22 +152,28 @@ namespace Example
             for (int i = 0; i < 5; i++) manager.AllSports[i] = Sport(sports, i);
             manager.levelNames = (string[])SportTitles.Clone();
 
-            Button("BackScreen", canvas, manager.BackScreen);
             manager.selectSportPanel = Panel("SelectSportPanel", canvas, true);
             var select = manager.selectSportPanel.transform;
+            // Locks[i] is drawn over sport i+1's button, Locks[4] over the slot after the five sports.
+            var slots = new Transform[6];
+            for (int i = 0; i < 5; i++)
+            {
+                int index = i;
+                slots[i] = Button("LevelSelected" + i, select, () => manager.LevelSelected(index)).transform;
+            }
+            slots[5] = Image("MoreSports", select).transform;
             manager.Locks = new GameObject[5];
             for (int i = 0; i < 5; i++)
             {
                 int index = i;
-                Button("LevelSelected" + i, select, () => manager.LevelSelected(index));
-                manager.Locks[i] = Button("UpdateTipToUnlockLevel" + i, select, () => manager.UpdateTipToUnlockLevel(index), i > 0).gameObject;
+                manager.Locks[i] = Covering(Button("UpdateTipToUnlockLevel" + i, slots[i + 1], () => manager.UpdateTipToUnlockLevel(index)).gameObject, false);
             }
             var tip = Panel("Tip", select, true);
             manager.tip = Slide(tip, new Vector3(0, -800, 0), new Vector3(0, -300, 0));
             tip.transform.localPosition = manager.tip.from;
             manager.tipTxt = Text("TipText", tip.transform);
 
-            manager.selectedSportPanel = Panel("SelectedSportPanel", canvas);
+            manager.selectedSportPanel = Covering(Panel("SelectedSportPanel", canvas));
             var panel = manager.selectedSportPanel.transform;
             var handler = manager.selectedSportPanel.AddComponent<SportDataHandler>();
             handler.sports = manager.AllSports;
@@ -206,6 +214,8 @@ namespace Example
                 string reward = rewards[i];
                 manager.rewardeVideoButtons[i] = Button("ShowRewardedToGetReward" + reward, panel, () => manager.ShowRewardedToGetReward(reward), false).gameObject;
             }
+
+            Button("BackScreen", canvas, manager.BackScreen);
 
             var my = Loading(canvas, "LoadingScreen");
             var loadingImage = my.gameObject;

@@ -32,6 +32,7 @@ namespace Game.Tests
                 var controls = Obj("ControlsManager").AddComponent<ControlsManager>();
                 controls.playerContols = Obj("PlayerControls");
                 controls.actionButton = Obj("ActionButton", null, false);
+                Obj("Action", controls.actionButton.transform);
                 controls.map = Obj("Map", null, false);
                 var levels = Obj("LevelManager").AddComponent<LevelManager>();
                 levels.soundManager = sound;

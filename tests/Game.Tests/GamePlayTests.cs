@@ -89,6 +89,9 @@ namespace Game.Tests
             Click("Pause");
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Find("PausePanel").activeSelf);
+            // The pause panel covers the controls.
+            Do("press Action");
+            Assert.Equal(10, GameConstants.basketBallTries);
             float clock = Find<Image>("ClockBar").fillAmount;
             Wait(3f);
             Assert.Equal(clock, Find<Image>("ClockBar").fillAmount);
@@ -131,6 +134,17 @@ namespace Game.Tests
             Click("LoadMainMenuForPause");
             Wait(0.5f);
             Assert.Equal("MainMenu", Scene);
+
+            // Level Selection after Level Complete runs unpaused: the tip hides again.
+            Restart();
+            BasketballReady();
+            Throw(10);
+            Wait(6f);
+            Click("LCLevelSelection");
+            Wait(0.5f);
+            Click("UpdateTipToUnlockLevel0");
+            Wait(3.5f);
+            Assert.Equal(-800f, Find("Tip").transform.localPosition.y, 1);
         }
 
         [Fact]
@@ -292,7 +306,7 @@ namespace Game.Tests
                 thrower.RunOutOfTries();
                 Assert.Equal(medal, GameConstants.achievementStatus);
             }
-            Assert.False(Find("Action").activeSelf);
+            Assert.False(thrower.ballShootButton.activeSelf);
 
             Restart();
             BasketballReady(2);
@@ -404,7 +418,7 @@ namespace Game.Tests
             Wait(1f);
             Assert.True(Find("TweeningBall").activeSelf);
 
-            Do("press Action");
+            Do("key space");
             GameObject ball = Find("BasketBall(Clone)");
             Assert.True(ball.GetComponent<Rigidbody>().velocity.y > 5f);
             Assert.True(Find("HitPoint").activeSelf);

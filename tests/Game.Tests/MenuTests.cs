@@ -37,6 +37,7 @@ namespace Game.Tests
             Click("ShowOptionsPanel");
             Click("SetQuality1");
             Click("SetResolution2");
+            Click("HideOptionsPanel");
             Click("ToggleVolume");
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.False(Find<Image>("QualityTick0").enabled);
@@ -63,7 +64,7 @@ namespace Game.Tests
             Input.PressKey("escape");
             Wait(0.1f);
             Assert.True(Find("ExitPanel").activeSelf);
-            Assert.Equal("Watch Video To Unlock Basketball", Find<Text>("UnlockText").text);
+            Assert.Equal("Watch Video To Unlock Archery", Find<Text>("UnlockText").text);
 
             Click("CencelOffer");
             Assert.False(Find("OfferDialog").activeSelf);
@@ -78,15 +79,18 @@ namespace Game.Tests
             Assert.Equal("LevelSelection", Scene);
             Assert.False(Find("UpdateTipToUnlockLevel0").activeSelf);
             Assert.True(Find("UpdateTipToUnlockLevel1").activeSelf);
+            Click("LevelSelected1");
+            Assert.Equal("Archery", Find<Text>("SportName").text);
 
             Restart();
             StartGame();
             PlayerPrefs.SetInt("RemoveAds", 1);
             Click("ShowExitPanel");
-            Assert.Equal("Watch Video To Unlock Archery", Find<Text>("UnlockText").text);
+            Assert.Equal("Watch Video To Unlock Sack Race", Find<Text>("UnlockText").text);
             Click("CencelOffer");
             Assert.DoesNotContain("interstitial 1", ConsoliAds.Shown);
             PlayerPrefs.SetInt("unLockLevels", 4);
+            Click("HideExitPanel");
             Click("ShowExitPanel");
             Assert.False(Find("OfferDialog").activeSelf);
             Click("ExitGame");
@@ -109,23 +113,27 @@ namespace Game.Tests
             Click("OpenYoutubeLink");
             Assert.Equal(5, EngineHost.Printed.FindAll(l => l.StartsWith("[open url] https://")).Count);
 
+            Click("Chapters");
+            Assert.Equal(1, PlayerPrefs.GetInt("GameStarted"));
+            Assert.Equal("LevelSelection", Scene);
+
+            // The loading screen covers the menu, so each start is a new one.
+            Restart();
+            StartGame();
             PlayerPrefs.SetInt("CompletedLevels", 12);
             GameConstants.selectedLevel = 3;
             Click("Continue");
             Assert.Equal(3, GameConstants.selectedLevel);
+            Assert.True(Find("Loading").activeSelf);
+            Restart();
+            StartGame();
             PlayerPrefs.SetInt("CompletedLevels", 10);
             Click("Continue");
             Assert.Equal(10, GameConstants.selectedLevel);
-            Assert.True(Find("Loading").activeSelf);
-
             Restart();
             StartGame();
             Click("NewGame");
             Assert.Equal(1, GameConstants.selectedLevel);
-            Assert.True(Find("Loading").activeSelf);
-            Click("Chapters");
-            Assert.Equal(1, PlayerPrefs.GetInt("GameStarted"));
-            Assert.Equal("LevelSelection", Scene);
         }
 
         [Fact]
@@ -146,18 +154,19 @@ namespace Game.Tests
         [Fact]
         public void J6_SportSelectionUnlocksTipsPanelAndPlay()
         {
-            PlayerPrefs.SetInt("HurdleRaceMediumPlayedLevel", 1);
-            PlayerPrefs.SetInt("unLockLevels", 2);
+            PlayerPrefs.SetInt("ArcheryMediumPlayedLevel", 1);
             StartGame();
             Click("Chapters");
             Wait(0.1f);
+            Assert.True(Find("UpdateTipToUnlockLevel0").activeSelf);
             Assert.False(Find("UpdateTipToUnlockLevel1").activeSelf);
             Assert.True(Find("UpdateTipToUnlockLevel2").activeSelf);
-            Assert.False(Find("UpdateTipToUnlockLevel3").activeSelf);
 
-            Click("UpdateTipToUnlockLevel4");
+            // Archery's lock takes the touch: the tip shows and no panel opens.
+            Click("LevelSelected1");
             Wait(1f);
-            Assert.Equal("Clear Medium Level Rope Climbing To Unlock This Level.", Find<Text>("TipText").text);
+            Assert.False(Find("SelectedSportPanel").activeSelf);
+            Assert.Equal("Clear Medium Level Basketball To Unlock This Level.", Find<Text>("TipText").text);
             Assert.Equal(-300f, Find("Tip").transform.localPosition.y, 1);
             Wait(3f);
             Assert.Equal(-800f, Find("Tip").transform.localPosition.y, 1);
@@ -197,8 +206,10 @@ namespace Game.Tests
             PlayerPrefs.SetInt("ArcheryEasyGoldMedals", 2);
             PlayerPrefs.SetInt("ArcheryEasyTries", 5);
             PlayerPrefs.SetInt("ArcheryEasyFailures", 3);
+            PlayerPrefs.SetInt("unLockLevels", 1);
             StartGame();
             Click("Chapters");
+            Wait(0.1f);
             Click("LevelSelected1");
             Assert.Equal("Archery", Find<Text>("SportName").text);
             Assert.Equal("2", Find<Text>("GoldCount").text);

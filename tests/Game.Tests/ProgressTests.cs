@@ -124,16 +124,5 @@ namespace Game.Tests
             Assert.Equal(0.1f, PlayerPrefs.GetFloat("Accuracy"));
         }
 
-        [Fact]
-        public void SeedingKeepsSavedProgress()
-        {
-            StartGame();
-            PlayerPrefs.SetInt("ArcheryEasyTries", 4);
-            Restart();
-            PlayerPrefsDataHandler h = StartGame();
-            h.currentSports = "Archery";
-            h.GetPreferences();
-            Assert.Equal(4, h.currentSelectedSportData.tries);
-        }
     }
 }

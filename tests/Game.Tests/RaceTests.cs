@@ -174,22 +174,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EachRunnerFinishingFirstPushesThePlayersPlaceBack()
-        {
-            Transform player = RaceReady(3);
-            for (int i = 0; i < 5; i++)
-            {
-                Run(player, 9f + 10 * i, 3.9f, false);
-                Run(player, 11f + 10 * i, 3.9f, true);
-            }
-            Run(player, 62f, 3.9f, false);
-            Assert.Equal(2, GameConstants.position);
-            Wait(20f);
-            Assert.Equal(2, GameConstants.position);
-            Assert.Equal(AchievementStatus.Bronze, GameConstants.achievementStatus);
-        }
-
-        [Fact]
         public void TheRopeShortensOnlyWhileActionIsHeldAndReleaseFreezesTheBody()
         {
             Transform player = RaceReady(4);

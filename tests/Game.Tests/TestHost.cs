@@ -86,6 +86,8 @@ namespace Game.Tests
         /// </summary>
         protected static void EnterRound(int sport, int difficulty = 0)
         {
+            // Sport i opens with the i-th ad unlock.
+            PlayerPrefs.SetInt("unLockLevels", sport);
             StartGame();
             Click("Chapters");
             Wait(0.1f);
