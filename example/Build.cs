@@ -12,8 +12,11 @@ namespace Example
     {
         public static GameObject Obj(string name, Transform parent = null, bool active = true)
         {
-            var go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent, false);
+            GameObject go = new GameObject(name);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
             go.SetActive(active);
             return go;
         }
@@ -25,7 +28,7 @@ namespace Example
 
         public static GameObject Panel(string name, Transform parent, bool active = false)
         {
-            var go = new GameObject(name, typeof(RectTransform));
+            GameObject go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent, false);
             go.SetActive(active);
             return go;
@@ -40,22 +43,25 @@ namespace Example
 
         public static Text Text(string name, Transform parent, string text = "")
         {
-            var t = Panel(name, parent, true).AddComponent<Text>();
+            Text t = Panel(name, parent, true).AddComponent<Text>();
             t.text = text;
             return t;
         }
 
         public static Image Image(string name, Transform parent, float fill = 1f)
         {
-            var i = Panel(name, parent, true).AddComponent<Image>();
+            Image i = Panel(name, parent, true).AddComponent<Image>();
             i.fillAmount = fill;
             return i;
         }
 
         public static Button Button(string name, Transform parent, UnityAction onClick, bool active = true)
         {
-            var b = Panel(name, parent, active).AddComponent<Button>();
-            if (onClick != null) b.onClick.AddListener(onClick);
+            Button b = Panel(name, parent, active).AddComponent<Button>();
+            if (onClick != null)
+            {
+                b.onClick.AddListener(onClick);
+            }
             return b;
         }
 
@@ -68,7 +74,7 @@ namespace Example
         // A box collider; triggers detect the player passing through.
         public static BoxCollider Box(GameObject go, Vector3 size, bool trigger)
         {
-            var box = go.AddComponent<BoxCollider>();
+            BoxCollider box = go.AddComponent<BoxCollider>();
             box.size = size;
             box.isTrigger = trigger;
             return box;
@@ -76,14 +82,14 @@ namespace Example
 
         public static GameObject Listener()
         {
-            var go = Obj("AudioListener");
+            GameObject go = Obj("AudioListener");
             go.AddComponent<AudioListener>();
             return go;
         }
 
         public static AudioSource Audio(GameObject go, bool loop = false, bool playing = false)
         {
-            var a = go.AddComponent<AudioSource>();
+            AudioSource a = go.AddComponent<AudioSource>();
             a.clip = new AudioClip { name = go.name };
             a.loop = loop;
             a.playOnAwake = playing;

@@ -44,7 +44,10 @@ namespace Example
 
         private static void Flush()
         {
-            if (repeats > 0) Console.WriteLine("  (repeated " + repeats + " more times)");
+            if (repeats > 0)
+            {
+                Console.WriteLine("  (repeated " + repeats + " more times)");
+            }
             repeats = 0;
             lastLine = null;
         }
@@ -60,8 +63,14 @@ namespace Example
             while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
             {
                 string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length == 0) continue;
-                if (words[0] == "quit") break;
+                if (words.Length == 0)
+                {
+                    continue;
+                }
+                if (words[0] == "quit")
+                {
+                    break;
+                }
                 try
                 {
                     Run(words);
@@ -92,14 +101,20 @@ namespace Example
                     EngineHost.Frame();
                     break;
                 case "press":
-                    if (!Touchable(w[1])) break;
+                    if (!Touchable(w[1]))
+                    {
+                        break;
+                    }
                     CrossPlatformInputManager.SetButtonDown(w[1]);
                     EngineHost.Frame();
                     CrossPlatformInputManager.SetButtonUp(w[1]);
                     EngineHost.Frame();
                     break;
                 case "hold":
-                    if (!Touchable(w[1])) break;
+                    if (!Touchable(w[1]))
+                    {
+                        break;
+                    }
                     CrossPlatformInputManager.SetButtonDown(w[1]);
                     EngineHost.Run(Number(w[2]));
                     CrossPlatformInputManager.SetButtonUp(w[1]);
@@ -119,9 +134,17 @@ namespace Example
         // Shown: active, and not slid off the canvas by a tween.
         private static bool Visible(GameObject g)
         {
-            if (!g.activeInHierarchy) return false;
+            if (!g.activeInHierarchy)
+            {
+                return false;
+            }
             for (Transform t = g.transform; t != null; t = t.parent)
-                if (t is RectTransform && (Mathf.Abs(t.localPosition.x) >= CanvasSize.x || Mathf.Abs(t.localPosition.y) >= CanvasSize.y)) return false;
+            {
+                if (t is RectTransform && (Mathf.Abs(t.localPosition.x) >= CanvasSize.x || Mathf.Abs(t.localPosition.y) >= CanvasSize.y))
+                {
+                    return false;
+                }
+            }
             return true;
         }
 
@@ -146,7 +169,10 @@ namespace Example
         // A touch-control button takes the touch only while it is shown and uncovered.
         private static bool Touchable(string name)
         {
-            if (Find(name) != null) return true;
+            if (Find(name) != null)
+            {
+                return true;
+            }
             Console.WriteLine("no button " + name + " to press");
             return false;
         }
@@ -161,7 +187,10 @@ namespace Example
                 // The touch goes to what is drawn over the button.
                 Console.WriteLine(name + " is covered by " + cover.name);
                 b = cover.GetComponent<Button>();
-                if (b == null) return false;
+                if (b == null)
+                {
+                    return false;
+                }
             }
             if (b == null)
             {
@@ -181,27 +210,49 @@ namespace Example
                 Console.WriteLine("no object " + name);
                 return;
             }
-            var data = new PointerEventData();
-            foreach (var h in go.GetComponents<IPointerDownHandler>()) if (down) h.OnPointerDown(data);
-            foreach (var h in go.GetComponents<IPointerUpHandler>()) if (!down) h.OnPointerUp(data);
-            foreach (var h in go.GetComponents<PointerEvents>()) (down ? h.onDown : h.onUp).Invoke();
+            PointerEventData data = new PointerEventData();
+            foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
+            {
+                if (down)
+                {
+                    h.OnPointerDown(data);
+                }
+            }
+            foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
+            {
+                if (!down)
+                {
+                    h.OnPointerUp(data);
+                }
+            }
+            foreach (PointerEvents h in go.GetComponents<PointerEvents>())
+            {
+                (down ? h.onDown : h.onUp).Invoke();
+            }
             EngineHost.Frame();
         }
 
         public static void Show()
         {
             Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + "   time " + Time.time.ToString("F1") + (Time.timeScale == 0 ? " (paused)" : ""));
-            var live = EngineHost.AllObjectsInScene().Where(Visible).ToList();
-            var buttons = live.Where(g => !Covered(g)).Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
+            List<GameObject> live = EngineHost.AllObjectsInScene().Where(Visible).ToList();
+            IEnumerable<string> buttons = live.Where(g => !Covered(g)).Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
             Console.WriteLine("buttons: " + string.Join(", ", buttons));
-            var pointers = live.Where(g => !Covered(g) && (g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null)).Select(g => g.name).ToList();
-            if (pointers.Count > 0) Console.WriteLine("down/up: " + string.Join(", ", pointers));
+            List<string> pointers = live.Where(g => !Covered(g) && (g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null)).Select(g => g.name).ToList();
+            if (pointers.Count > 0)
+            {
+                Console.WriteLine("down/up: " + string.Join(", ", pointers));
+            }
             foreach (Text t in live.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && t.text.Length > 0))
+            {
                 Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", " "));
+            }
             List<Image> images = live.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.enabled).ToList();
             Console.WriteLine("images: " + string.Join(", ", images.Where(i => i.fillAmount >= 1f).Select(i => i.name)));
             foreach (Image i in images.Where(i => i.fillAmount < 1f))
+            {
                 Console.WriteLine("  fill " + i.name + ": " + i.fillAmount.ToString("F2"));
+            }
         }
     }
 

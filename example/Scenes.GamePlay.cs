@@ -1,3 +1,4 @@
+using SWS;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -13,7 +14,7 @@ namespace Example
 
         private static TweenScale Pulse(GameObject go)
         {
-            var tween = go.AddComponent<TweenScale>();
+            TweenScale tween = go.AddComponent<TweenScale>();
             tween.from = Vector3.one;
             tween.to = Vector3.one * 1.2f;
             tween.style = UITweener.Style.PingPong;
@@ -32,9 +33,9 @@ namespace Example
         public static void GamePlay()
         {
             prefabs = Obj("Prefabs", null, false).transform;
-            var canvas = Obj("Canvas").transform;
+            Transform canvas = Obj("Canvas").transform;
 
-            var sound = Add<SoundManager>("SoundManager");
+            SoundManager sound = Add<SoundManager>("SoundManager");
             sound.common1 = Audio(sound.gameObject);
             sound.crashed = sound.common1;
             sound.buttonClick = new AudioClip { name = "ButtonClick" };
@@ -48,11 +49,11 @@ namespace Example
             Audio(sound.levelFailedSound, false, true);
             sound.audioListner = Listener();
 
-            var controls = Add<ControlsManager>("ControlsManager", Obj("ControlsParent").transform);
-            var gameManager = Add<GameManager>("GameManager");
+            ControlsManager controls = Add<ControlsManager>("ControlsManager", Obj("ControlsParent").transform);
+            GameManager gameManager = Add<GameManager>("GameManager");
             gameManager.soundManager = sound;
             gameManager.controlsManager = controls;
-            var levelManager = Add<LevelManager>("LevelManager");
+            LevelManager levelManager = Add<LevelManager>("LevelManager");
             levelManager.soundManager = sound;
 
             controls.pauseButton = Button("Pause", canvas, gameManager.Pause).gameObject;
@@ -64,7 +65,7 @@ namespace Example
             Panel("Action", controls.actionButton.transform, true);
             controls.mistakesCountingText = Panel("MistakesCounting", canvas);
             // The sports' controls and tutorials, drawn under the panels that follow.
-            var hud = Panel("SportControls", canvas, true).transform;
+            Transform hud = Panel("SportControls", canvas, true).transform;
 
             gameManager.pausePanel = Covering(Panel("PausePanel", canvas));
             Button("Resume", gameManager.pausePanel.transform, gameManager.Resume);
@@ -72,7 +73,7 @@ namespace Example
             Button("LoadMainMenuForPause", gameManager.pausePanel.transform, gameManager.LoadMainMenuForPause);
 
             levelManager.leveCompletePanal = Covering(Panel("LevelCompletePanel", canvas));
-            var complete = levelManager.leveCompletePanal.transform;
+            Transform complete = levelManager.leveCompletePanal.transform;
             Text("LevelCompleteText", complete, "Level Complete");
             Button("hookNextLevel", complete, gameManager.hookNextLevel);
             Button("LCRestart", complete, gameManager.LCRestart);
@@ -93,7 +94,7 @@ namespace Example
 
             // The level objective dialogue, typed letter by letter; its Start button moves on.
             controls.objectiveDialogue = Covering(Panel("ObjectiveDialogue", canvas));
-            var levelObjective = Panel("LevelObjectiveText", controls.objectiveDialogue.transform, true).AddComponent<Text>().gameObject.AddComponent<LevelObjectiveDialogue>();
+            LevelObjectiveDialogue levelObjective = Panel("LevelObjectiveText", controls.objectiveDialogue.transform, true).AddComponent<Text>().gameObject.AddComponent<LevelObjectiveDialogue>();
             Audio(levelObjective.gameObject);
             levelObjective.currentObjective = new[]
             {
@@ -105,37 +106,40 @@ namespace Example
             };
 
             controls.currentObjectiveDialogue = Panel("CurrentObjective", canvas);
-            var currentObjective = controls.currentObjectiveDialogue.AddComponent<Text>().gameObject.AddComponent<CurrentObjectiveDialogue>();
+            CurrentObjectiveDialogue currentObjective = controls.currentObjectiveDialogue.AddComponent<Text>().gameObject.AddComponent<CurrentObjectiveDialogue>();
             currentObjective.scaleTweener = Pop(controls.currentObjectiveDialogue);
             currentObjective.currentObjective = new string[32];
-            for (int i = 0; i < 32; i++) currentObjective.currentObjective[i] = "";
+            for (int i = 0; i < 32; i++)
+            {
+                currentObjective.currentObjective[i] = "";
+            }
             currentObjective.currentObjective[29] = "Win the race!";
             currentObjective.currentObjective[31] = "Well climbed! Wait for the others.";
 
             // The countdown 3-2-1-GO: each step is a tween whose end calls OnComplete.
             controls.countingText = Panel("CountingText", canvas);
-            var counting = Panel("Counting", controls.countingText.transform, true);
+            GameObject counting = Panel("Counting", controls.countingText.transform, true);
             counting.AddComponent<Text>();
             Audio(counting);
-            var countScale = Pop(counting, 0.9f);
-            var countAlpha = counting.AddComponent<TweenAlpha>();
+            TweenScale countScale = Pop(counting, 0.9f);
+            TweenAlpha countAlpha = counting.AddComponent<TweenAlpha>();
             countAlpha.from = 1f;
             countAlpha.to = 0f;
             countAlpha.duration = 0.9f;
             countAlpha.enabled = false;
-            var race = counting.AddComponent<RaceCountingText>();
+            RaceCountingText race = counting.AddComponent<RaceCountingText>();
             race.countingAuidoClips = new AudioClip[4];
             countScale.onFinished.AddListener(race.OnComplete);
 
-            var fader = Add<Fading>("Fader");
+            Fading fader = Add<Fading>("Fader");
             fader.fadeOutTexture = new Texture2D(1, 1);
 
-            var booster = Add<BoosterActivatedEffect>("BoosterActivatedEffect");
+            BoosterActivatedEffect booster = Add<BoosterActivatedEffect>("BoosterActivatedEffect");
             booster.BoosterObj = Panel("Booster", canvas);
             booster.glow = Image("BoosterGlow", booster.BoosterObj.transform);
 
-            var clock = Panel("Clock", canvas);
-            var timer = clock.AddComponent<QuizTimer>();
+            GameObject clock = Panel("Clock", canvas);
+            QuizTimer timer = clock.AddComponent<QuizTimer>();
             Pulse(clock);
             timer.audioSource = Audio(clock);
             timer.quizTimerOuterBar = Image("ClockBar", clock.transform, 0f);
@@ -143,21 +147,21 @@ namespace Example
             timer.minuteNeedle = Panel("MinuteNeedle", clock.transform, true).AddComponent<AutoMoveAndRotate>();
             timer.hourNeedle.enabled = timer.minuteNeedle.enabled = false;
 
-            var player = Obj("Player");
+            GameObject player = Obj("Player");
             player.tag = "Player";
             player.AddComponent<Rigidbody>().isKinematic = true;
             player.AddComponent<CapsuleCollider>();
             player.AddComponent<Animator>();
             player.AddComponent<LevelFailedController>().mistakeCountingText = Text("MistakesCountText", controls.mistakesCountingText.transform, "3");
-            var climbing = player.AddComponent<Climbing>();
+            Climbing climbing = player.AddComponent<Climbing>();
             climbing.enabled = false;
             Add<GameConstants>("GameConstants").playerCharacter = player;
-            var playerCam = Obj("PlayerCamera");
+            GameObject playerCam = Obj("PlayerCamera");
             playerCam.AddComponent<Camera>();
-            var ownCam = Obj("PlayerOwnCamera", null, false);
+            GameObject ownCam = Obj("PlayerOwnCamera", null, false);
             ownCam.AddComponent<Camera>();
 
-            var objectives = Add<ObjectivesManager>("ObjectivesManager", Obj("LevelsParent").transform);
+            ObjectivesManager objectives = Add<ObjectivesManager>("ObjectivesManager", Obj("LevelsParent").transform);
             objectives.tag = "LevelObjManager";
             objectives.player = player;
             objectives.playerCam = playerCam;
@@ -169,30 +173,33 @@ namespace Example
             objectives.timerClock = clock;
             objectives.levelObjects = new LevelObject[5];
             int[] steps = { 7, 5, 6, 5, 7 };
-            for (int i = 0; i < 5; i++) objectives.levelObjects[i] = new LevelObject { levelObjectives = steps[i] };
+            for (int i = 0; i < 5; i++)
+            {
+                objectives.levelObjects[i] = new LevelObject { levelObjectives = steps[i] };
+            }
 
             Button("ObjectiveUpdater", controls.objectiveDialogue.transform, objectives.ObjectiveUpdater);
             Button("ShowRewardedVideoToGetReward0", levelManager.gameOverPanel.transform, () => objectives.ShowRewardedVideoToGetReward(0));
             controls.tutorialPanels = new GameObject[2];
             controls.controlsPanels = new GameObject[3];
-            var offers = Add<PlaceOffer>("PlaceOffer");
+            PlaceOffer offers = Add<PlaceOffer>("PlaceOffer");
             offers.allOffers = new Offer[5];
 
-            var basketball = Basketball(objectives.transform, controls, hud);
-            var archery = Archery(objectives.transform, controls, hud);
+            ThrowObjectController basketball = Basketball(objectives.transform, controls, hud);
+            ArcherController archery = Archery(objectives.transform, controls, hud);
             SackRaceLevel(objectives.transform, controls, hud);
             HurdleRaceLevel(objectives.transform, controls, hud);
             RopeClimbingLevel(objectives.transform, controls, hud);
 
             // The offer dialog and its five offers, each wired to the handler of its purpose.
-            var dialog = Panel("OfferDialog", canvas, true);
+            GameObject dialog = Panel("OfferDialog", canvas, true);
             offers.offerDlgTween = SlideIn(dialog);
             offers.offerIcon = Image("OfferIcon", dialog.transform);
             offers.iconAnim = Pulse(offers.offerIcon.gameObject);
             offers.offerTxt = Text("OfferText", dialog.transform);
             Button("watchRewardedVideoToAvailOffer", dialog.transform, offers.watchRewardedVideoToAvailOffer);
             Button("CencelOffer", dialog.transform, offers.CencelOffer);
-            var notAvailable = Panel("VideoNotAvailable", canvas, true);
+            GameObject notAvailable = Panel("VideoNotAvailable", canvas, true);
             offers.videoNotAvailable = SlideIn(notAvailable);
             Text("VideoNotAvailableText", notAvailable.transform, "No video available right now.");
             offers.allOffers[0] = Offer("MoreTries", "Watch a video for 5 more tries", false, basketball.AddMoreTries, basketball.RunOutOfTries);
@@ -204,12 +211,15 @@ namespace Example
 
         private static Offer Offer(string name, string text, bool limited, UnityAction reward, UnityAction cancel)
         {
-            var offer = new Offer { name = name, offer = text, icon = new Sprite { name = name }, limitedTimeOffer = limited };
+            Offer offer = new Offer { name = name, offer = text, icon = new Sprite { name = name }, limitedTimeOffer = limited };
             offer.OnOfferPlace = new UnityEvent();
             offer.OnWatchedRewardedVideo = new UnityEvent();
             offer.OnCencelOffer = new UnityEvent();
             offer.OnWatchedRewardedVideo.AddListener(reward);
-            if (cancel != null) offer.OnCencelOffer.AddListener(cancel);
+            if (cancel != null)
+            {
+                offer.OnCencelOffer.AddListener(cancel);
+            }
             return offer;
         }
 
@@ -217,7 +227,7 @@ namespace Example
         // sport's objects.
         private static Transform Level(Transform objectives, string name, Vector3 spawn, bool objectsActive = false)
         {
-            var level = Obj(name, objectives, false).transform;
+            Transform level = Obj(name, objectives, false).transform;
             Obj("SpawnPoint", level).transform.localPosition = spawn;
             Obj("Referee", level, false);
             Obj("SportObjects", level, objectsActive);
@@ -227,11 +237,11 @@ namespace Example
         // A camera pan from a start point to a target point, moving on when it arrives.
         private static MoveAndRotateObject Pan(GameObject holder, Transform level, string name, Vector3 from, Vector3 to)
         {
-            var cam = Obj(name, level);
+            GameObject cam = Obj(name, level);
             cam.AddComponent<Camera>();
             cam.transform.localPosition = from;
             Obj(name + "Start", level).transform.localPosition = from;
-            var pan = holder.AddComponent<MoveAndRotateObject>();
+            MoveAndRotateObject pan = holder.AddComponent<MoveAndRotateObject>();
             pan.objectToMove = cam.transform;
             pan.startPoint = level.Find(name + "Start");
             pan.targetPoint = Obj(name + "Target", level).transform;
@@ -242,11 +252,11 @@ namespace Example
 
         private static ThrowObjectController Basketball(Transform objectives, ControlsManager controls, Transform hud)
         {
-            var level = Level(objectives, "BasketballLevel", new Vector3(0, 0, 2));
+            Transform level = Level(objectives, "BasketballLevel", new Vector3(0, 0, 2));
             Pan(level.GetChild(1).gameObject, level, "CourtCamera", new Vector3(0, 5, 10), new Vector3(0, 2, 4));
 
-            var court = level.GetChild(2);
-            var thrower = Add<ThrowObjectController>("Thrower", court);
+            Transform court = level.GetChild(2);
+            ThrowObjectController thrower = Add<ThrowObjectController>("Thrower", court);
             thrower.transform.localPosition = new Vector3(0, 1.5f, 0);
             thrower.placeOfferAfterIntervals = new[] { 30f };
             thrower.targetPoint = new Transform[3];
@@ -262,9 +272,9 @@ namespace Example
             thrower.hitPointObject = Obj("HitPoint", court, false);
 
             // The ball: a light body that the throw's single push sends on a 45 degree arc.
-            var ball = Obj("BasketBall", prefabs);
+            GameObject ball = Obj("BasketBall", prefabs);
             ball.tag = "BasketBall";
-            var body = ball.AddComponent<Rigidbody>();
+            Rigidbody body = ball.AddComponent<Rigidbody>();
             body.mass = 0.02f;
             ball.AddComponent<SphereCollider>().radius = 0.12f;
             Audio(ball);
@@ -272,43 +282,43 @@ namespace Example
             thrower.objectToThrowPrefab = ball;
 
             // The basket sits where the arc comes down 1.2 s after the throw.
-            var basket = Obj("Basket", court);
+            GameObject basket = Obj("Basket", court);
             basket.tag = "Basket";
             basket.transform.localPosition = new Vector3(0, 2.92f, -8.48f);
-            var rim = basket.AddComponent<BoxCollider>();
+            BoxCollider rim = basket.AddComponent<BoxCollider>();
             rim.isTrigger = true;
             rim.size = new Vector3(1f, 0.5f, 1f);
-            var net = basket.AddComponent<BaketBallNetBasket>();
+            BaketBallNetBasket net = basket.AddComponent<BaketBallNetBasket>();
             net.basketBallNet = Obj("Net", basket.transform);
             for (int i = 0; i < 2; i++)
             {
-                var swing = net.basketBallNet.AddComponent<TweenScale>();
+                TweenScale swing = net.basketBallNet.AddComponent<TweenScale>();
                 swing.from = Vector3.one;
                 swing.to = i == 0 ? new Vector3(1f, 1.3f, 1f) : Vector3.one;
                 swing.duration = 0.25f;
                 swing.enabled = false;
             }
 
-            var panel = Panel("BasketballControls", hud);
+            GameObject panel = Panel("BasketballControls", hud);
             controls.controlsPanels[0] = panel;
             controls.basketballDunkControlsPanel = panel;
             thrower.ballShootButton = Panel("Action", panel.transform, true);
-            var score = panel.AddComponent<BasketBallScoreManager>();
+            BasketBallScoreManager score = panel.AddComponent<BasketBallScoreManager>();
             score.triesText = Text("Tries", panel.transform);
             score.duckedText = Text("Dunked", panel.transform);
 
             // The tutorial: a demo ball that is thrown and dunked over and over, and a practice throw.
-            var tutorial = Covering(Panel("BasketballTutorial", hud));
+            GameObject tutorial = Covering(Panel("BasketballTutorial", hud));
             controls.tutorialPanels[0] = tutorial;
-            var demo = tutorial.AddComponent<BasketBallTutorial>();
+            BasketBallTutorial demo = tutorial.AddComponent<BasketBallTutorial>();
             demo.tweeningBall = Panel("TweeningBall", tutorial.transform, true);
-            var toss = Slide(demo.tweeningBall, new Vector3(0, -200, 0), new Vector3(0, -100, 0), 1f);
+            TweenPosition toss = Slide(demo.tweeningBall, new Vector3(0, -200, 0), new Vector3(0, -100, 0), 1f);
             toss.enabled = true;
             demo.dunkingBall = Panel("DunkingBall", tutorial.transform, false);
             demo.dunkingBallPosTween = Slide(demo.dunkingBall, new Vector3(0, -100, 0), new Vector3(0, 200, 0), 1f);
             demo.dunkingBallScaleTween = Pop(demo.dunkingBall, 1f);
             demo.dunkButton = Panel("DunkButton", tutorial.transform, true);
-            var press = demo.dunkButton.AddComponent<TweenRotation>();
+            TweenRotation press = demo.dunkButton.AddComponent<TweenRotation>();
             press.to = new Vector3(0, 0, 15);
             press.duration = 0.3f;
             press.enabled = false;
@@ -316,7 +326,7 @@ namespace Example
             demo.thumbPressed = Panel("ThumbPressed", tutorial.transform);
             toss.onFinished.AddListener(demo.DunkBall);
             demo.dunkingBallPosTween.onFinished.AddListener(demo.ResetTutorial);
-            var practice = Obj("PracticeThrow", tutorial.transform).AddComponent<ThrowSimulation>();
+            ThrowSimulation practice = Obj("PracticeThrow", tutorial.transform).AddComponent<ThrowSimulation>();
             practice.Projectile = ball.transform;
             practice.Target = basket.transform;
             practice.targetPoint = thrower.targetPoint[0];
@@ -327,9 +337,9 @@ namespace Example
 
         private static ArcherController Archery(Transform objectives, ControlsManager controls, Transform hud)
         {
-            var level = Level(objectives, "ArcheryLevel", new Vector3(0, 0, 40), true);
-            var range = level.GetChild(2);
-            var archer = range.gameObject.AddComponent<ArcherController>();
+            Transform level = Level(objectives, "ArcheryLevel", new Vector3(0, 0, 40), true);
+            Transform range = level.GetChild(2);
+            ArcherController archer = range.gameObject.AddComponent<ArcherController>();
             archer.audioSource = Audio(range.gameObject);
             archer.ratioFactor = -14.167f;
             archer.smoothFactor = 0.01f;
@@ -344,8 +354,11 @@ namespace Example
                 hardOpposition = new Range { min = 0.01f, max = 0.018f }
             };
             // Rings 10 to 1, each 0.044 wider than the one inside it.
-            var rings = new Pointer[10];
-            for (int i = 0; i < 10; i++) rings[i] = new Pointer { PointerDistance = 0.044f * (10 - i), PointerScore = i + 1 };
+            Pointer[] rings = new Pointer[10];
+            for (int i = 0; i < 10; i++)
+            {
+                rings[i] = new Pointer { PointerDistance = 0.044f * (10 - i), PointerScore = i + 1 };
+            }
             archer.scoreCalculator = new ScoreCalculator
             {
                 OnePointer = rings[0], TwoPointer = rings[1], ThreePointer = rings[2], FourPointer = rings[3], FivePointer = rings[4],
@@ -354,7 +367,7 @@ namespace Example
 
             // The board's frame: local x and z span the target face, local y points away from the
             // archer, so the crosshair at local y -28 sits on the face. Arrows land in this frame.
-            var board = Obj("TargetBoard", range).transform;
+            Transform board = Obj("TargetBoard", range).transform;
             board.localPosition = new Vector3(0, 2, 0);
             board.localRotation = Quaternion.Euler(-90, 0, 0);
             archer.arrowSpawnParent = board;
@@ -370,19 +383,19 @@ namespace Example
             archer.windTextObj = Obj("WindText", range);
             archer.windText = archer.windTextObj.AddComponent<TextMesh>();
 
-            var arrow = Obj("Arrow", prefabs);
+            GameObject arrow = Obj("Arrow", prefabs);
             Obj("ArrowModel", arrow.transform);
             archer.arrowPrefab = arrow;
 
-            var panel = Panel("ArcheryControls", hud);
+            GameObject panel = Panel("ArcheryControls", hud);
             controls.controlsPanels[2] = panel;
             archer.scoreText = Text("Score", panel.transform, "0");
             archer.triesText = Text("Shots", panel.transform);
             archer.aimButton = Panel("AimButton", hud);
 
             // Holding aim zooms the bow camera in; releasing shoots once it is there.
-            var bowCamera = Obj("BowCamera", range);
-            var toggle = range.gameObject.AddComponent<ToggleMoveAndRotateObject>();
+            GameObject bowCamera = Obj("BowCamera", range);
+            ToggleMoveAndRotateObject toggle = range.gameObject.AddComponent<ToggleMoveAndRotateObject>();
             toggle.archeryController = archer;
             toggle.cameraToAnimate = bowCamera.AddComponent<Camera>();
             toggle.objectToMove = bowCamera.transform;
@@ -395,16 +408,16 @@ namespace Example
             toggle.audioSource = Audio(bowCamera);
             toggle.speed = 20f;
             archer.toggleCameraAnimation = toggle;
-            var aim = archer.aimButton.AddComponent<PointerEvents>();
+            PointerEvents aim = archer.aimButton.AddComponent<PointerEvents>();
             aim.onDown.AddListener(toggle.PointerDown);
             aim.onUp.AddListener(toggle.PointerUp);
             return archer;
         }
 
         // A path of waypoints at the given local points, under the given parent.
-        private static SWS.PathManager Path(string name, Transform parent, params Vector3[] points)
+        private static PathManager Path(string name, Transform parent, params Vector3[] points)
         {
-            var path = Add<SWS.PathManager>(name, parent);
+            PathManager path = Add<PathManager>(name, parent);
             path.waypoints = new Transform[points.Length];
             for (int i = 0; i < points.Length; i++)
             {
@@ -417,7 +430,7 @@ namespace Example
         // A trigger zone that reacts to the player, as OffObject is set up for each use.
         private static OffObject Zone(string name, Transform parent, Vector3 position, Vector3 size, bool countObjective)
         {
-            var zone = Add<OffObject>(name, parent);
+            OffObject zone = Add<OffObject>(name, parent);
             zone.transform.localPosition = position;
             Box(zone.gameObject, size, true);
             zone.alignPlayer = false;
@@ -433,18 +446,18 @@ namespace Example
 
         private static void SackRaceLevel(Transform objectives, ControlsManager controls, Transform hud)
         {
-            var level = Level(objectives, "SackRaceLevel", new Vector3(0, 0, 0), true);
+            Transform level = Level(objectives, "SackRaceLevel", new Vector3(0, 0, 0), true);
             level.localPosition = new Vector3(100, 0, 0);
-            var lane = level.GetChild(2);
+            Transform lane = level.GetChild(2);
 
-            var panel = Panel("SackRaceControls", hud);
+            GameObject panel = Panel("SackRaceControls", hud);
             controls.controlsPanels[1] = panel;
-            var racer = Obj("PlayerRacer", lane);
+            GameObject racer = Obj("PlayerRacer", lane);
             racer.tag = "Player";
             racer.AddComponent<Rigidbody>().isKinematic = true;
             Box(racer, Vector3.one, false);
             racer.AddComponent<Animator>();
-            var sack = racer.AddComponent<SackRaceController>();
+            SackRaceController sack = racer.AddComponent<SackRaceController>();
             sack.audioSource = Audio(racer);
             sack.balanceBar1 = Image("BalanceBar1", panel.transform, 0f);
             sack.bar1PointerTrans = (RectTransform)Panel("BalancePointer1", panel.transform, true).transform;
@@ -453,25 +466,25 @@ namespace Example
             Panel("action", panel.transform, true);
             Zone("PlayerFinish", lane, new Vector3(0, 0, 12), new Vector3(1.5f, 2, 0.5f), true);
 
-            var opponent = Obj("OpponentRacer", lane);
+            GameObject opponent = Obj("OpponentRacer", lane);
             opponent.transform.localPosition = new Vector3(3, 0, 0);
             opponent.AddComponent<Rigidbody>().isKinematic = true;
             Box(opponent, Vector3.one, false);
             opponent.AddComponent<Animator>();
-            var ai = opponent.AddComponent<SackRaceAIController>();
+            SackRaceAIController ai = opponent.AddComponent<SackRaceAIController>();
             ai.audioSource = Audio(opponent);
             ai.desiredSpeedLimits = Speeds(0.25f, 0.35f, 0.45f, 0.2f);
             Field(ai, "lerpFactor", 2f);
-            var finish = Obj("OpponentFinish", lane);
+            GameObject finish = Obj("OpponentFinish", lane);
             finish.tag = "Finish";
             finish.transform.localPosition = new Vector3(3, 0, 12);
             Box(finish, new Vector3(1.5f, 2, 0.5f), true);
 
             // The tutorial: a balance bar that shows the rhythm of taps.
-            var tutorial = Covering(Panel("SackRaceTutorial", hud));
+            GameObject tutorial = Covering(Panel("SackRaceTutorial", hud));
             controls.tutorialPanels[1] = tutorial;
-            var bar = Image("TutorialBar", tutorial.transform, 0f);
-            var demo = bar.gameObject.AddComponent<SackRaceTutorial>();
+            Image bar = Image("TutorialBar", tutorial.transform, 0f);
+            SackRaceTutorial demo = bar.gameObject.AddComponent<SackRaceTutorial>();
             demo.barPointer = (RectTransform)Panel("TutorialPointer", tutorial.transform, true).transform;
             demo.thumbIdle = Image("TutorialThumbIdle", tutorial.transform).gameObject;
             demo.thumbPressed = Panel("TutorialThumbPressed", tutorial.transform);
@@ -481,14 +494,14 @@ namespace Example
         // A runner on a path of its own that starts 4.5 s after it wakes and reports its finish.
         private static HurdleRacing Runner(string name, Transform parent, Vector3 from, Vector3 to, Range[] speeds)
         {
-            var path = Path(name + "Path", parent, from, to);
-            var runner = Obj(name, parent);
+            PathManager path = Path(name + "Path", parent, from, to);
+            GameObject runner = Obj(name, parent);
             runner.AddComponent<Animator>();
-            var move = runner.AddComponent<SWS.splineMove>();
+            splineMove move = runner.AddComponent<splineMove>();
             move.pathContainer = path;
             move.onStart = true;
             move.speed = 0f;
-            var racing = runner.AddComponent<HurdleRacing>();
+            HurdleRacing racing = runner.AddComponent<HurdleRacing>();
             racing.speedrange = speeds;
             move.onPathEnd.AddListener(racing.RaceEnded);
             return racing;
@@ -496,55 +509,57 @@ namespace Example
 
         private static void HurdleRaceLevel(Transform objectives, ControlsManager controls, Transform canvas)
         {
-            var level = Level(objectives, "HurdleRaceLevel", new Vector3(0, 0, 1), true);
+            Transform level = Level(objectives, "HurdleRaceLevel", new Vector3(0, 0, 1), true);
             level.localPosition = new Vector3(200, 0, 0);
-            var track = level.GetChild(2);
-            var lane = Obj("HurdleTrack", track);
+            Transform track = level.GetChild(2);
+            GameObject lane = Obj("HurdleTrack", track);
             lane.tag = "Hurdle_Race_Trigger";
             lane.transform.localPosition = new Vector3(0, 0, 30);
             Box(lane, new Vector3(2, 4, 64), true);
-            var player = objectives.GetComponent<ObjectivesManager>().player;
+            GameObject player = objectives.GetComponent<ObjectivesManager>().player;
             for (int i = 0; i < 5; i++)
             {
-                var hurdle = Obj("Hurdle" + i, track);
+                GameObject hurdle = Obj("Hurdle" + i, track);
                 hurdle.transform.localPosition = new Vector3(0, 0, 10 + 10 * i);
                 Box(hurdle, new Vector3(1.5f, 0.6f, 0.2f), false);
                 hurdle.AddComponent<CollisionWithPlayer>().failedController = player.GetComponent<LevelFailedController>();
             }
             Zone("HurdleFinish", track, new Vector3(0, 0, 60), new Vector3(2, 4, 0.5f), true);
 
-            var opponents = level.GetChild(1);
+            Transform opponents = level.GetChild(1);
             for (int i = 0; i < 3; i++)
+            {
                 Runner("HurdleRunner" + i, opponents, new Vector3(3 + 3 * i, 0, 1), new Vector3(3 + 3 * i, 0, 60), Speeds(3f + i, 4f + i, 5f + i, 0.5f));
+            }
         }
 
         private static void RopeClimbingLevel(Transform objectives, ControlsManager controls, Transform canvas)
         {
-            var level = Level(objectives, "RopeClimbingLevel", new Vector3(0, 0, 0));
+            Transform level = Level(objectives, "RopeClimbingLevel", new Vector3(0, 0, 0));
             level.localPosition = new Vector3(300, 0, 0);
             Pan(level.GetChild(2).gameObject, level, "GymCamera", new Vector3(0, 8, 12), new Vector3(0, 3, 6));
 
-            var rope = Obj("Rope", level);
+            GameObject rope = Obj("Rope", level);
             rope.transform.localScale = new Vector3(0.1f, 30f, 0.1f);
-            var climbing = objectives.GetComponent<ObjectivesManager>().player.GetComponent<Climbing>();
+            Climbing climbing = objectives.GetComponent<ObjectivesManager>().player.GetComponent<Climbing>();
             climbing.ropeCylinder = new[] { rope };
 
             // The player stands in a zone that starts the climb; the zone at the top ends it.
-            var opponents = level.GetChild(1);
-            var start = Zone("ClimbStart", opponents, Vector3.zero, new Vector3(1, 2, 1), false);
+            Transform opponents = level.GetChild(1);
+            OffObject start = Zone("ClimbStart", opponents, Vector3.zero, new Vector3(1, 2, 1), false);
             start.useEnterAction = true;
             start.actionId = 6;
-            var top = Zone("RopeTop", level, new Vector3(0, 6, 0), new Vector3(1, 0.5f, 1), true);
+            OffObject top = Zone("RopeTop", level, new Vector3(0, 6, 0), new Vector3(1, 0.5f, 1), true);
             top.useExitAction = true;
 
             for (int i = 0; i < 2; i++)
             {
-                var x = 2f + 2f * i;
-                var climber = Runner("RopeClimber" + i, opponents, new Vector3(x, 0, 0.5f), new Vector3(x, 0, 0), Speeds(0.3f, 0.45f, 0.6f, 0.1f));
+                float x = 2f + 2f * i;
+                HurdleRacing climber = Runner("RopeClimber" + i, opponents, new Vector3(x, 0, 0.5f), new Vector3(x, 0, 0), Speeds(0.3f, 0.45f, 0.6f, 0.1f));
                 climber.climbingRope = true;
                 climber.runSpeed = 1f;
-                var move = climber.GetComponent<SWS.splineMove>();
-                var ropePath = Path("RopeClimber" + i + "Rope", opponents, new Vector3(x, 0, 0), new Vector3(x, 6, 0));
+                splineMove move = climber.GetComponent<splineMove>();
+                PathManager ropePath = Path("RopeClimber" + i + "Rope", opponents, new Vector3(x, 0, 0), new Vector3(x, 6, 0));
                 move.onPathEnd.RemoveAllListeners();
                 // At the foot of the rope: climb at the difficulty's speed, then finish at the top.
                 move.onPathEnd.AddListener(() =>

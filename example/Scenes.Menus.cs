@@ -14,7 +14,7 @@ namespace Example
         private static myScript Loading(Transform parent, string name)
         {
             GameObject loading = Covering(Panel(name, parent));
-            var my = loading.AddComponent<myScript>();
+            myScript my = loading.AddComponent<myScript>();
             my.loadingBar = Panel("LoadingBar", loading.transform, true);
             my.loadingFillBG = Image("LoadingFillBG", my.loadingBar.transform);
             my.btn = Button("LoadNow", loading.transform, my.LoadNow, false).gameObject;
@@ -23,7 +23,7 @@ namespace Example
 
         private static TweenPosition Slide(GameObject go, Vector3 from, Vector3 to, float duration = 0.3f)
         {
-            var tween = go.AddComponent<TweenPosition>();
+            TweenPosition tween = go.AddComponent<TweenPosition>();
             tween.from = from;
             tween.to = to;
             tween.duration = duration;
@@ -33,7 +33,7 @@ namespace Example
 
         private static TweenScale Pop(GameObject go, float duration = 0.3f)
         {
-            var tween = go.AddComponent<TweenScale>();
+            TweenScale tween = go.AddComponent<TweenScale>();
             tween.from = Vector3.zero;
             tween.duration = duration;
             tween.enabled = false;
@@ -42,8 +42,8 @@ namespace Example
 
         public static void MainMenu()
         {
-            var canvas = Obj("Canvas").transform;
-            var menu = Add<MainMenuManager>("MainMenuManager");
+            Transform canvas = Obj("Canvas").transform;
+            MainMenuManager menu = Add<MainMenuManager>("MainMenuManager");
             menu.buttonClick = Audio(menu.gameObject);
             menu.audioListner = Listener();
 
@@ -64,7 +64,7 @@ namespace Example
             menu.volumeImages = new[] { Image("VolumeOff", canvas).gameObject, Image("VolumeOn", canvas).gameObject };
 
             menu.optionsPanel = Covering(Panel("OptionsPanel", canvas));
-            var options = menu.optionsPanel.transform;
+            Transform options = menu.optionsPanel.transform;
             menu.qualityTicks = new Image[3];
             menu.qualityReference = new RawImage[3];
             menu.resoltionTicks = new Image[3];
@@ -88,7 +88,7 @@ namespace Example
             Button("HideRateUsPanel", menu.rateUsPanel.transform, menu.HideRateUsPanel);
 
             menu.exitPanel = Covering(Panel("ExitPanel", canvas));
-            var exit = menu.exitPanel.transform;
+            Transform exit = menu.exitPanel.transform;
             Text("ExitText", exit, "Do you want to exit?");
             Button("ExitGame", exit, menu.ExitGame);
             Button("HideExitPanel", exit, menu.HideExitPanel);
@@ -113,14 +113,14 @@ namespace Example
 
         private static SportData Sport(Transform parent, int index)
         {
-            var sport = Add<SportData>(SportNames[index], parent);
+            SportData sport = Add<SportData>(SportNames[index], parent);
             sport.sportName = SportNames[index];
             sport.sportImage = new Sprite { name = SportNames[index] };
             sport.difficultyLevels = new List<DifficultyLevel>();
             float[] amounts = { 0.2f, 0.4f, 0.6f };
             for (int d = 0; d < 3; d++)
             {
-                var level = new DifficultyLevel { difficultyType = (DifficultyType)d, oppositionFactor = d, requirements = new Requirements(), achievements = new Achievements() };
+                DifficultyLevel level = new DifficultyLevel { difficultyType = (DifficultyType)d, oppositionFactor = d, requirements = new Requirements(), achievements = new Achievements() };
                 float amount = amounts[d] + 0.05f * index;
                 level.requirements.requiredRank = d + 1;
                 level.requirements.accuracy = new Requirement { requirementType = RequirementType.Accuracy, isRequirementApplied = index != 2, RequiredAmount = amount };
@@ -134,28 +134,31 @@ namespace Example
         // A requirement or stat row: the fill image two levels below the row, as SetRequirement expects.
         private static Image Row(string name, Transform parent)
         {
-            var row = Panel(name + "Row", parent, true);
+            GameObject row = Panel(name + "Row", parent, true);
             Text(name + "Label", row.transform, name);
             return Image(name, Panel(name + "Bar", row.transform, true).transform);
         }
 
         public static void LevelSelection()
         {
-            var canvas = Obj("Canvas").transform;
+            Transform canvas = Obj("Canvas").transform;
             Add<GameConstants>("GameConstants");
-            var manager = Add<LevelSelectionManager>("LevelSelectionManager");
+            LevelSelectionManager manager = Add<LevelSelectionManager>("LevelSelectionManager");
             manager.buttonClick = Audio(manager.gameObject);
             manager.audioListner = Listener();
             manager.rewardedData = new RewardForRewardedVideos { xpLevel = 0.25f, accuracy = 0.1f, speed = 0.1f, stamina = 0.1f };
-            var sports = Obj("Sports").transform;
+            Transform sports = Obj("Sports").transform;
             manager.AllSports = new SportData[5];
-            for (int i = 0; i < 5; i++) manager.AllSports[i] = Sport(sports, i);
+            for (int i = 0; i < 5; i++)
+            {
+                manager.AllSports[i] = Sport(sports, i);
+            }
             manager.levelNames = (string[])SportTitles.Clone();
 
             manager.selectSportPanel = Panel("SelectSportPanel", canvas, true);
-            var select = manager.selectSportPanel.transform;
+            Transform select = manager.selectSportPanel.transform;
             // Locks[i] is drawn over sport i+1's button, Locks[4] over the slot after the five sports.
-            var slots = new Transform[6];
+            Transform[] slots = new Transform[6];
             for (int i = 0; i < 5; i++)
             {
                 int index = i;
@@ -168,14 +171,14 @@ namespace Example
                 int index = i;
                 manager.Locks[i] = Covering(Button("UpdateTipToUnlockLevel" + i, slots[i + 1], () => manager.UpdateTipToUnlockLevel(index)).gameObject, false);
             }
-            var tip = Panel("Tip", select, true);
+            GameObject tip = Panel("Tip", select, true);
             manager.tip = Slide(tip, new Vector3(0, -800, 0), new Vector3(0, -300, 0));
             tip.transform.localPosition = manager.tip.from;
             manager.tipTxt = Text("TipText", tip.transform);
 
             manager.selectedSportPanel = Covering(Panel("SelectedSportPanel", canvas));
-            var panel = manager.selectedSportPanel.transform;
-            var handler = manager.selectedSportPanel.AddComponent<SportDataHandler>();
+            Transform panel = manager.selectedSportPanel.transform;
+            SportDataHandler handler = manager.selectedSportPanel.AddComponent<SportDataHandler>();
             handler.sports = manager.AllSports;
             handler.buttonClick = manager.buttonClick;
             handler.sportName = Text("SportName", panel);
@@ -185,7 +188,7 @@ namespace Example
             handler.bronzeCount = Text("BronzeCount", panel);
             handler.triesCount = Text("TriesCount", panel);
             handler.failureCount = Text("FailureCount", panel);
-            var rankRow = Panel("RequiredRankRow", panel, true);
+            GameObject rankRow = Panel("RequiredRankRow", panel, true);
             handler.requiredRankNo = Text("RequiredRank", Panel("RequiredRankBox", rankRow.transform, true).transform);
             handler.requiredAccuracy = Row("RequiredAccuracy", panel);
             handler.requiredSpeed = Row("RequiredSpeed", panel);
@@ -217,12 +220,12 @@ namespace Example
 
             Button("BackScreen", canvas, manager.BackScreen);
 
-            var my = Loading(canvas, "LoadingScreen");
-            var loadingImage = my.gameObject;
+            myScript my = Loading(canvas, "LoadingScreen");
+            GameObject loadingImage = my.gameObject;
             manager.loadingImage = loadingImage;
             manager.playButton = Panel("PlayButtonHolder", loadingImage.transform);
             my.btn.transform.SetParent(manager.playButton.transform, false);
-            var lerp = loadingImage.AddComponent<LerpSliderValue>();
+            LerpSliderValue lerp = loadingImage.AddComponent<LerpSliderValue>();
             lerp.maxSliderValue = 1f;
             lerp.lerpSpeed = 0.5f;
             lerp.sliderMinLimit = 0.6f;

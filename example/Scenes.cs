@@ -19,11 +19,11 @@ namespace Example
 
         public static void Splash()
         {
-            var ads = Add<AdsManager>("AdsManager");
+            AdsManager ads = Add<AdsManager>("AdsManager");
             ads.gamePlaySceneName = "GamePlay";
 
-            var prefs = Add<PlayerPrefsDataHandler>("PlayerPrefsDataHandler");
-            var d = prefs.defaultPrefsData;
+            PlayerPrefsDataHandler prefs = Add<PlayerPrefsDataHandler>("PlayerPrefsDataHandler");
+            DefaultPrefsData d = prefs.defaultPrefsData;
             d.def_accuracy = 0.1f;
             d.def_speed = 0.1f;
             d.def_stamina = 0.1f;
@@ -33,7 +33,7 @@ namespace Example
             prefs.xpDifficultyLevelFactor = new XpDifficultyLevelFactor { easy = 0.3f, medium = 0.5f, hard = 0.7f };
             prefs.xpBonusLevelFactor = new XpBonusLevelFactor { easy = 0.1f, medium = 0.15f, hard = 0.2f };
 
-            var music = Add<SoundAudioSourcePlayer>("MenuMusic");
+            SoundAudioSourcePlayer music = Add<SoundAudioSourcePlayer>("MenuMusic");
             Audio(music.gameObject, true, true);
 
             Add<SplashScreenManager>("SplashScreenManager").splashName = "Splash.mp4";
