@@ -23,7 +23,7 @@ namespace Example
   hold NAME SECONDS   hold a touch-control button for that many seconds of game time
   tilt X Y            tilt the device (acceleration)
   wait SECONDS        let that many seconds of game time pass
-  show                the scene, the buttons that can be clicked, the visible texts and fills
+  show                the scene, the buttons that can be clicked, the visible texts, images and fills
   help, quit";
 
         private static string lastLine;
@@ -235,10 +235,11 @@ namespace Example
         public static void Show()
         {
             Console.WriteLine("scene: " + SceneManager.GetActiveScene().name + "   time " + Time.time.ToString("F1") + (Time.timeScale == 0 ? " (paused)" : ""));
-            List<GameObject> live = EngineHost.AllObjectsInScene().Where(Visible).ToList();
-            IEnumerable<string> buttons = live.Where(g => !Covered(g)).Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
+            // What a cover hides is not seen.
+            List<GameObject> live = EngineHost.AllObjectsInScene().Where(Reachable).ToList();
+            IEnumerable<string> buttons = live.Select(g => g.GetComponent<Button>()).Where(b => b != null && b.interactable && b.enabled).Select(b => b.name);
             Console.WriteLine("buttons: " + string.Join(", ", buttons));
-            List<string> pointers = live.Where(g => !Covered(g) && (g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null)).Select(g => g.name).ToList();
+            List<string> pointers = live.Where(g => g.GetComponent<PointerEvents>() != null || g.GetComponent<IPointerDownHandler>() != null).Select(g => g.name).ToList();
             if (pointers.Count > 0)
             {
                 Console.WriteLine("down/up: " + string.Join(", ", pointers));
@@ -248,7 +249,11 @@ namespace Example
                 Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", " "));
             }
             List<Image> images = live.Select(g => g.GetComponent<Image>()).Where(i => i != null && i.enabled).ToList();
-            Console.WriteLine("images: " + string.Join(", ", images.Where(i => i.fillAmount >= 1f).Select(i => i.name)));
+            List<string> whole = images.Where(i => i.fillAmount >= 1f).Select(i => i.name).ToList();
+            if (whole.Count > 0)
+            {
+                Console.WriteLine("images: " + string.Join(", ", whole));
+            }
             foreach (Image i in images.Where(i => i.fillAmount < 1f))
             {
                 Console.WriteLine("  fill " + i.name + ": " + i.fillAmount.ToString("F2"));
