@@ -87,10 +87,11 @@ namespace Example
             return go;
         }
 
-        public static AudioSource Audio(GameObject go, bool loop = false, bool playing = false)
+        // A source whose clip is named after the object, or as given.
+        public static AudioSource Audio(GameObject go, bool loop = false, bool playing = false, string clip = null)
         {
             AudioSource a = go.AddComponent<AudioSource>();
-            a.clip = new AudioClip { name = go.name };
+            a.clip = new AudioClip { name = clip ?? go.name };
             a.loop = loop;
             a.playOnAwake = playing;
             return a;

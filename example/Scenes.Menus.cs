@@ -44,7 +44,7 @@ namespace Example
         {
             Transform canvas = Obj("Canvas").transform;
             MainMenuManager menu = Add<MainMenuManager>("MainMenuManager");
-            menu.buttonClick = Audio(menu.gameObject);
+            menu.buttonClick = Audio(menu.gameObject, clip: "ButtonClick");
             menu.audioListner = Listener();
 
             menu.chaptersButton = Button("Chapters", canvas, menu.Chapters);
@@ -144,7 +144,7 @@ namespace Example
             Transform canvas = Obj("Canvas").transform;
             Add<GameConstants>("GameConstants");
             LevelSelectionManager manager = Add<LevelSelectionManager>("LevelSelectionManager");
-            manager.buttonClick = Audio(manager.gameObject);
+            manager.buttonClick = Audio(manager.gameObject, clip: "ButtonClick");
             manager.audioListner = Listener();
             manager.rewardedData = new RewardForRewardedVideos { xpLevel = 0.25f, accuracy = 0.1f, speed = 0.1f, stamina = 0.1f };
             Transform sports = Obj("Sports").transform;

@@ -54,14 +54,13 @@ namespace UnityStandardAssets.Utility
         public class Vector3andSpace
         {
             public Vector3 value;
-            public Space space = Space.Self;
         }
 
         public Vector3andSpace rotateDegreesPerSecond;
 
         void Update()
         {
-            transform.Rotate(rotateDegreesPerSecond.value * Time.deltaTime, rotateDegreesPerSecond.space);
+            transform.Rotate(rotateDegreesPerSecond.value * Time.deltaTime, Space.Self);
         }
     }
 }

@@ -10,7 +10,6 @@ public abstract class UITweener : MonoBehaviour
 
     public Style style = Style.Once;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
     public UnityEvent onFinished = new UnityEvent();
 
     private float factor;
@@ -20,8 +19,8 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        factor += (duration > 0 ? dt / duration : 1f) * direction;
+        // Tweens ignore the time scale, so they play on a paused screen.
+        factor += (duration > 0 ? Time.unscaledDeltaTime / duration : 1f) * direction;
         bool finished = false;
         if (style == Style.PingPong)
         {
@@ -70,10 +69,11 @@ public class TweenScale : UITweener
     protected override void Apply(float t) { transform.localScale = Vector3.Lerp(from, to, t); }
 }
 
+// Turns from no rotation to the angles in to.
 public class TweenRotation : UITweener
 {
-    public Vector3 from, to;
-    protected override void Apply(float t) { transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, t)); }
+    public Vector3 to;
+    protected override void Apply(float t) { transform.localRotation = Quaternion.Euler(to * t); }
 }
 
 public class TweenAlpha : UITweener
@@ -83,6 +83,6 @@ public class TweenAlpha : UITweener
     protected override void Apply(float t)
     {
         float a = Mathf.Lerp(from, to, t);
-        foreach (Graphic g in GetComponents<Graphic>()) g.color = new Color(g.color.r, g.color.g, g.color.b, a);
+        foreach (Graphic g in gameObject.GetComponents<Graphic>()) g.color = new Color(g.color.r, g.color.g, g.color.b, a);
     }
 }

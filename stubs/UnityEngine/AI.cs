@@ -18,7 +18,8 @@ namespace UnityEngine.AI
         }
     }
 
-    // Walks straight toward its destination each frame at its speed, stopping at stoppingDistance.
+    // Walks straight toward its destination each frame at its speed and stops once within
+    // stoppingDistance.
     public class NavMeshAgent : MonoBehaviour
     {
         public float speed = 3.5f;
@@ -40,7 +41,7 @@ namespace UnityEngine.AI
             if (!hasPath) return;
             float left = Vector3.Distance(transform.position, destination);
             if (left > stoppingDistance)
-                transform.position = Vector3.MoveTowards(transform.position, destination, Mathf.Min(speed * Time.deltaTime, left - stoppingDistance));
+                transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
             remainingDistance = Vector3.Distance(transform.position, destination);
         }
     }

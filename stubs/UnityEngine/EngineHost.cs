@@ -114,13 +114,17 @@ namespace UnityEngine
             Time.BeginFrame(FrameTime);
             foreach (MonoBehaviour mb in Live())
                 if (!mb.started && mb.isActiveAndEnabled) Start(mb);
-            fixedAccumulator += Time.deltaTime;
+            float frameDelta = Time.deltaTime;
+            fixedAccumulator += frameDelta;
+            // Inside the fixed step deltaTime is the fixed step, as in Unity.
+            Time.deltaTime = Time.fixedDeltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Send("FixedUpdate");
                 Physics.Step(Time.fixedDeltaTime);
             }
+            Time.deltaTime = frameDelta;
             Send("Update");
             RunInvokes();
             foreach (Coroutine co in coroutines.ToArray())
@@ -269,12 +273,13 @@ namespace UnityEngine
             return true;
         }
 
-        // Calls a message such as OnTriggerEnter on every live behaviour of the object.
+        // Calls a message such as OnTriggerEnter on every live behaviour of the object, disabled
+        // ones too, as Unity sends them.
         internal static void SendToBehaviours(GameObject go, string method, object arg)
         {
             foreach (Component c in go.components.ToArray())
             {
-                if (!(c is MonoBehaviour mb) || !Object.Alive(mb) || !mb.enabled) continue;
+                if (!(c is MonoBehaviour mb) || !Object.Alive(mb)) continue;
                 MethodInfo m = FindMethod(mb.GetType(), method, arg == null ? 0 : 1);
                 if (m != null) Call(mb, m, arg == null ? null : new[] { arg });
             }
@@ -380,6 +385,11 @@ namespace UnityEngine
         private static void DestroyComponent(Component c)
         {
             if (!Object.Alive(c)) return;
+            if (c is Behaviour b && !(c is MonoBehaviour) && b.enabledState)
+            {
+                b.enabledState = false;
+                b.OnEngineDisable();
+            }
             if (c is MonoBehaviour mb)
             {
                 if (mb.enabledState)
@@ -406,7 +416,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in roots.ToArray())
                 if (!go.keepOnLoad) DestroyNow(go);
-            ActiveScene = new Scene(scene.Key, buildIndex);
+            ActiveScene = new Scene(scene.Key);
             Print("[scene] " + scene.Key + " loaded");
             Build(scene.Value);
             foreach (MonoBehaviour mb in Live())

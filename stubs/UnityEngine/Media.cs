@@ -8,6 +8,7 @@ namespace UnityEngine
 {
     public class AudioClip : Object { }
 
+    // Prints what it plays and when it stops; with no clip lengths a sound plays until stopped.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -15,13 +16,30 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        private string Sound(AudioClip c) { return c != null ? c.name : name; }
+
+        public void Play()
+        {
+            isPlaying = true;
+            EngineHost.Print("[sound] " + Sound(clip) + (loop ? " loops" : " plays"));
+        }
+
+        public void Stop()
+        {
+            if (isPlaying) EngineHost.Print("[sound] " + Sound(clip) + " stops");
+            isPlaying = false;
+        }
+
+        public void Pause() { Stop(); }
 
         internal override void OnEngineEnable() { if (playOnAwake) Play(); }
         internal override void OnEngineDisable() { Stop(); }
-        public void PlayOneShot(AudioClip oneShot) { }
+
+        public void PlayOneShot(AudioClip oneShot)
+        {
+            isPlaying = true;
+            EngineHost.Print("[sound] " + Sound(oneShot) + " plays");
+        }
     }
 
     public class AudioListener : Behaviour
@@ -88,6 +106,14 @@ namespace UnityEngine
     public class Material : Object
     {
         private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        internal Renderer owner;
+
+        internal Material Instance(Renderer renderer)
+        {
+            Material copy = new Material { name = name + " (Instance)", owner = renderer };
+            foreach (KeyValuePair<string, Texture> t in textures) copy.textures[t.Key] = t.Value;
+            return copy;
+        }
 
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
@@ -95,16 +121,27 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material[] materials = new Material[0];
+        private Material[] assigned = new Material[0];
+
+        // Reading gives this renderer its own copies of its materials, made on first access, and
+        // returns a copy of the array, as Unity does.
+        public Material[] materials
+        {
+            get
+            {
+                for (int i = 0; i < assigned.Length; i++)
+                    if (assigned[i] != null && assigned[i].owner != this) assigned[i] = assigned[i].Instance(this);
+                return (Material[])assigned.Clone();
+            }
+            set { assigned = value; }
+        }
     }
 
     public class SkinnedMeshRenderer : Renderer { }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class TextMesh : Component
@@ -112,10 +149,7 @@ namespace UnityEngine
         public string text = "";
     }
 
-    public class Skybox : Behaviour
-    {
-        public Material material;
-    }
+    public class Skybox : Behaviour { }
 
     public static class RenderSettings
     {

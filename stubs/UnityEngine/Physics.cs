@@ -28,11 +28,10 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal virtual Vector3 HalfSize { get { return Vector3.one * 0.5f; } }
-        internal virtual Vector3 Center { get { return Vector3.zero; } }
 
         internal bool Overlaps(Collider other)
         {
-            Vector3 a = transform.TransformPoint(Center), b = other.transform.TransformPoint(other.Center);
+            Vector3 a = transform.position, b = other.transform.position;
             Vector3 ha = Vector3.Scale(HalfSize, Abs(transform.lossyScale)), hb = Vector3.Scale(other.HalfSize, Abs(other.transform.lossyScale));
             return Mathf.Abs(a.x - b.x) <= ha.x + hb.x && Mathf.Abs(a.y - b.y) <= ha.y + hb.y && Mathf.Abs(a.z - b.z) <= ha.z + hb.z;
         }
@@ -42,27 +41,20 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
         internal override Vector3 HalfSize { get { return size * 0.5f; } }
-        internal override Vector3 Center { get { return center; } }
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
         internal override Vector3 HalfSize { get { return Vector3.one * radius; } }
-        internal override Vector3 Center { get { return center; } }
     }
 
+    // Unity's default capsule: radius 0.5, height 2.
     public class CapsuleCollider : Collider
     {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
-        internal override Vector3 HalfSize { get { return new Vector3(radius, Math.Max(radius, height * 0.5f), radius); } }
-        internal override Vector3 Center { get { return center; } }
+        internal override Vector3 HalfSize { get { return new Vector3(0.5f, 1f, 0.5f); } }
     }
 
     public class Collision

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float deltaTime { get; private set; }
+        public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
@@ -48,7 +48,6 @@ namespace UnityEngine
     // The host sets what is pressed; keys pressed "down" last one frame.
     public static class Input
     {
-        private static readonly HashSet<string> held = new HashSet<string>();
         private static readonly HashSet<string> down = new HashSet<string>();
         public static readonly List<Touch> touches = new List<Touch>();
         public static Vector3 acceleration { get; set; }
@@ -57,8 +56,9 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(Name(key)); }
         public static bool GetKeyDown(string name) { return down.Contains(name.ToLowerInvariant()); }
-        public static bool GetKey(KeyCode key) { return held.Contains(Name(key)) || GetKeyDown(key); }
-        public static bool GetKey(string name) { return held.Contains(name.ToLowerInvariant()) || GetKeyDown(name); }
+        // The host presses keys for one frame, so a key is held while it is down.
+        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
+        public static bool GetKey(string name) { return GetKeyDown(name); }
 
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
@@ -69,7 +69,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            held.Clear();
             down.Clear();
             touches.Clear();
             acceleration = Vector3.zero;

@@ -527,13 +527,16 @@ namespace Game.Tests
             var kid = Build<FootballerKids>("Footballer", f => { f.target = target; f.maxSpeed = 4f; f.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 1f; }, typeof(Animator), typeof(UnityEngine.AI.NavMeshAgent));
             var seated = Build<SittingKids>("SeatedKid", k => { k.AnimationIndex = 3; k.animDelay = 0.5f; }, typeof(Animator));
             var posed = Build<ClassStudent>("Student", c => { }, typeof(Animator));
-            var clothes = Build<RandomClothes>("Dressed", r =>
+            Material uniform = new Material();
+            RandomClothes Dressed(string name) => Build<RandomClothes>(name, r =>
             {
                 var body = Obj("Body", r.transform).AddComponent<SkinnedMeshRenderer>();
-                body.materials = new[] { new Material(), new Material() };
+                body.materials = new[] { new Material(), uniform };
                 r.matInd = 1;
                 r.textures = new Texture[] { new Texture { name = "Red" } };
             });
+            var clothes = Dressed("Dressed");
+            var other = Dressed("OtherDressed");
             var logo = Build<AnimateDino>("Logo", d => { d.dinoImages = new[] { new Sprite { name = "Dino0" }, new Sprite { name = "Dino1" } }; d.playSound = true; }, typeof(Image), typeof(AudioSource));
             var orbit = Build<RotateCamEffect>("OrbitCamera", r => { r.target = target; r.speed = 3f; r.transform.position = new Vector3(10, 0, -10); });
             var light = Build<Light>("Sun", l => { });
@@ -552,6 +555,9 @@ namespace Game.Tests
             Animator pose = posed.GetComponent<Animator>();
             Assert.True(pose.GetBool("SittingPose") || pose.GetBool("SittingTalking") || pose.GetBool("Sitting"));
             Assert.Equal("Red", clothes.GetComponentInChildren<SkinnedMeshRenderer>().materials[1].GetTexture("_MainTex").name);
+            // Each kid dresses its own copy of the shared material.
+            Assert.Null(uniform.GetTexture("_MainTex"));
+            Assert.NotSame(clothes.GetComponentInChildren<SkinnedMeshRenderer>().materials[1], other.GetComponentInChildren<SkinnedMeshRenderer>().materials[1]);
             Assert.True(Vector3.right == arrow.transform.forward);
             Vector3 orbitStart = orbit.transform.position;
             Wait(1.5f);
@@ -561,7 +567,8 @@ namespace Game.Tests
             Transform overlay = GameObject.Find("TempCanvas").transform;
             Assert.Equal(1f, overlay.GetChild(0).GetComponent<Image>().color.a, 2);
             Assert.Matches(@"ms \(\d+ fps\)", GUI.lastLabel);
-            Assert.True(Vector3.Distance(orbit.transform.position, orbitStart) > 1f);
+            // Three units a second of fixed steps.
+            Assert.InRange(Vector3.Distance(orbit.transform.position, orbitStart), 4.3f, 4.6f);
             Assert.True(Vector3.Distance(kid.transform.position, target.position) < 9f);
             Assert.True(kid.GetComponent<Animator>().GetBool("Run"));
             Wait(1f);
@@ -574,6 +581,11 @@ namespace Game.Tests
             fade.FadeOut(5f);
             Wait(1f);
             Assert.Equal(0, overlay.childCount);
+            // The footballer reached the ball; once it moves he runs after it again.
+            Assert.True(Vector3.Distance(kid.transform.position, target.position) < 1f);
+            target.position = new Vector3(10, 0, 6);
+            Wait(6f);
+            Assert.True(Vector3.Distance(kid.transform.position, target.position) < 1f);
             Input.PressKey("escape");
             Wait(0.1f);
             Assert.True(EngineHost.QuitRequested);
