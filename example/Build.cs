@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 
 namespace Example
 {
@@ -63,6 +64,17 @@ namespace Example
                 b.onClick.AddListener(onClick);
             }
             return b;
+        }
+
+        // An on-screen touch-control button: pointer down and up press and release the virtual
+        // button of its name.
+        public static GameObject TouchButton(string name, Transform parent)
+        {
+            GameObject go = Panel(name, parent, true);
+            PointerEvents pointer = go.AddComponent<PointerEvents>();
+            pointer.onDown.AddListener(() => CrossPlatformInputManager.SetButtonDown(name));
+            pointer.onUp.AddListener(() => CrossPlatformInputManager.SetButtonUp(name));
+            return go;
         }
 
         // Sets a private [SerializeField] field, as the inspector does.

@@ -22,6 +22,8 @@ namespace Example
   press NAME          tap a touch-control button (Action, action) for one frame
   hold NAME SECONDS   hold a touch-control button for that many seconds of game time
   tilt X Y            tilt the device (acceleration)
+  move X Y Z SECONDS  move the player's body by that offset over that much game time, as its
+                      controller and clips would (run, jump, climb)
   wait SECONDS        let that many seconds of game time pass
   show                the scene, the buttons that can be clicked, the visible texts, images and fills
   help, quit";
@@ -120,6 +122,9 @@ namespace Example
                     CrossPlatformInputManager.SetButtonUp(w[1]);
                     EngineHost.Frame();
                     break;
+                case "move":
+                    Move(new Vector3(Number(w[1]), Number(w[2]), Number(w[3])), Number(w[4]));
+                    break;
                 case "tilt":
                     Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), 0);
                     EngineHost.Frame();
@@ -200,6 +205,24 @@ namespace Example
             b.onClick.Invoke();
             EngineHost.Frame();
             return true;
+        }
+
+        // The player's body moves by the character controller and animation clips, which are absent:
+        // this moves it as they would, spread over game time.
+        public static void Move(Vector3 offset, float seconds)
+        {
+            GameObject body = GameObject.FindGameObjectWithTag("Player");
+            if (body == null)
+            {
+                Console.WriteLine("no player to move");
+                return;
+            }
+            int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / EngineHost.FrameTime));
+            for (int i = 0; i < frames && !EngineHost.QuitRequested; i++)
+            {
+                body.transform.position += offset * (Time.timeScale / frames);
+                EngineHost.Frame();
+            }
         }
 
         public static void Pointer(string name, bool down)

@@ -62,7 +62,7 @@ namespace Example
             sound.volumeImages = new[] { Image("VolumeOff", controls.volumeOnOffButtons.transform).gameObject, Image("VolumeOn", controls.volumeOnOffButtons.transform).gameObject };
             controls.playerContols = Panel("PlayerControls", canvas, true);
             controls.actionButton = Panel("ActionButton", canvas);
-            Panel("Action", controls.actionButton.transform, true);
+            TouchButton("Action", controls.actionButton.transform);
             controls.mistakesCountingText = Panel("MistakesCounting", canvas);
             // The sports' controls and tutorials, drawn under the panels that follow.
             Transform hud = Panel("SportControls", canvas, true).transform;
@@ -302,7 +302,7 @@ namespace Example
             GameObject panel = Panel("BasketballControls", hud);
             controls.controlsPanels[0] = panel;
             controls.basketballDunkControlsPanel = panel;
-            thrower.ballShootButton = Panel("Action", panel.transform, true);
+            thrower.ballShootButton = TouchButton("Action", panel.transform);
             BasketBallScoreManager score = panel.AddComponent<BasketBallScoreManager>();
             score.triesText = Text("Tries", panel.transform);
             score.duckedText = Text("Dunked", panel.transform);
@@ -463,7 +463,7 @@ namespace Example
             sack.bar1PointerTrans = (RectTransform)Panel("BalancePointer1", panel.transform, true).transform;
             sack.balanceBar2 = Image("BalanceBar2", panel.transform, 1f);
             sack.bar2PointerTrans = (RectTransform)Panel("BalancePointer2", panel.transform, true).transform;
-            Panel("action", panel.transform, true);
+            TouchButton("action", panel.transform);
             Zone("PlayerFinish", lane, new Vector3(0, 0, 12), new Vector3(1.5f, 2, 0.5f), true);
 
             GameObject opponent = Obj("OpponentRacer", lane);
@@ -514,8 +514,8 @@ namespace Example
             Transform track = level.GetChild(2);
             GameObject lane = Obj("HurdleTrack", track);
             lane.tag = "Hurdle_Race_Trigger";
-            lane.transform.localPosition = new Vector3(0, 0, 30);
-            Box(lane, new Vector3(2, 4, 64), true);
+            lane.transform.localPosition = new Vector3(0, 0, 33);
+            Box(lane, new Vector3(2, 4, 70), true);
             GameObject player = objectives.GetComponent<ObjectivesManager>().player;
             for (int i = 0; i < 5; i++)
             {

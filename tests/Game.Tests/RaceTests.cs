@@ -41,15 +41,18 @@ namespace Game.Tests
             return ObjectivesManager.instance.player.transform;
         }
 
-        // Moves the player along the hurdle track, over a hurdle where jump is set.
-        private static void Run(Transform player, float toZ, float speed, bool jump)
+        // Runs the hurdle track and jumps each hurdle, with the README's moves.
+        private static void RunTheHurdles()
         {
-            while (player.position.z < toZ && Find("LevelsParent").transform.GetChild(0).gameObject.activeSelf)
+            Do("move 0 0 1.5 0.2");
+            for (int i = 0; i < 5; i++)
             {
-                Vector3 p = player.position;
-                player.position = new Vector3(p.x, jump ? 2f : 0f, p.z + speed * EngineHost.FrameTime);
-                EngineHost.Frame();
+                Do("move 0 0 5 0.7");
+                Do("move 0 1.5 1 0.15");
+                Do("move 0 0 3 0.5");
+                Do("move 0 -1.5 1 0.15");
             }
+            Do("move 0 0 8 1");
         }
 
         [Fact]
@@ -75,17 +78,12 @@ namespace Game.Tests
         [Fact]
         public void J19_HurdleRunnersRaceAndThePlaceGivesTheMedal()
         {
-            Transform player = RaceReady(3);
+            RaceReady(3);
             Transform runner = Find("HurdleRunner0").transform;
-            Wait(1f);
-            Assert.True(runner.localPosition.z > 2f);
-            for (int i = 0; i < 5; i++)
-            {
-                Run(player, 9f + 10 * i, 8f, false);
-                Run(player, 11f + 10 * i, 8f, true);
-            }
-            Run(player, 62f, 8f, false);
+            RunTheHurdles();
+            Assert.Equal("3", Find<Text>("MistakesCountText").text);
             Assert.Equal(0, GameConstants.position);
+            Assert.True(runner.localPosition.z > 2f);
             Wait(4f);
             Assert.True(Find("LevelCompletePanel").activeSelf);
             Assert.Equal(AchievementStatus.Gold, GameConstants.achievementStatus);
@@ -95,16 +93,12 @@ namespace Game.Tests
         [Fact]
         public void J20_HoldingActionClimbsTheRopeAndTheTopEndsTheClimb()
         {
-            Transform player = RaceReady(4);
+            RaceReady(4);
             Transform rope = Find("Rope").transform;
             Transform climber = Find("RopeClimber0").transform;
-            CrossPlatformInputManager.SetButtonDown("Action");
-            while (player.localPosition.y < 5.9f && Time.time < 200)
-            {
-                player.position += Vector3.up * 0.6f * EngineHost.FrameTime;
-                EngineHost.Frame();
-            }
-            CrossPlatformInputManager.SetButtonUp("Action");
+            Do("down Action");
+            Do("move 0 5 0 8");
+            Assert.False(CrossPlatformInputManager.GetButton("Action"));
             Assert.True(rope.localScale.y < 30f);
             Assert.True(climber.localPosition.y > 0.5f);
             Wait(12f);
@@ -157,18 +151,16 @@ namespace Game.Tests
         [Fact]
         public void HurdlesAllowThreeHitsAndTheFourthOrLeavingTheTrackFails()
         {
-            Transform player = RaceReady(3);
-            for (int i = 0; i < 3; i++) Run(player, 11f + 10 * i, 8f, false);
+            RaceReady(3);
+            Do("move 0 0 35 5");
             Assert.Equal("0", Find<Text>("MistakesCountText").text);
             Assert.False(Find("LevelFailedPanel").activeSelf);
-            Run(player, 41f, 8f, false);
-            Wait(0.1f);
+            Do("move 0 0 10 1");
             Assert.True(Find("LevelFailedPanel").activeSelf);
 
             Restart();
-            player = RaceReady(3);
-            player.position += Vector3.right * 3f;
-            Wait(0.2f);
+            RaceReady(3);
+            Do("move 3 0 0 0.5");
             Assert.True(Find("LevelFailedPanel").activeSelf);
             Assert.Equal(2, PlayerPrefs.GetInt("HurdleRaceEasyFailures"));
         }
