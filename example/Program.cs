@@ -102,26 +102,8 @@ namespace Example
                     Input.PressKey(w[1]);
                     EngineHost.Frame();
                     break;
-                case "press":
-                    if (!Touchable(w[1]))
-                    {
-                        break;
-                    }
-                    CrossPlatformInputManager.SetButtonDown(w[1]);
-                    EngineHost.Frame();
-                    CrossPlatformInputManager.SetButtonUp(w[1]);
-                    EngineHost.Frame();
-                    break;
-                case "hold":
-                    if (!Touchable(w[1]))
-                    {
-                        break;
-                    }
-                    CrossPlatformInputManager.SetButtonDown(w[1]);
-                    EngineHost.Run(Number(w[2]));
-                    CrossPlatformInputManager.SetButtonUp(w[1]);
-                    EngineHost.Frame();
-                    break;
+                case "press": Hold(w[1], EngineHost.FrameTime); break;
+                case "hold": Hold(w[1], Number(w[2])); break;
                 case "move":
                     Move(new Vector3(Number(w[1]), Number(w[2]), Number(w[3])), Number(w[4]));
                     break;
@@ -171,15 +153,19 @@ namespace Example
             return EngineHost.AllObjectsInScene().FirstOrDefault(g => Reachable(g) && g.name == name);
         }
 
-        // A touch-control button takes the touch only while it is shown and uncovered.
-        private static bool Touchable(string name)
+        // Holds a touch-control button for that much game time (a tap holds it one frame); it takes
+        // the touch only while it is shown and uncovered.
+        private static void Hold(string name, float seconds)
         {
-            if (Find(name) != null)
+            if (Find(name) == null)
             {
-                return true;
+                Console.WriteLine("no button " + name + " to press");
+                return;
             }
-            Console.WriteLine("no button " + name + " to press");
-            return false;
+            CrossPlatformInputManager.SetButtonDown(name);
+            EngineHost.Run(seconds);
+            CrossPlatformInputManager.SetButtonUp(name);
+            EngineHost.Frame();
         }
 
         public static bool Click(string name)
