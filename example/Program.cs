@@ -90,6 +90,7 @@ namespace Example
 
         public static void Run(string[] w)
         {
+            EngineHost.StartPending();
             switch (w[0])
             {
                 case "help": Console.WriteLine(Help); break;
@@ -170,6 +171,7 @@ namespace Example
 
         public static bool Click(string name)
         {
+            EngineHost.StartPending();
             Button b = EngineHost.AllObjectsInScene().Where(g => Visible(g) && g.name == name)
                 .Select(g => g.GetComponent<Button>()).FirstOrDefault(x => x != null && x.interactable);
             GameObject cover = b == null ? null : CoverOf(b.gameObject);

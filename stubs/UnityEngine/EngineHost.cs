@@ -112,8 +112,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.BeginFrame(FrameTime);
-            foreach (MonoBehaviour mb in Live())
-                if (!mb.started && mb.isActiveAndEnabled) Start(mb);
+            StartPending();
             float frameDelta = Time.deltaTime;
             fixedAccumulator += frameDelta;
             // Inside the fixed step deltaTime is the fixed step, as in Unity.
@@ -137,6 +136,13 @@ namespace UnityEngine
             Send("OnGUI");
             EndFrame();
             Input.EndFrame();
+        }
+
+        // Behaviours get their Start before their first Update, and before any input reaches them.
+        public static void StartPending()
+        {
+            foreach (MonoBehaviour mb in Live())
+                if (!mb.started && mb.isActiveAndEnabled) Start(mb);
         }
 
         private static void EndFrame()

@@ -156,8 +156,15 @@ namespace Game.Tests
         {
             PlayerPrefs.SetInt("ArcheryMediumPlayedLevel", 1);
             StartGame();
+            // The first touch after the scene loads finds its Start done: the open sport's panel opens.
             Click("Chapters");
+            Click("LevelSelected2");
+            Assert.True(Find("SelectedSportPanel").activeSelf);
+            Assert.Equal(2, GameConstants.sportsNo);
+            Input.PressKey("escape");
             Wait(0.1f);
+            Assert.False(Find("SelectedSportPanel").activeSelf);
+            Assert.Equal("LevelSelection", Scene);
             Assert.True(Find("UpdateTipToUnlockLevel0").activeSelf);
             Assert.False(Find("UpdateTipToUnlockLevel1").activeSelf);
             Assert.True(Find("UpdateTipToUnlockLevel2").activeSelf);
@@ -170,14 +177,6 @@ namespace Game.Tests
             Assert.Equal(-300f, Find("Tip").transform.localPosition.y, 1);
             Wait(3f);
             Assert.Equal(-800f, Find("Tip").transform.localPosition.y, 1);
-
-            Click("LevelSelected2");
-            Assert.True(Find("SelectedSportPanel").activeSelf);
-            Assert.Equal(2, GameConstants.sportsNo);
-            Input.PressKey("escape");
-            Wait(0.1f);
-            Assert.False(Find("SelectedSportPanel").activeSelf);
-            Assert.Equal("LevelSelection", Scene);
 
             Click("LevelSelected0");
             Click("NextScreen");
@@ -209,7 +208,6 @@ namespace Game.Tests
             PlayerPrefs.SetInt("unLockLevels", 1);
             StartGame();
             Click("Chapters");
-            Wait(0.1f);
             Click("LevelSelected1");
             Assert.Equal("Archery", Find<Text>("SportName").text);
             Assert.Equal("2", Find<Text>("GoldCount").text);

@@ -90,7 +90,6 @@ namespace Game.Tests
             PlayerPrefs.SetInt("unLockLevels", sport);
             StartGame();
             Click("Chapters");
-            Wait(0.1f);
             Click("LevelSelected" + sport);
             Click("ChangeDifficultyMode" + difficulty);
             Click("NextScreen");
