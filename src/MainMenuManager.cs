@@ -114,6 +114,7 @@ public class MainMenuManager : MonoBehaviour
         }
 
         SetQuality(PlayerPrefs.GetInt(GameConstants.qualityLevel));
+        SetResolution(PlayerPrefs.GetInt(GameConstants.resolutionLevel));
         SetVolume();
         if (AdsManager.Instance)
         {

@@ -33,6 +33,8 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("Volume"));
             Assert.Equal(0, PlayerPrefs.GetInt("QualityLevel"));
             Assert.True(Find<Image>("QualityTick0").enabled);
+            Assert.True(Find<Image>("ResolutionTick0").enabled);
+            Assert.False(Find<Image>("ResolutionTick2").enabled);
 
             Click("ShowOptionsPanel");
             Click("SetQuality1");
@@ -42,7 +44,7 @@ namespace Game.Tests
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.False(Find<Image>("QualityTick0").enabled);
             Assert.True(Find<RawImage>("QualityReference1").enabled);
-            Assert.Equal(1280, Screen.width);
+            Assert.Equal(800, Screen.height);
             Assert.Equal(0f, AudioListener.volume);
             Assert.True(Find("VolumeOff").activeSelf);
 
@@ -50,7 +52,9 @@ namespace Game.Tests
             StartGame();
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.True(Find<Image>("QualityTick1").enabled);
-            Assert.Equal(2, PlayerPrefs.GetInt("ResolutionLevel"));
+            Assert.True(Find<Image>("ResolutionTick2").enabled);
+            Assert.False(Find<Image>("ResolutionTick0").enabled);
+            Assert.Equal(800, Screen.height);
             Assert.Equal(0f, AudioListener.volume);
             Assert.False(Find("VolumeOn").activeSelf);
             Click("ToggleVolume");
