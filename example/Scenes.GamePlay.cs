@@ -203,7 +203,7 @@ namespace Example
             offers.videoNotAvailable = SlideIn(notAvailable);
             Text("VideoNotAvailableText", notAvailable.transform, "No video available right now.");
             offers.allOffers[0] = Offer("MoreTries", "Watch a video for 5 more tries", false, basketball.AddMoreTries, basketball.RunOutOfTries);
-            offers.allOffers[1] = Offer("MoreTime", "Time is up! Watch a video for more time", false, timer.TimerRevived, timer.OnCancelOffer);
+            offers.allOffers[1] = Offer("MoreTime", "Time is up! Watch a video for more time", false, timer.RewardMoreTime, timer.OnCancelOffer);
             offers.allOffers[2] = Offer("WindBlocker", "Watch a video to block the wind for 20 seconds", true, archery.WindBlockerBooster, null);
             offers.allOffers[3] = Offer("Boost", "Watch a video to boost your throws for 20 seconds", true, basketball.ActivateBoost, null);
             offers.allOffers[4] = Offer("MoreShots", "Watch a video for 3 more shots", false, archery.toggleCameraAnimation.AddMoreShoots, archery.toggleCameraAnimation.ShootsCompleted);

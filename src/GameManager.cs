@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour
 
         SceneManager.LoadScene("LevelSelection");
 
-        GameAnalytics.NewDesignEvent("UI_Navigation:LevelFailed_Panel:LevelSelection_BtnClick:", GameConstants.selectedLevel);
+        GameAnalytics.NewDesignEvent("UI_Navigation:LevelComplete_Panel:LevelSelection_BtnClick:", GameConstants.selectedLevel);
     }
 
     //LevelFailed Buttons
@@ -123,7 +123,7 @@ public class GameManager : MonoBehaviour
         // Ad checks run only on mobile builds; other platforms skip them.
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            if (!AdsManager.Instance.RewardedVideoAvaible(0))
+            if (AdsManager.Instance && !AdsManager.Instance.RewardedVideoAvaible(0))
             if (AdsManager.Instance.InterstitialAvaible(5))
             {
 
@@ -151,12 +151,8 @@ public class GameManager : MonoBehaviour
 
     public void Resume()
     {
-        // Time only resumes when the tutorial flag is false; otherwise the time scale is left as
-        // it was when paused.
-        if (GameConstants.tutorialCompleted == false)
-        {
-            Time.timeScale = 1;
-        }
+        // Pause set the time scale to 0, so resuming always restores it.
+        Time.timeScale = 1;
 
         soundManager.playButtonSound();
         soundManager.PlayGamePlaySound();

@@ -272,7 +272,7 @@ public class LevelSelectionManager : MonoBehaviour
     /// </summary>
     public void ShowRewardedToGetReward(string rewardType)
     {
-        if (AdsManager.Instance.RewardedVideoAvaible(6))
+        if (AdsManager.Instance && AdsManager.Instance.RewardedVideoAvaible(6))
         {
             AdsManager.Instance.ShowRewardedVideo(6);
             AdsManager.Instance.BindRewards(rewardType);

@@ -691,7 +691,7 @@ public class ObjectivesManager : MonoBehaviour {
                 ControlsManager.Instance.HideObjectiveDialogue();
                 levelObject.transform.GetChild(1).gameObject.SetActive(true);// Referee
                 ControlsManager.Instance.UnHideCountingText(); // Counter
-                playerCam.transform.rotation = new Quaternion(23f, 180f, 0f, 0f);
+                playerCam.transform.rotation = Quaternion.Euler(23f, 180f, 0f);
                 Invoke("ObjectiveUpdater", 4f);//moving to next objective after some seconds
                 break;
             case 3:

@@ -37,6 +37,10 @@ public class PlayerPrefsDataHandler : MonoBehaviour
     /// </summary>
     void Start()
     {
+        if (ifDeletePref)
+        {
+            PlayerPrefs.DeleteAll();
+        }
         ResetPlayerPrefsData();
         currentSports = "BasketBall";
         currentDifficultyLevel = "Easy";
@@ -45,10 +49,6 @@ public class PlayerPrefsDataHandler : MonoBehaviour
         ResetSportPreferences("SackRace");
         ResetSportPreferences("HurdleRace");
         ResetSportPreferences("RopeClimbing");
-        if (ifDeletePref)
-        {
-            PlayerPrefs.DeleteAll();
-        }
         GetPreferences();
     }
 

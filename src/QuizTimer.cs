@@ -63,6 +63,9 @@ public class QuizTimer : MonoBehaviour
     }
 
     void ActiveClock(bool revived) {
+        // The repeats still run after time is up; they are restarted, not doubled.
+        CancelInvoke("FillQuizTimerOuterBar");
+        CancelInvoke("DecreaseTime");
         InvokeRepeating("FillQuizTimerOuterBar", 0.1f, 0.1f);
         InvokeRepeating("DecreaseTime", 1f, 1f);
 
@@ -163,7 +166,7 @@ public class QuizTimer : MonoBehaviour
 
     public void RewardMoreTime()
     {
-        Revived();
+        TimerRevived();
     }
 
     /// <summary>
@@ -211,6 +214,8 @@ public class QuizTimer : MonoBehaviour
 
         quizTimerOuterBar.fillAmount = percentageValue2;
         GameConstants.timeUp = false;
+        // The alert, and with it the time-up latch, can fire again before the clock runs out.
+        alertTriggered = false;
         ActiveClock(true);
     }
 }

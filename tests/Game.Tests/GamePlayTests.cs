@@ -201,6 +201,11 @@ namespace Game.Tests
             Wait(0.1f);
             Assert.False(GameConstants.timeUp);
             Assert.InRange(bar.fillAmount, 0.5f, 0.52f);
+            // The revived clock runs at its own pace and runs out again.
+            Wait(10f);
+            Assert.InRange(bar.fillAmount, 0.59f, 0.62f);
+            Wait(41f);
+            Assert.True(GameConstants.timeUp);
 
             Restart();
             BasketballReady();

@@ -79,6 +79,9 @@ namespace Game.Tests
         public void J19_HurdleRunnersRaceAndThePlaceGivesTheMedal()
         {
             RaceReady(3);
+            Vector3 view = ObjectivesManager.instance.playerCam.transform.eulerAngles;
+            Assert.Equal(23f, view.x, 2);
+            Assert.Equal(0f, view.z, 2);
             Transform runner = Find("HurdleRunner0").transform;
             RunTheHurdles();
             Assert.Equal("3", Find<Text>("MistakesCountText").text);
