@@ -155,18 +155,15 @@ public class ComputerLabAssignment : MonoBehaviour
         }
         else
         {
-            // Backspace removes the red marker if one is shown, otherwise the last correct
-            // character and its progress.
+            // The wrong character never stays in the input field, so backspace always takes the
+            // last correct character and its progress, and with it the red marker if one is shown.
             if (mistaked)
             {
                 frontEndText.text = frontEndText.text.Remove(frontEndText.text.Length - 20, 20);
                 mistaked = false;
             }
-            else
-            {
-                stringCharCounter--;
-                frontEndText.text = frontEndText.text.Remove(frontEndText.text.Length - 1);
-            }
+            stringCharCounter--;
+            frontEndText.text = frontEndText.text.Remove(frontEndText.text.Length - 1);
         }
 
         stringLength = inputField.text.Length;

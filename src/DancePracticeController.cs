@@ -102,7 +102,7 @@ public class DancePracticeController : MonoBehaviour
 
     /// <summary>
     /// Every letter not pressed in time costs one mistake; the level fails once the count goes
-    /// below zero.
+    /// below zero, and otherwise the objective advances.
     /// </summary>
     void CheckCompleteMoveSequence()
     {
@@ -119,17 +119,25 @@ public class DancePracticeController : MonoBehaviour
                 }
             }
         }
+        mistakesCountingText.text = wrongMoveCount.ToString();
 
-        UpdateObjective();
+        if (wrongMoveCount >= 0)
+        {
+            UpdateObjective();
+        }
         letters = null;
     }
 
     /// <summary>
     /// Only the first character of the argument is compared; each call consumes one letter of the
-    /// combo whether right or wrong.
+    /// combo whether right or wrong, but only while that letter is on screen.
     /// </summary>
     public void CheckDanceMoveSequence(string charter)
     {
+        if (letters == null || (danceComboCounter < letters.Length && !letters[danceComboCounter]))
+        {
+            return;
+        }
         if (danceComboCounter < dance[newDanceMoveNo].danceMoveCombo.Length && charter[0] == dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].danceMoveLetter && dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].pressed == false)
         {
             dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].pressed = true;

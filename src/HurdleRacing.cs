@@ -204,8 +204,8 @@ public class HurdleRacing : MonoBehaviour
     }
 
     /// <summary>
-    /// Forces a fixed facing during actions, after animation has run; the quaternions are raw
-    /// component values, not Euler angles.
+    /// Forces a fixed facing during actions, after animation has run: half a turn about y for
+    /// action 6, none for action 12.
     /// </summary>
     void LateUpdate()
     {
@@ -213,11 +213,11 @@ public class HurdleRacing : MonoBehaviour
         {
             if (actionId == 6)
             {
-                transform.localRotation = new Quaternion(0, -180, 0, 0);
+                transform.localRotation = Quaternion.Euler(0, -180, 0);
             }
             else if (actionId == 12)
             {
-                transform.localRotation = new Quaternion(0, 0, 0, 0);
+                transform.localRotation = Quaternion.identity;
             }
         }
     }

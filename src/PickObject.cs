@@ -219,10 +219,13 @@ public class PickObject : PlayerController
         GameConstants.inAction = false;
 
         // The player stays kinematic for two more seconds after leaving, then this component turns
-        // off, so one exit ends the sequence.
+        // off once its pick-ups are done; one still short of them stays on for the rest.
         yield return new WaitForSeconds(2);
 
         rigidbody.isKinematic = false;
-        this.enabled = false;
+        if (currentPickedObjectsCount >= PickableObjectsAmount)
+        {
+            this.enabled = false;
+        }
     }
 }

@@ -315,7 +315,7 @@ public class PlayerPT : PlayerController
             // stroke and particles stop and the countdown restarts.
             if (!CrossPlatformInputManager.GetButton(actionButton) && Swimming && ptStarted)
             {
-                currentIdleDuration -= Time.fixedDeltaTime;
+                currentIdleDuration -= Time.deltaTime;
                 if (currentIdleDuration <= 0f)
                 {
                     currentIdleDuration = idleDuration;

@@ -33,6 +33,7 @@ public class SackRaceController : MonoBehaviour
     // Flags
     private bool tripped;
     private bool thresholdAchieved;
+    private bool tapped;
 
     public void StartRace()
     {
@@ -42,6 +43,7 @@ public class SackRaceController : MonoBehaviour
     public void EndRace()
     {
         anim.SetBool(sackIdle, true);
+        anim.SetBool(sackSlowJump, false);
         anim.SetBool(sackJump, false);
         anim.SetBool(sackTrip, false);
     }
@@ -78,14 +80,23 @@ public class SackRaceController : MonoBehaviour
         GameConstants.inAction = false;
     }
 
+    // A tap is read every frame and counted by the next physics step, so none is missed or
+    // counted twice whatever the frame rate.
+    void Update()
+    {
+        if (GameConstants.raceStarted && CrossPlatformInputManager.GetButtonDown(actionButton1))
+        {
+            tapped = true;
+        }
+    }
+
     void FixedUpdate()
     {
         if (GameConstants.raceStarted)
         {
-            // Checked in FixedUpdate, so a press that lands on a frame with no physics step can be
-            // missed, and one with several steps can count more than once.
-            if (CrossPlatformInputManager.GetButtonDown(actionButton1))
+            if (tapped)
             {
+                tapped = false;
                 // One press adds 0.03; with no press the bar loses 0.003 per step, so at a 0.02
                 // step a press every 0.2 seconds roughly holds the level.
                 balanceBar1.fillAmount = Mathf.Clamp(balanceBar1.fillAmount + 0.03f, 0.0f, 1.0f);

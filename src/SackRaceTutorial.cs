@@ -107,7 +107,7 @@ public class SackRaceTutorial : MonoBehaviour
                 else
                 {
                     progressBarImage.fillAmount = Mathf.Lerp(progressBarImage.fillAmount, breathBarDestinedValue, lerpFactor * Time.deltaTime);
-                    if (progressBarImage.fillAmount <= 0.35f)
+                    if (progressBarImage.fillAmount <= 0.4f)
                     {
                         thresholdAchieved = true;
                     }

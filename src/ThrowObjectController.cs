@@ -95,15 +95,8 @@ public class ThrowObjectController : MonoBehaviour {
 				Dunk ();
 				GameConstants.basketBallTries--;
 				if (GameConstants.basketBallTries == 0) {
-
-					// Offer Boosters.
-					if (GameConstants.basketBallDunked < 5) {
-
-						Invoke ("TimeScaleChange", 2f);
-						PlaceOffer.Instance.PlaceOfferNow (0);
-					}
-					else
-						RunOutOfTries ();
+					// The round is decided once the last ball has had its 2 s to land.
+					Invoke ("LastBallLanded", 2f);
 				}
 			}
 		}
@@ -117,6 +110,18 @@ public class ThrowObjectController : MonoBehaviour {
 		}
 	}
 						
+
+	void LastBallLanded()
+	{
+		// Offer Boosters.
+		if (GameConstants.basketBallDunked < 5) {
+
+			TimeScaleChange ();
+			PlaceOffer.Instance.PlaceOfferNow (0);
+		}
+		else
+			RunOutOfTries ();
+	}
 
 	public void TimeScaleChange()
 	{
@@ -179,7 +184,8 @@ public class ThrowObjectController : MonoBehaviour {
 
 		hitPointObject.SetActive (true);
 
-		// On the last throw the target is not shown again, because the round is ending.
+		// Tries are counted down after this, so the target comes back after the last throw too,
+		// before the round is decided: it is there again if more tries are bought.
 		if(GameConstants.basketBallTries > 0)
 			Invoke ("DisableHitPointObject", 2f);
 

@@ -128,9 +128,9 @@ namespace Game.Tests
             Animator anim = pt.GetComponent<Animator>();
             Assert.True(anim.GetBool("PerformAction"));
             Assert.True(pt.swimmingParticles[0].gameObject.activeSelf);
-            Wait(4f);
+            Wait(2.8f);
             Assert.True(anim.GetBool("PerformAction"));
-            Wait(1.2f);
+            Wait(0.4f);
             Assert.False(anim.GetBool("PerformAction"));
             Assert.False(pt.swimmingParticles[0].gameObject.activeSelf);
         }
@@ -165,6 +165,9 @@ namespace Game.Tests
             Assert.Equal("A", dancer.letters[0].GetComponentInChildren<Text>().text);
             dancer.CheckDanceMoveSequence("A");
             Assert.Equal(Color.green, dancer.letters[0].GetComponentInChildren<Text>().color);
+            // A press before the next letter shows counts for nothing.
+            dancer.CheckDanceMoveSequence("S");
+            Assert.Equal("2", dancer.mistakesCountingText.text);
             Wait(1.5f);
             dancer.CheckDanceMoveSequence("D");
             Assert.Equal(Color.red, dancer.letters[1].GetComponentInChildren<Text>().color);
@@ -205,6 +208,10 @@ namespace Game.Tests
             dancer.CheckDanceMoveSequence("X");
             Wait(0.1f);
             Assert.True(ObjectivesManager.levelFailed);
+            // The check that follows does not advance the failed level, and a late press is ignored.
+            Wait(8f);
+            Assert.Equal(0, Objectives);
+            dancer.CheckDanceMoveSequence("S");
         }
 
         private static ComputerLabAssignment Assignment(int mistakes)
@@ -268,14 +275,19 @@ namespace Game.Tests
         public void TypingBackspaceAndRunningOutOfMistakes()
         {
             Managers();
-            var lab = Assignment(1);
+            var lab = Assignment(2);
             Wait(0.1f);
             Type(lab.inputField, "ab<");
             Assert.Equal("a", lab.frontEndText.text);
             Type(lab.inputField, "x");
             Assert.Equal("a<color=red>x</color>", lab.frontEndText.text);
-            Type(lab.inputField, "b");
+            // The wrong character never reached the field: backspace takes the "a" with the marker.
+            Type(lab.inputField, "<");
+            Assert.Equal("", lab.frontEndText.text);
+            Type(lab.inputField, "ab");
             Assert.Equal("ab", lab.frontEndText.text);
+            Assert.Equal("1", lab.mistakeCountingText.text);
+            Type(lab.inputField, "x");
             Assert.Equal("0", lab.mistakeCountingText.text);
             Assert.False(ObjectivesManager.levelFailed);
             Type(lab.inputField, "y");
@@ -372,6 +384,10 @@ namespace Game.Tests
             Assert.True(Find("PlayerControls").activeSelf);
             Assert.Equal(0, Objectives);
 
+            // Walking out through a door before the last pick leaves the pick-ups on.
+            Zone("Door", new Vector3(0, 0, 6.5f), z => { z.updateObjective = false; z.useExitAction = true; });
+            player.transform.position = new Vector3(0, 0, 6.5f);
+            Wait(2.2f);
             var pen = Zone("Pen", new Vector3(0, 0, 8), z => z.useEnterAction = true);
             player.transform.position = new Vector3(0, 0, 8);
             Wait(2.2f);
@@ -400,11 +416,8 @@ namespace Game.Tests
             player.transform.position = new Vector3(0, 0, 3);
             Wait(0.1f);
             Assert.Equal(1, Objectives);
-            Wait(2.1f);
-            Assert.False(player.enabled);
 
             var twice = Zone("Twice", new Vector3(0, 0, 9), z => z.updateObjectiveInstantly = true);
-            player.enabled = true;
             player.transform.position = new Vector3(0, 0, 9);
             Wait(0.1f);
             Assert.Equal(3, Objectives);

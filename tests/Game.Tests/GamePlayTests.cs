@@ -263,7 +263,10 @@ namespace Game.Tests
             Wait(2f);
             Assert.Equal("1 / 10", Find<Text>("Dunked").text);
             Assert.Equal(new Vector3(1, 1, 1), Find("Net").transform.localScale);
-            Throw(9);
+            Throw(8);
+            // As if one ball had missed: the last ball, still in the air, makes the gold.
+            GameConstants.basketBallDunked = 8;
+            Throw(1);
             Wait(6f);
             Assert.Equal(AchievementStatus.Gold, GameConstants.achievementStatus);
             Assert.Equal(1, PlayerPrefs.GetInt("BasketBallMediumGoldMedals"));
@@ -316,6 +319,7 @@ namespace Game.Tests
             Restart();
             BasketballReady(2);
             Throw(10);
+            Wait(0.5f);
             Assert.Equal(0, GameConstants.basketBallDunked);
             Assert.Equal("Watch a video for 5 more tries", Find<Text>("OfferText").text);
             Assert.Equal(0f, Time.timeScale);
@@ -324,6 +328,7 @@ namespace Game.Tests
             Assert.Equal(5, GameConstants.basketBallTries);
             Assert.Equal(1f, Time.timeScale);
             Throw(5);
+            Wait(0.5f);
             Click("CencelOffer");
             Wait(2f);
             Assert.Equal(AchievementStatus.Disqualified, GameConstants.achievementStatus);

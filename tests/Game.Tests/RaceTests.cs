@@ -129,6 +129,11 @@ namespace Game.Tests
             }
             Assert.Equal(0.87f, bar.fillAmount, 3);
             Assert.Equal(bar.fillAmount * 250f, ((RectTransform)Find("BalancePointer1").transform).anchoredPosition.x, 2);
+
+            // Each tap counts once, whatever the physics steps of its frame: 30 taps over 100 steps.
+            bar.fillAmount = 0.1f;
+            for (int i = 0; i < 30; i++) Do("press action");
+            Assert.InRange(bar.fillAmount, 0.78f, 0.80f);
         }
 
         [Fact]
