@@ -260,7 +260,7 @@ public class SportDataHandler : MonoBehaviour
 		SetRequirement(requiredStamina, currentDifficultyLevel.requirements.stamina);
 
 		// These calls run after SetRequirement, so every requirement type is written into the
-		// static data, even ones not applied at this level.
+		// static data with whether it is applied at this level.
 		SetStaticRequirement(currentDifficultyLevel.requirements.accuracy);
 		SetStaticRequirement(currentDifficultyLevel.requirements.speed);
 		SetStaticRequirement(currentDifficultyLevel.requirements.stamina);
@@ -299,7 +299,7 @@ public class SportDataHandler : MonoBehaviour
 	{
 		if (requirement.requirementType == RequirementType.Accuracy)
 		{
-			GameConstants.sportsRequirementData.accuracy.isRequirementApplied = true;
+			GameConstants.sportsRequirementData.accuracy.isRequirementApplied = requirement.isRequirementApplied;
 			float value = 0;
 
 			if (GameConstants.currentDifficulty == DifficultyType.Easy)
@@ -320,7 +320,7 @@ public class SportDataHandler : MonoBehaviour
 		}
 		else if (requirement.requirementType == RequirementType.Speed)
 		{
-			GameConstants.sportsRequirementData.speed.isRequirementApplied = true;
+			GameConstants.sportsRequirementData.speed.isRequirementApplied = requirement.isRequirementApplied;
 			float value = 0;
 
 			if (GameConstants.currentDifficulty == DifficultyType.Easy)
@@ -341,7 +341,7 @@ public class SportDataHandler : MonoBehaviour
 		}
 		else if (requirement.requirementType == RequirementType.Stamina)
 		{
-			GameConstants.sportsRequirementData.stamina.isRequirementApplied = true;
+			GameConstants.sportsRequirementData.stamina.isRequirementApplied = requirement.isRequirementApplied;
 			float value = 0;
 			if (GameConstants.currentDifficulty == DifficultyType.Easy)
 			{

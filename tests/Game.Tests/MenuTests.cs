@@ -224,6 +224,8 @@ namespace Game.Tests
             Assert.True(Find("HardLocked").activeSelf);
             // Easy stores the Medium requirement for the progress rules.
             Assert.Equal(0.45f, GameConstants.sportsRequirementData.accuracy.requirementValue, 4);
+            // Archery applies no speed requirement, so none is stored as applied.
+            Assert.False(GameConstants.sportsRequirementData.speed.isRequirementApplied);
 
             Click("ChangeDifficultyMode1");
             Assert.True(Find("PreviousLevelNotPlayed").activeSelf);
