@@ -154,11 +154,11 @@ public class AdsManager : MonoBehaviour
     {
         if (rewardType == 0)
         {
-            ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(levelObjManager.GetReward);
+            ConsoliAds.onRewardedVideoAdCompletedEvent += levelObjManager.GetReward;
         }
         else if (rewardType == 1)
         {
-            ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(levelObjManager.GetRewardBullets);
+            ConsoliAds.onRewardedVideoAdCompletedEvent += levelObjManager.GetRewardBullets;
         }
     }
     /// <summary>
@@ -171,28 +171,28 @@ public class AdsManager : MonoBehaviour
         if (rewardType == "XpLevel")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(GetXpLevelReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent += GetXpLevelReward;
             else
                 GetXpLevelReward();
         }
         else if (rewardType == "Accuracy")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(GetAccuracyReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent += GetAccuracyReward;
             else
                 GetAccuracyReward();
         }
         else if (rewardType == "Speed")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(GetSpeedReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent += GetSpeedReward;
             else
                 GetSpeedReward();
         }
         else if (rewardType == "Stamina")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(GetStaminaReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent += GetStaminaReward;
             else
                 GetStaminaReward();
         }
@@ -224,11 +224,11 @@ public class AdsManager : MonoBehaviour
     {
         if (rewardType == 0)
         {
-            ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(levelObjManager.GetReward);
+            ConsoliAds.onRewardedVideoAdCompletedEvent -= levelObjManager.GetReward;
         }
         else if (rewardType == 1)
         {
-            ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(levelObjManager.GetRewardBullets);
+            ConsoliAds.onRewardedVideoAdCompletedEvent -= levelObjManager.GetRewardBullets;
         }
     }
     public void UnBindRewards(string rewardType)
@@ -238,22 +238,22 @@ public class AdsManager : MonoBehaviour
             // A new delegate for the same method and target compares equal, so this removes one
             // earlier subscription.
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetXpLevelReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent -= GetXpLevelReward;
         }
         else if (rewardType == "Accuracy")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetAccuracyReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent -= GetAccuracyReward;
         }
         else if (rewardType == "Speed")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetSpeedReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent -= GetSpeedReward;
         }
         else if (rewardType == "Stamina")
         {
             if (IsMobilePlatform())
-                ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetStaminaReward);
+                ConsoliAds.onRewardedVideoAdCompletedEvent -= GetStaminaReward;
         }
     }
 

@@ -78,7 +78,7 @@ public class DancePracticeController : MonoBehaviour
         for (int i = 0; i < dance[newDanceMoveNo].danceMoveCombo.Length; i++)
         {
             dance[newDanceMoveNo].danceMoveCombo[i].pressed = false;
-            GameObject newLetter = Instantiate(letterPrefab, letterParent) as GameObject;
+            GameObject newLetter = Instantiate(letterPrefab, letterParent);
             letters[i] = newLetter;
 
             if(newLetter.GetComponentInChildren<Text>())

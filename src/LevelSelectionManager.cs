@@ -313,8 +313,8 @@ public class LevelSelectionManager : MonoBehaviour
         {
             // XP carries over in whole levels. For example, a value of 2.3 adds 2 levels and
             // leaves 0.3.
-            xpLevelNo = (int)(data.playerXpLevelValue / 1);
-            xpLevelValue = (data.playerXpLevelValue % 1);
+            xpLevelNo = (int)data.playerXpLevelValue;
+            xpLevelValue = data.playerXpLevelValue % 1;
 
             data.playerXpLevelNo += xpLevelNo;
             data.playerXpLevelValue = xpLevelValue;
@@ -325,8 +325,8 @@ public class LevelSelectionManager : MonoBehaviour
         // stats.
         if (selectedSportPanel.GetComponent<SportDataHandler>())
         {
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = false;
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = true;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = false;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = true;
         }
         GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:XP Level Rewarde Given");
     }
@@ -351,8 +351,8 @@ public class LevelSelectionManager : MonoBehaviour
         PlayerPrefsDataHandler.Instance.SetPreferences();
         if (selectedSportPanel.GetComponent<SportDataHandler>())
         {
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = false;
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = true;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = false;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = true;
         }
         GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Accuracy Rewarde Given");
     }
@@ -364,8 +364,8 @@ public class LevelSelectionManager : MonoBehaviour
         PlayerPrefsDataHandler.Instance.SetPreferences();
         if (selectedSportPanel.GetComponent<SportDataHandler>())
         {
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = false;
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = true;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = false;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = true;
         }
         GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Speed Reward Given");
     }
@@ -377,8 +377,8 @@ public class LevelSelectionManager : MonoBehaviour
         PlayerPrefsDataHandler.Instance.SetPreferences();
         if (selectedSportPanel.GetComponent<SportDataHandler>())
         {
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = false;
-            (selectedSportPanel.GetComponent<SportDataHandler>()).enabled = true;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = false;
+            selectedSportPanel.GetComponent<SportDataHandler>().enabled = true;
         }
         GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Stamina Reward Given");
     }

@@ -306,15 +306,15 @@ public class PlayerPrefsDataHandler : MonoBehaviour
         switch (GameConstants.currentDifficulty)
         {
             case DifficultyType.Easy:
-                xpDiffLvlData = xpDifficultyLevelFactor.easy + ((float)GameConstants.consecutiveTries*xpBonusLevelFactor.easy);
+                xpDiffLvlData = xpDifficultyLevelFactor.easy + (GameConstants.consecutiveTries * xpBonusLevelFactor.easy);
                 playerData.playerXpLevelValue = playerData.playerXpLevelValue + xpDiffLvlData;
                 break;
             case DifficultyType.Medium:
-                xpDiffLvlData = xpDifficultyLevelFactor.medium + ((float)GameConstants.consecutiveTries * xpBonusLevelFactor.medium);
+                xpDiffLvlData = xpDifficultyLevelFactor.medium + (GameConstants.consecutiveTries * xpBonusLevelFactor.medium);
                 playerData.playerXpLevelValue = playerData.playerXpLevelValue + xpDiffLvlData;
                 break;
             case DifficultyType.Hard:
-                xpDiffLvlData = xpDifficultyLevelFactor.hard + ((float)GameConstants.consecutiveTries * xpBonusLevelFactor.hard);
+                xpDiffLvlData = xpDifficultyLevelFactor.hard + (GameConstants.consecutiveTries * xpBonusLevelFactor.hard);
                 playerData.playerXpLevelValue = playerData.playerXpLevelValue + xpDiffLvlData;
                 break;
             default:
@@ -329,7 +329,7 @@ public class PlayerPrefsDataHandler : MonoBehaviour
         // as they are.
         if (playerData.playerXpLevelValue >= 1)
         {
-            itmeNoData = (int)(playerData.playerXpLevelValue / 1);
+            itmeNoData = (int)playerData.playerXpLevelValue;
             itmeValueData = playerData.playerXpLevelValue % 1;
             
             playerData.playerXpLevelNo = playerData.playerXpLevelNo + itmeNoData;

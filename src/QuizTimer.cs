@@ -115,7 +115,7 @@ public class QuizTimer : MonoBehaviour
     }
 
     float GetPercentage(float value) {
-        return (value / 1f) * 100f;
+        return value * 100f;
     }
 
     float GetAlertPercentage(float value, float percentage) {

@@ -61,7 +61,7 @@ public class ThrowSimulation : MonoBehaviour {
     }
     void Dunk()
     {
-        GameObject projectile = Instantiate(Projectile.gameObject, myTransform.position, myTransform.rotation) as GameObject;
+        GameObject projectile = Instantiate(Projectile.gameObject, myTransform.position, myTransform.rotation);
 
         float angleToThrow = Mathf.Cos(firingAngle * Mathf.Deg2Rad);
         float currentAngle = Mathf.Sin(firingAngle * Mathf.Deg2Rad);
@@ -73,7 +73,7 @@ public class ThrowSimulation : MonoBehaviour {
         Invoke("DiableHitPointObject", 2f);
 
         forceAlongXAxis = targetPoint.localPosition.x * angleMultipleFactor;
-        projectile.GetComponentInChildren<Rigidbody>().AddForce((forceAlongXAxis), currentAngle * force, -(angleToThrow * force));
+        projectile.GetComponentInChildren<Rigidbody>().AddForce(forceAlongXAxis, currentAngle * force, -(angleToThrow * force));
     }
     void DiableHitPointObject()
     {
