@@ -42,11 +42,11 @@ public class ArcherController : MonoBehaviour
     public float currentXFactor;
     public float currentYFactor;
     public float smoothFactor;
-    public float arrowMoveSpeed = 8f/10f;
+    public float arrowMoveSpeed = 0.8f;
     /// <summary>
-    /// Half-width of the square the crosshair may move in, on both x and z. 11/25 is 0.44.
+    /// Half-width of the square the crosshair may move in, on both x and z.
     /// </summary>
-    public float radiusLimit = 11f / 25f;
+    public float radiusLimit = 0.44f;
     public float currentScore;
     [SerializeField]
     private bool missShot;
@@ -286,7 +286,7 @@ public class ArcherController : MonoBehaviour
 
         // Atan only covers -90..90 degrees, so the branches below shift it into the right quadrant
         // for 0..360. When x is 0, z/x gives ±Infinity and Atan returns ±90 as needed.
-        float angle = (57.29578f * Mathf.Atan(z / x));
+        float angle = Mathf.Rad2Deg * Mathf.Atan(z / x);
 
         if (x < 0 && z >= 0)
         {
@@ -301,7 +301,7 @@ public class ArcherController : MonoBehaviour
             angle = 360 + angle;
         }
         windFactorArrow.eulerAngles = new Vector3(0, 0, angle);
-        offSetVector = new Vector3((x) * ratioFactor, (z) * ratioFactor, 0.4f);
+        offSetVector = new Vector3(x * ratioFactor, z * ratioFactor, 0.4f);
         return offSetVector;
     }
 

@@ -90,7 +90,7 @@ public class DancePracticeController : MonoBehaviour
             Destroy(newLetter, 10);
             // A letter appears every 1.4 seconds and each is destroyed after 10 seconds; the check
             // runs 6 seconds after the last one is shown.
-            yield return new WaitForSeconds(2 - 0.6f);
+            yield return new WaitForSeconds(1.4f);
         }
 
         Invoke("CheckCompleteMoveSequence", 6f);

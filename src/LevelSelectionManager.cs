@@ -235,11 +235,11 @@ public class LevelSelectionManager : MonoBehaviour
         // event.
         switch (levelIndex)
         {
-            case 0: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_1_BasketBall_BtnClick:"); break;
-            case 1: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_2_Archery_BtnClick:"); break;
-            case 2: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_3_Sack_Race_BtnClick:"); break;
-            case 3: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_4_Hurdle_Race_BtnClick:"); break;
-            case 4: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_5_Rope Climbing_BtnClick:"); break;
+            case (int)SportsName.Basketball: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_1_BasketBall_BtnClick:"); break;
+            case (int)SportsName.Archery: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_2_Archery_BtnClick:"); break;
+            case (int)SportsName.SackRace: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_3_Sack_Race_BtnClick:"); break;
+            case (int)SportsName.HurdleRace: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_4_Hurdle_Race_BtnClick:"); break;
+            case (int)SportsName.RopeClimbing: GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Level_5_Rope Climbing_BtnClick:"); break;
         }
     }
     #region Rewarded Video

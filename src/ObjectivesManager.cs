@@ -315,19 +315,19 @@ public class ObjectivesManager : MonoBehaviour {
             // runs no step.
             switch (GameConstants.sportsNo)
             {
-                case 0:
+                case (int)SportsName.Basketball:
                     BasketBall();
                     break;
-                case 1:
+                case (int)SportsName.Archery:
                     Archery();
                     break;
-                case 2:
+                case (int)SportsName.SackRace:
                     SackRace();
                     break;
-                case 3:
+                case (int)SportsName.HurdleRace:
                     HurdleRace();
                     break;
-                case 4:
+                case (int)SportsName.RopeClimbing:
                     RopeClimbing();
                     break;
                 default:
@@ -398,19 +398,19 @@ public class ObjectivesManager : MonoBehaviour {
         // objectiveCounter differs from lastObjective, and both are 0 at this point.
         switch (GameConstants.sportsNo)
         {
-            case 0:
+            case (int)SportsName.Basketball:
                 BasketBall();
                 break;
-            case 1:
+            case (int)SportsName.Archery:
                 Archery();
                 break;
-            case 2:
+            case (int)SportsName.SackRace:
                 SackRace();
                 break;
-            case 3:
+            case (int)SportsName.HurdleRace:
                 HurdleRace();
                 break;
-            case 4:
+            case (int)SportsName.RopeClimbing:
                 RopeClimbing();
                 break;
             default:

@@ -73,11 +73,11 @@ public class SackRaceTutorial : MonoBehaviour
 
                 if (fillUp)
                 {
-                    progressBarImage.fillAmount = Mathf.Lerp(progressBarImage.fillAmount, 0.75f, 1 * Time.deltaTime);                    
+                    progressBarImage.fillAmount = Mathf.Lerp(progressBarImage.fillAmount, 0.75f, Time.deltaTime);                    
                 }
                 else
                 {
-                    progressBarImage.fillAmount = Mathf.Lerp(progressBarImage.fillAmount, 0.35f, 1 * Time.deltaTime);
+                    progressBarImage.fillAmount = Mathf.Lerp(progressBarImage.fillAmount, 0.35f, Time.deltaTime);
                 }
                 
                 thresholdAchievedThumbPressedTimer -= Time.deltaTime;
