@@ -13,12 +13,12 @@ public class ChatDialogues : MonoBehaviour
     private int start;
     private int end;
     private int incrementer;
-    private Text text1;
+    private Text dialogueText;
     public GameObject skip;
     public GameObject ok;
     private void Awake()
     {
-        text1 = GetComponent<Text>();
+        dialogueText = GetComponent<Text>();
     }
 
     void Start()
@@ -156,7 +156,7 @@ public class ChatDialogues : MonoBehaviour
     {
         skip.SetActive(false);
         ok.SetActive(false);
-        text1.text = string.Empty;
+        dialogueText.text = string.Empty;
         GetString(incrementer, StoryDialogues);
     }
 
@@ -176,20 +176,20 @@ public class ChatDialogues : MonoBehaviour
     {
 
 
-        StartCoroutine(PrintText(toShowString[strIndex], text1));
+        StartCoroutine(PrintText(toShowString[strIndex], dialogueText));
     }
 
 
 
 
-    IEnumerator PrintText(string str, Text text1)
+    IEnumerator PrintText(string str, Text text)
     {
         for (int i = 0; i < str.Length; i++)
         {
             // Each letter takes 0.05 s, so a 40-character line takes about 2 s.
             yield return new WaitForSeconds(0.05f);
             SoundManager.instance.PlayTextPrintSound();
-            text1.text += str[i];
+            text.text += str[i];
         }
         // incrementer is compared before it increases, so after the line at index end, ok shows
         // instead of skip.

@@ -98,11 +98,11 @@ public class ComputerLabAssignment : MonoBehaviour
             // character from the input field.
             if (!valueChaged)
             {
-                char c = inputField.text[inputField.text.Length - 1];       // current typed character
+                char typedChar = inputField.text[inputField.text.Length - 1];
 
-                char c1 = assignmentText.currentText.text[stringCharCounter];      // required character
+                char requiredChar = assignmentText.currentText.text[stringCharCounter];
 
-                if (c == c1)
+                if (typedChar == requiredChar)
                 {
                     if (mistaked)
                     {
@@ -113,7 +113,7 @@ public class ComputerLabAssignment : MonoBehaviour
 
                     mistaked = false;
 
-                    frontEndText.text = frontEndText.text + c;
+                    frontEndText.text = frontEndText.text + typedChar;
                     stringCharCounter++;
                     
                     if (stringCharCounter == assignmentText.currentText.text.Length)
@@ -138,13 +138,13 @@ public class ComputerLabAssignment : MonoBehaviour
 
                     if (!mistaked)
                     {
-                        frontEndText.text = frontEndText.text + "<color=red>" + c + "</color>";
+                        frontEndText.text = frontEndText.text + "<color=red>" + typedChar + "</color>";
                         mistaked = true;
                     }
                     else
                     {
                         frontEndText.text = frontEndText.text.Remove(frontEndText.text.Length - 20, 20);
-                        frontEndText.text = frontEndText.text + "<color=red>" + c + "</color>";
+                        frontEndText.text = frontEndText.text + "<color=red>" + typedChar + "</color>";
                     }
                 }
             }

@@ -6,7 +6,7 @@ public class CurrentObjectiveDialogue : MonoBehaviour {
 
 	public TweenScale scaleTweener;
 
-	private Text text1;
+	private Text dialogueText;
 
     /// <summary>
     /// Indexed by GameConstants.objectiveTextNo, so the valid range is 0 to 16. Values set in the
@@ -45,31 +45,31 @@ public class CurrentObjectiveDialogue : MonoBehaviour {
 		scaleTweener.ResetToBeginning ();
 		scaleTweener.PlayForward ();
 
-		text1 = GetComponent<Text> ();
-		text1.text = string.Empty;
-		text1.text = currentObjective [GameConstants.objectiveTextNo];
+		dialogueText = GetComponent<Text> ();
+		dialogueText.text = string.Empty;
+		dialogueText.text = currentObjective [GameConstants.objectiveTextNo];
 
 	}
 
 	public void PrintStoryDialogue()
 	{
-		text1.text = string.Empty;
+		dialogueText.text = string.Empty;
 	}
 
 	/// <summary>
-	/// Appends to whatever text1 already holds, so call PrintStoryDialogue first to clear it. text1
-	/// is only assigned in OnEnable.
+	/// Appends to whatever dialogueText already holds, so call PrintStoryDialogue first to clear
+	/// it. dialogueText is only assigned in OnEnable.
 	/// </summary>
 	public void GetString(int strIndex, string[] toShowString){
-		StartCoroutine (PrintText (toShowString[strIndex],text1));
+		StartCoroutine (PrintText (toShowString[strIndex],dialogueText));
 	}		
 
-	IEnumerator PrintText(string str, Text text1)
+	IEnumerator PrintText(string str, Text text)
 	{
 		// 0.05 s per character, so a 20-character objective takes about 1 s.
 		for (int i = 0; i < str.Length; i++) {
 			yield return new WaitForSeconds (0.05f);
-			text1.text = text1.text + str [i];
+			text.text = text.text + str [i];
 		}
 	}
 

@@ -132,13 +132,13 @@ public class DancePracticeController : MonoBehaviour
     /// Only the first character of the argument is compared; each call consumes one letter of the
     /// combo whether right or wrong, but only while that letter is on screen.
     /// </summary>
-    public void CheckDanceMoveSequence(string charter)
+    public void CheckDanceMoveSequence(string letter)
     {
         if (letters == null || (danceComboCounter < letters.Length && !letters[danceComboCounter]))
         {
             return;
         }
-        if (danceComboCounter < dance[newDanceMoveNo].danceMoveCombo.Length && charter[0] == dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].danceMoveLetter && dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].pressed == false)
+        if (danceComboCounter < dance[newDanceMoveNo].danceMoveCombo.Length && letter[0] == dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].danceMoveLetter && dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].pressed == false)
         {
             dance[newDanceMoveNo].danceMoveCombo[danceComboCounter].pressed = true;
             

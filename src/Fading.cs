@@ -39,18 +39,18 @@ public class Fading : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits Time seconds, fades to opaque, then fades back out 3 s later.
+    /// Waits delay seconds, fades to opaque, then fades back out 3 s later.
     /// </summary>
-    IEnumerator FaderIn(float Time)
+    IEnumerator FaderIn(float delay)
     {
-        yield return new WaitForSeconds(Time);
+        yield return new WaitForSeconds(delay);
         BeginFade(1);
         StartCoroutine(FaderOut(3));
     }
 
-    IEnumerator FaderOut(float Time)
+    IEnumerator FaderOut(float delay)
     {
-        yield return new WaitForSeconds(Time);
+        yield return new WaitForSeconds(delay);
         BeginFade(-1);
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class LevelObjectiveDialogue : MonoBehaviour {
 
-	private Text text1;
+	private Text dialogueText;
 	private AudioSource audioSource;
 	/// <summary>
 	/// A '&amp;' in a string prints as a line break. Indexed by levelObjectiveTextNo, 0 to 2.
@@ -19,8 +19,8 @@ public class LevelObjectiveDialogue : MonoBehaviour {
 
 	void OnEnable()
 	{
-		text1 = GetComponent<Text> ();
-		text1.text = string.Empty;
+		dialogueText = GetComponent<Text> ();
+		dialogueText.text = string.Empty;
 		// The coroutine starts before audioSource is assigned. The first character waits 0.01 s,
 		// so the source is set by the time it plays.
 		GetString (GameConstants.levelObjectiveTextNo,currentObjective);
@@ -29,22 +29,22 @@ public class LevelObjectiveDialogue : MonoBehaviour {
 
 	public void PrintStoryDialogue()
 	{
-		text1.text = string.Empty;
+		dialogueText.text = string.Empty;
 	}
 
 	public void GetString(int strIndex, string[] toShowString){
-		StartCoroutine (PrintText (toShowString[strIndex],text1));
+		StartCoroutine (PrintText (toShowString[strIndex],dialogueText));
 	}		
 
-	IEnumerator PrintText(string str, Text text1)
+	IEnumerator PrintText(string str, Text text)
 	{
 		for (int i = 0; i < str.Length; i++) {
 			// Shorter than a frame, so this prints about one character per frame.
 			yield return new WaitForSeconds (0.01f);
 			if (str [i].Equals ('&')) {
-				text1.text += "\n";
+				text.text += "\n";
 			} else {
-				text1.text = text1.text + str [i];
+				text.text = text.text + str [i];
 				// Restarts the sound for each visible character; line breaks are silent.
 				audioSource.Play ();
 			}

@@ -77,8 +77,6 @@ public class LevelSelectionManager : MonoBehaviour
     {
         bool canUnlock = true;
         string currentLevelName = "MediumPlayedLevel";
-        string currentRank = "Rank";
-        int[] perviousRanks = new int[3];
         for (int i = 0; i < AllSports.Length; i++)
         {
             // canUnlock is always true here, so the medium-level flag alone decides the first

@@ -112,11 +112,10 @@ public class OffObject : MonoBehaviour {
 			// In this branch the player receives ObjectData and does the disabling, and no
 			// objective count happens here. Otherwise OffThisObject1 counts and deactivates.
 			if (deActiveObjectByOther) {
-				ObjectData od1;
-				od1 = new ObjectData ();
-				od1.ifDisableObject = deActiveObjectByOther;
-				od1.objectToDisable = gameObject;
-				other.transform.SendMessage ("OffThisObject",od1, SendMessageOptions.DontRequireReceiver);
+				ObjectData objectData = new ObjectData ();
+				objectData.ifDisableObject = deActiveObjectByOther;
+				objectData.objectToDisable = gameObject;
+				other.transform.SendMessage ("OffThisObject",objectData, SendMessageOptions.DontRequireReceiver);
 			} else {
 				OffThisObject1 ();
 			}

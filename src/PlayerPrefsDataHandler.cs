@@ -277,21 +277,21 @@ public class PlayerPrefsDataHandler : MonoBehaviour
         if (AdsManager.Instance)
         {
             AdsManager adsMgr = AdsManager.Instance;
-            PlayerData cpr = Instance.playerData;
-            adsMgr.ShowStat("Player XpLevel " + cpr.playerXpLevelNo);
-            adsMgr.ShowStat("Player Rank " + cpr.playerRank);
-            adsMgr.ShowStat("Player Accuracy " + cpr.playerAccuracy);
-            adsMgr.ShowStat("Player Speed " + cpr.playerSpeed);
-            adsMgr.ShowStat("Player Stamina " + cpr.playerStamina);
+            PlayerData currentPlayerData = Instance.playerData;
+            adsMgr.ShowStat("Player XpLevel " + currentPlayerData.playerXpLevelNo);
+            adsMgr.ShowStat("Player Rank " + currentPlayerData.playerRank);
+            adsMgr.ShowStat("Player Accuracy " + currentPlayerData.playerAccuracy);
+            adsMgr.ShowStat("Player Speed " + currentPlayerData.playerSpeed);
+            adsMgr.ShowStat("Player Stamina " + currentPlayerData.playerStamina);
 
-            CurrentSportsData cspr = Instance.currentSelectedSportData;
+            CurrentSportsData currentSportData = Instance.currentSelectedSportData;
             string prefNameTag = currentSports + " " + currentDifficultyLevel + " ";
-            adsMgr.ShowStat(prefNameTag + " Played " + cspr.playedLevel);
-            adsMgr.ShowStat(prefNameTag + " Tries " + cspr.tries);
-            adsMgr.ShowStat(prefNameTag + " Failures " + cspr.failures);
-            adsMgr.ShowStat(prefNameTag + " Gold " + cspr.goldMedals);
-            adsMgr.ShowStat(prefNameTag + " Silver " + cspr.silverMedals);
-            adsMgr.ShowStat(prefNameTag + " Bronze " + cspr.bronzeMedals);
+            adsMgr.ShowStat(prefNameTag + " Played " + currentSportData.playedLevel);
+            adsMgr.ShowStat(prefNameTag + " Tries " + currentSportData.tries);
+            adsMgr.ShowStat(prefNameTag + " Failures " + currentSportData.failures);
+            adsMgr.ShowStat(prefNameTag + " Gold " + currentSportData.goldMedals);
+            adsMgr.ShowStat(prefNameTag + " Silver " + currentSportData.silverMedals);
+            adsMgr.ShowStat(prefNameTag + " Bronze " + currentSportData.bronzeMedals);
         }
     }
 
@@ -321,19 +321,19 @@ public class PlayerPrefsDataHandler : MonoBehaviour
                 break;
         }
 
-        int itmeNoData = playerData.playerXpLevelNo;
-        float itmeValueData = playerData.playerXpLevelValue;
+        int xpLevelNo = playerData.playerXpLevelNo;
+        float xpLevelValue = playerData.playerXpLevelValue;
 
         // The whole part carries into the level number and the fraction stays. For example, 2.7
         // adds 2 levels and leaves about 0.7, subject to float rounding. Values below 1 are left
         // as they are.
         if (playerData.playerXpLevelValue >= 1)
         {
-            itmeNoData = (int)playerData.playerXpLevelValue;
-            itmeValueData = playerData.playerXpLevelValue % 1;
+            xpLevelNo = (int)playerData.playerXpLevelValue;
+            xpLevelValue = playerData.playerXpLevelValue % 1;
             
-            playerData.playerXpLevelNo = playerData.playerXpLevelNo + itmeNoData;
-            playerData.playerXpLevelValue = itmeValueData;
+            playerData.playerXpLevelNo = playerData.playerXpLevelNo + xpLevelNo;
+            playerData.playerXpLevelValue = xpLevelValue;
         }
     }
 
@@ -380,11 +380,11 @@ public class PlayerPrefsDataHandler : MonoBehaviour
     /// </summary>
     private void UpdateAccuracy()
     {
-        bool isREquirementApplied = GameConstants.sportsRequirementData.accuracy.isRequirementApplied;
+        bool isRequirementApplied = GameConstants.sportsRequirementData.accuracy.isRequirementApplied;
         float currentRequirementValue = GameConstants.sportsRequirementData.accuracy.requirementValue;
-        float currentSportData = playerData.playerAccuracy;
+        float currentStatValue = playerData.playerAccuracy;
 
-        if((isREquirementApplied) && (currentSportData < currentRequirementValue))
+        if((isRequirementApplied) && (currentStatValue < currentRequirementValue))
         {
             playerData.playerAccuracy = currentRequirementValue;
         }
@@ -392,11 +392,11 @@ public class PlayerPrefsDataHandler : MonoBehaviour
 
     private void UpdateSpeed()
     {
-        bool isREquirementApplied = GameConstants.sportsRequirementData.speed.isRequirementApplied;
+        bool isRequirementApplied = GameConstants.sportsRequirementData.speed.isRequirementApplied;
         float currentRequirementValue = GameConstants.sportsRequirementData.speed.requirementValue;
-        float currentSportData = playerData.playerSpeed;
+        float currentStatValue = playerData.playerSpeed;
 
-        if ((isREquirementApplied) && (currentSportData < currentRequirementValue))
+        if ((isRequirementApplied) && (currentStatValue < currentRequirementValue))
         {
             playerData.playerSpeed = currentRequirementValue;
         }
@@ -404,11 +404,11 @@ public class PlayerPrefsDataHandler : MonoBehaviour
 
     private void UpdateStamina()
     {
-        bool isREquirementApplied = GameConstants.sportsRequirementData.stamina.isRequirementApplied;
+        bool isRequirementApplied = GameConstants.sportsRequirementData.stamina.isRequirementApplied;
         float currentRequirementValue = GameConstants.sportsRequirementData.stamina.requirementValue;
-        float currentSportData = playerData.playerStamina;
+        float currentStatValue = playerData.playerStamina;
 
-        if ((isREquirementApplied) && (currentSportData < currentRequirementValue))
+        if ((isRequirementApplied) && (currentStatValue < currentRequirementValue))
         {
             playerData.playerStamina = currentRequirementValue;
         }

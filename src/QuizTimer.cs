@@ -199,20 +199,20 @@ public class QuizTimer : MonoBehaviour
         float percentageValue = GetPercentagedValue(quizTime);
         currentTime += percentageValue;
 
-        float percentageAngle = GetPercentagedValue(30f);
-        percentageAngle = 30f - percentageAngle;
+        float hourAngle = GetPercentagedValue(30f);
+        hourAngle = 30f - hourAngle;
 
-        hourNeedle.transform.eulerAngles = new Vector3(hourNeedle.transform.eulerAngles.x, hourNeedle.transform.eulerAngles.y, percentageAngle);
+        hourNeedle.transform.eulerAngles = new Vector3(hourNeedle.transform.eulerAngles.x, hourNeedle.transform.eulerAngles.y, hourAngle);
 
-        float percentageAngle2 = GetPercentagedValue(360f);
-        percentageAngle2 = 360f - percentageAngle2;
+        float minuteAngle = GetPercentagedValue(360f);
+        minuteAngle = 360f - minuteAngle;
 
-        minuteNeedle.transform.eulerAngles = new Vector3(minuteNeedle.transform.eulerAngles.x, minuteNeedle.transform.eulerAngles.y, percentageAngle2);
+        minuteNeedle.transform.eulerAngles = new Vector3(minuteNeedle.transform.eulerAngles.x, minuteNeedle.transform.eulerAngles.y, minuteAngle);
 
-        float percentageValue2 = GetPercentagedValue(1f);
-        percentageValue2 = 1f - percentageValue2;
+        float barFill = GetPercentagedValue(1f);
+        barFill = 1f - barFill;
 
-        quizTimerOuterBar.fillAmount = percentageValue2;
+        quizTimerOuterBar.fillAmount = barFill;
         GameConstants.timeUp = false;
         // The alert, and with it the time-up latch, can fire again before the clock runs out.
         alertTriggered = false;

@@ -130,8 +130,8 @@ public class SackRaceTutorial : MonoBehaviour
     {
         // Maps fillAmount 0..1 onto 0..250 along x. For example, a fill of 0.6 puts the pointer at
         // 150.
-        float val = Mathf.Clamp(progressBarImage.fillAmount * 250, 0, 250);
-        barPointer.anchoredPosition = new Vector2(val, barPointer.anchoredPosition.y);
+        float position = Mathf.Clamp(progressBarImage.fillAmount * 250, 0, 250);
+        barPointer.anchoredPosition = new Vector2(position, barPointer.anchoredPosition.y);
     }
 
 }

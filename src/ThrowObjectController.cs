@@ -171,8 +171,8 @@ public class ThrowObjectController : MonoBehaviour {
 	{
 		GameObject projectile = Instantiate (objectToThrowPrefab, myTransform.position, myTransform.rotation);
 
-		float angleToThrow = Mathf.Cos(firingAngle * Mathf.Deg2Rad);
-		float currentAngle = Mathf.Sin(firingAngle * Mathf.Deg2Rad);
+		float cosFiringAngle = Mathf.Cos(firingAngle * Mathf.Deg2Rad);
+		float sinFiringAngle = Mathf.Sin(firingAngle * Mathf.Deg2Rad);
 
 		if (!onBoost) {
 			hitPointObject.transform.localPosition = targetPoint[targetPointNo].localPosition; 
@@ -199,7 +199,7 @@ public class ThrowObjectController : MonoBehaviour {
 
 		// This overload of AddForce takes x, y, z: upward sin(angle)·force and toward the hoop
 		// −cos(angle)·force. At 45° and a force of 10, each is about 7.07.
-		projectile.GetComponentInChildren<Rigidbody>().AddForce (forceAlongXAxis, currentAngle * force, -(angleToThrow * force));
+		projectile.GetComponentInChildren<Rigidbody>().AddForce (forceAlongXAxis, sinFiringAngle * force, -(cosFiringAngle * force));
 
 		GameAnalytics.NewDesignEvent("Progression_Normal:Level_" + GameConstants.selectedLevel + " : Difficulty : "+GameConstants.currentDifficulty+" : Ball_Thrown", GameConstants.selectedLevel);
 	}

@@ -63,8 +63,8 @@ public class ThrowSimulation : MonoBehaviour {
     {
         GameObject projectile = Instantiate(Projectile.gameObject, myTransform.position, myTransform.rotation);
 
-        float angleToThrow = Mathf.Cos(firingAngle * Mathf.Deg2Rad);
-        float currentAngle = Mathf.Sin(firingAngle * Mathf.Deg2Rad);
+        float cosFiringAngle = Mathf.Cos(firingAngle * Mathf.Deg2Rad);
+        float sinFiringAngle = Mathf.Sin(firingAngle * Mathf.Deg2Rad);
 
         hitPointObject.transform.localPosition = targetPoint.localPosition;
         targetPoint.gameObject.SetActive(false);
@@ -73,7 +73,7 @@ public class ThrowSimulation : MonoBehaviour {
         Invoke("DiableHitPointObject", 2f);
 
         forceAlongXAxis = targetPoint.localPosition.x * angleMultipleFactor;
-        projectile.GetComponentInChildren<Rigidbody>().AddForce(forceAlongXAxis, currentAngle * force, -(angleToThrow * force));
+        projectile.GetComponentInChildren<Rigidbody>().AddForce(forceAlongXAxis, sinFiringAngle * force, -(cosFiringAngle * force));
     }
     void DiableHitPointObject()
     {
