@@ -135,14 +135,14 @@ public class ChatDialogues : MonoBehaviour
     };
 
     /// <summary>
-    /// Start and End are inclusive indices into StoryDialogues. An out-of-range index throws when
-    /// the line is fetched.
+    /// startIndex and endIndex are inclusive indices into StoryDialogues. An out-of-range index
+    /// throws when the line is fetched.
     /// </summary>
-    public void PrintStoryDialogues(int Start, int End)
+    public void PrintStoryDialogues(int startIndex, int endIndex)
 
     {
-        start = Start;
-        end = End;
+        start = startIndex;
+        end = endIndex;
         incrementer = start;
         PrintStoryDialogue();
     }

@@ -202,12 +202,12 @@ public class PlayerPT : PlayerController
     }
 
     /// <summary>
-    /// ptIndex is the button just pressed. A press is correct when it equals ptButton, and after
-    /// any press ptButton flips to the other button. With fillImageRate 0.01, 100 correct taps fill
-    /// an empty bar, and one wrong tap (0.05) undoes five. fillAmount is clamped to 0..1, so it
-    /// never goes negative.
+    /// pressedButton is the button just pressed. A press is correct when it equals ptButton, and
+    /// after any press ptButton flips to the other button. With fillImageRate 0.01, 100 correct
+    /// taps fill an empty bar, and one wrong tap (0.05) undoes five. fillAmount is clamped to 0..1,
+    /// so it never goes negative.
     /// </summary>
-    public void DoExercise(bool ptIndex)
+    public void DoExercise(bool pressedButton)
     {
         if (!Swimming)
         {
@@ -215,7 +215,7 @@ public class PlayerPT : PlayerController
             {
                 // The first tap counts as correct whichever button it is, and it starts the
                 // exercise animation.
-                ptButton = !ptIndex;
+                ptButton = !pressedButton;
                 HighlightButtons(ptButtonsOutline);
 
                 ptStarted = true;
@@ -226,16 +226,16 @@ public class PlayerPT : PlayerController
                 anim.SetBool(performActionHash, true);
                 anim.speed = 1f;
             }
-            else if (ptIndex == ptButton)
+            else if (pressedButton == ptButton)
             {
-                ptButton = !ptIndex;
+                ptButton = !pressedButton;
                 HighlightButtons(ptButtonsOutline);
 
                 progressFillImage.fillAmount += fillImageRate;
             }
             else
             {
-                ptButton = !ptIndex;
+                ptButton = !pressedButton;
                 progressFillImage.fillAmount -= emptyImageRate;
             }
         }
@@ -248,15 +248,15 @@ public class PlayerPT : PlayerController
 
             if (!ptStarted)
             {
-                ptButton = !ptIndex;
+                ptButton = !pressedButton;
                 HighlightButtons(swimmButtonsOutline);
 
                 ptStarted = true;
                 anim.SetBool(performActionHash, true);
             }
-            else if (ptIndex == ptButton)
+            else if (pressedButton == ptButton)
             {
-                ptButton = !ptIndex;
+                ptButton = !pressedButton;
                 HighlightButtons(swimmButtonsOutline);
 
                 anim.SetBool(performActionHash, true);
@@ -265,7 +265,7 @@ public class PlayerPT : PlayerController
             else
             {
                 anim.SetBool(performActionHash, false);
-                ptButton = !ptIndex;
+                ptButton = !pressedButton;
             }
         }
     }

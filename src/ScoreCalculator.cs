@@ -18,52 +18,52 @@ public class ScoreCalculator
     /// with increasing PointerDistance from TenPointer out to OnePointer, or later bands become
     /// unreachable.
     /// </summary>
-    public float GetArrowScore(float arrowPoint)
+    public float GetArrowScore(float arrowDistance)
     {
         float score = 0;
         // A distance exactly on a ring boundary takes the inner, higher score because every test
         // uses <=.
-        if (arrowPoint <= TenPointer.PointerDistance)
+        if (arrowDistance <= TenPointer.PointerDistance)
         {
             score = TenPointer.PointerScore;
         }
-        else if (arrowPoint > TenPointer.PointerDistance && arrowPoint <= NinePointer.PointerDistance)
+        else if (arrowDistance > TenPointer.PointerDistance && arrowDistance <= NinePointer.PointerDistance)
         {
             score = NinePointer.PointerScore;
         }
-        else if (arrowPoint > NinePointer.PointerDistance && arrowPoint <= EightPointer.PointerDistance)
+        else if (arrowDistance > NinePointer.PointerDistance && arrowDistance <= EightPointer.PointerDistance)
         {
             score = EightPointer.PointerScore;
         }
-        else if (arrowPoint > EightPointer.PointerDistance && arrowPoint <= SevenPointer.PointerDistance)
+        else if (arrowDistance > EightPointer.PointerDistance && arrowDistance <= SevenPointer.PointerDistance)
         {
             score = SevenPointer.PointerScore;
         }
-        else if (arrowPoint > SevenPointer.PointerDistance && arrowPoint <= SixPointer.PointerDistance)
+        else if (arrowDistance > SevenPointer.PointerDistance && arrowDistance <= SixPointer.PointerDistance)
         {
             score = SixPointer.PointerScore;
         }
-        else if (arrowPoint > SixPointer.PointerDistance && arrowPoint <= FivePointer.PointerDistance)
+        else if (arrowDistance > SixPointer.PointerDistance && arrowDistance <= FivePointer.PointerDistance)
         {
             score = FivePointer.PointerScore;
         }
-        else if (arrowPoint > FivePointer.PointerDistance && arrowPoint <= FourPointer.PointerDistance)
+        else if (arrowDistance > FivePointer.PointerDistance && arrowDistance <= FourPointer.PointerDistance)
         {
             score = FourPointer.PointerScore;
         }
-        else if (arrowPoint > FourPointer.PointerDistance && arrowPoint <= ThreePointer.PointerDistance)
+        else if (arrowDistance > FourPointer.PointerDistance && arrowDistance <= ThreePointer.PointerDistance)
         {
             score = ThreePointer.PointerScore;
         }
-        else if (arrowPoint > ThreePointer.PointerDistance && arrowPoint <= TwoPointer.PointerDistance)
+        else if (arrowDistance > ThreePointer.PointerDistance && arrowDistance <= TwoPointer.PointerDistance)
         {
             score = TwoPointer.PointerScore;
         }
-        else if (arrowPoint > TwoPointer.PointerDistance && arrowPoint <= OnePointer.PointerDistance)
+        else if (arrowDistance > TwoPointer.PointerDistance && arrowDistance <= OnePointer.PointerDistance)
         {
             score = OnePointer.PointerScore;
         }
-        else if (arrowPoint > OnePointer.PointerDistance)
+        else if (arrowDistance > OnePointer.PointerDistance)
         {
             score = 0;
         }
