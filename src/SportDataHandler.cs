@@ -68,7 +68,7 @@ public class SportDataHandler : MonoBehaviour
 	private void OnEnable()
 	{
 		PlayerPrefsDataHandler.Instance.currentSports = sports[GameConstants.sportsNo].sportName;
-		difficultyType = 0;
+		difficultyType = (int)DifficultyType.Easy;
 		PlayerPrefsDataHandler.Instance.currentDifficultyLevel = "Easy";
 		GameConstants.currentDifficulty = DifficultyType.Easy;
 
@@ -154,13 +154,13 @@ public class SportDataHandler : MonoBehaviour
 	{
 		this.difficultyType = difficultyType;
 
-		if (difficultyType == 0)
+		if (difficultyType == (int)DifficultyType.Easy)
 		{
 			GameConstants.currentDifficulty = DifficultyType.Easy;
 			PlayerPrefsDataHandler.Instance.currentDifficultyLevel = "Easy";
 		}
 
-		else if (difficultyType == 1)
+		else if (difficultyType == (int)DifficultyType.Medium)
 		{
 			GameConstants.currentDifficulty = DifficultyType.Medium;
 			PlayerPrefsDataHandler.Instance.currentDifficultyLevel = "Medium";
@@ -183,7 +183,7 @@ public class SportDataHandler : MonoBehaviour
 				Invoke("DisablePreviousLevelNotPlayedDialogue",2.5f);
 			}
 		}
-		else if (difficultyType == 2)
+		else if (difficultyType == (int)DifficultyType.Hard)
 		{
 			GameConstants.currentDifficulty = DifficultyType.Hard;
 			PlayerPrefsDataHandler.Instance.currentDifficultyLevel = "Hard";
@@ -210,13 +210,13 @@ public class SportDataHandler : MonoBehaviour
 
 		switch (difficultyType)
 		{
-			case 0:
+			case (int)DifficultyType.Easy:
 				GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Difficulty_Level_Easy_BtnClick:", 0f);
 				break;
-			case 1:
+			case (int)DifficultyType.Medium:
 				GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Difficulty_Level_Medium_BtnClick:", 0f);
 				break;
-			case 2:
+			case (int)DifficultyType.Hard:
 				GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Difficulty_Level_Hard_BtnClick:", 0f); 
 				break;
 		}
